@@ -1,0 +1,19 @@
+using Courage.Configs;
+using SyroLio.Core;
+using UnityEngine;
+using DG.Tweening;
+
+namespace Courage.Commands {
+	public class DownloadCharactersStaticConfigCommand : DownloadObjectFromURLAsJsonCommand < CharactersStaticConfig > {
+		const string kUrl = "https://configs.example/s/CharactersStaticConfig.json?dl=1";
+
+		protected override void OnAwake(object[] args) {
+			// An empty args array is replaced so slot 0 can hold the URL. A caller's first
+			// argument is overwritten.
+			if(args.Length == 0) args = new object[1];
+			args[0] = new ParamsClass(kUrl);
+			base.OnAwake(args);
+		}
+	}
+
+}

@@ -1,0 +1,126 @@
+using Courage.Enums.Game.WorldDecorations;
+using Courage.UI.Game.Factories;
+using Courage.UI.Game.References;
+using Courage.UI.IndependentCommands;
+using SyroLio.Core;
+using UnityEngine;
+
+namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss
+{
+    /// <summary>
+    /// Spawns BossSkull1 between the wallpaper and GrannyKusokA depths, randomly scaled and
+    /// mirrored.
+    /// </summary>
+    public class GenerateFishSkull1Command : GameGenerateDecorativeCSpriteObjectsCommand
+    {
+
+        protected override void OnAwake(params object[] args)
+        {
+            base.OnAwake(args);
+
+			// Registers at the midpoint of the wallpaper to A depth range.
+			View.ParallaxController.AddGenerateObjectsCommandForXParallaxing(this, GetDepth(0.5f));
+        }
+
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+
+			View.ParallaxController.RemoveGenerateObjectsCommandForXParallaxing(this);
+        }
+
+        protected override Components.CSprite InstantiateNewObj()
+        {
+            Components.CSprite newObj = null;
+			
+			
+            newObj = WorldAttributesFactory.Instance.CreateDecoration(
+					EWorldAttributeType.BossSkull1);
+
+            // Scale is multiplied by 0.8 to 1.2.
+            newObj.transform.localScale *= Random.Range(0.8f, 1.2f);
+			// Integer Random.Range excludes 2, so there is a 50/50 chance of mirroring.
+			newObj.SpriteRenderer.flipX = Random.Range(0, 2) == 0;
+			
+			
+			// Random depth between the wallpaper and GrannyKusokA.
+			MGTransformUtils.SetPosZ(newObj.transform, GetDepth(Random.Range(0f, 1f)));
+			
+    		MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(
+                    newObj.gameObject,
+                    new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(
+                        newObj.gameObject, 
+                        Controller.Girl.View.CameraMount.gameObject, 
+                        false, 
+                        true, 
+                        true));
+						
+			View.ParallaxController.AddObjForXParallaxing(newObj.transform);
+			
+							
+            return newObj;
+        }
+
+        /// <summary>
+        /// Factory removal first, then the follow command is terminated and parallax is removed, in
+        /// that order.
+        /// </summary>
+        protected override void DestroyObj(Components.CSprite obj)
+        {
+            base.DestroyObj(obj);
+            
+			obj.GetComponent<ChangeTargetPositionRelativelyToReferenceCommand>().Terminate(true);
+				
+			View.ParallaxController.RemoveObjFromXParallaxing(obj.transform);
+        }
+
+        /// <summary>
+        /// Gap to the next skull is 0.8 to 2.
+        /// </summary>
+        protected override float NextObjXOffset
+        {
+            get { return Random.Range(0.8f, 2f); }
+        }
+        protected override bool SpawnYPosByPercentagedDistance
+        {
+            get { return false; }
+        }
+        /// <summary>
+        /// With percentage-based Y off, spawns between 0.2 and 0.5.
+        /// </summary>
+        protected override float TopPointOfSpawningRange
+        {
+            get { return 0.5f; }
+        }
+        protected override float BotPointOfSpawningRange
+        {
+            get { return 0.2f; }
+        }
+		
+        protected override bool AllowToOverlayRectAreasByX
+        {
+            get
+            {
+                return true;
+            }
+        }
+		
+        protected override Vector3 GenerationMovingVector
+        {
+            get
+            {
+                return Vector3.right;
+            }
+        }
+        /// <summary>
+        /// Lerps from the wallpaper z to the GrannyKusokA z; for example 5 and 10 at 0.5 gives 7.5.
+        /// </summary>
+        private float GetDepth(float percentage)
+        {
+            var firstPoint = View.Depths2DContainer.Wallpapers.position;
+            return Mathf.Lerp(
+					firstPoint.z, 
+					View.Depths2DContainer.GrannyKusokA.position.z, percentage);
+        }
+    }
+}

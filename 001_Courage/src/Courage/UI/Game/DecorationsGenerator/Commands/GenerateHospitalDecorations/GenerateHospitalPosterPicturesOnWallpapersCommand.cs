@@ -1,0 +1,108 @@
+using Courage.Enums.Game.WorldDecorations;
+using Courage.UI.Game.Factories;
+using SyroLio.Core;
+using SyroLio.Utils;
+using UnityEngine;
+
+namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
+{
+	/// <summary>
+	/// Spawns one of two posters on the wallpaper, tilted and scaled, just behind the Pictures
+	/// layer.
+	/// </summary>
+	public class GenerateHospitalPosterPicturesOnWallpapersCommand : GameGenerateDecorativeCSpriteObjectsCommand
+	{
+		public enum EObjType
+		{
+			T1,
+			T2,
+		}
+
+
+		private EObjType _generateObjType;
+
+
+		public GenerateHospitalPosterPicturesOnWallpapersCommand() :
+			base()
+		{
+		}
+
+
+		protected override void OnAwake(params object[] args)
+		{
+			base.OnAwake(args);
+
+			View.ParallaxController.AddGenerateObjectsCommandForXParallaxing(this, View.Depths2DContainer.Pictures.position.z);
+		}
+
+		protected override void OnReleaseResources()
+		{
+			base.OnReleaseResources();
+
+			View.ParallaxController.RemoveGenerateObjectsCommandForXParallaxing(this);
+		}
+
+		protected override Components.CSprite InstantiateNewObj()
+		{
+			Components.CSprite g_Cloud = null;
+
+			// Values other than T1 give PosterPicture2.
+			if(this._generateObjType == EObjType.T1)
+				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture1);
+			else
+				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture2);
+			
+			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			g_Cloud.transform.localScale *= Random.Range(0.85f, 1.1f);
+			// The poster is offset by +0.001 from the Pictures depth so that it does not share
+			// that depth with the X pictures.
+			MGTransformUtils.SetPosZ(g_Cloud.transform, View.Depths2DContainer.Pictures.position.z + 0.001f);
+
+			View.ParallaxController.AddObjForXYParallaxing(g_Cloud.transform);
+
+			return g_Cloud;
+		}
+
+		protected override void DestroyObj(Components.CSprite obj)
+		{
+			base.DestroyObj(obj);
+
+			View.ParallaxController.RemoveObjFromXYParallaxing(obj.transform);
+		}
+
+
+		protected override float NextObjXOffset
+		{
+			get
+			{
+				return Random.Range(0.1f, 0.6f);
+			}
+		}
+		/// <summary>
+		/// Posters span 0.2 to 0.5, inside the 0.2 to 0.6 range of the X pictures on the wallpaper.
+		/// </summary>
+		protected override float TopPointOfSpawningRange
+		{
+			get
+			{
+				return 0.5f;
+			}
+		}
+		protected override float BotPointOfSpawningRange
+		{
+			get
+			{
+				return 0.2f;
+			}
+		}
+
+
+		protected override void OnObjectSpawned(Components.CSprite obj)
+		{
+			base.OnObjectSpawned(obj);
+
+			// Sets the type for the next poster; the first one is T1.
+			this._generateObjType = EnumUtils.Random<EObjType>();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/*
+ * Использование: [ReadOnly] для сериализуемых объектов.
+ */
+public class ReadOnlyAttribute : PropertyAttribute
+{
+
+}

@@ -1,0 +1,6 @@
+namespace Source.Courage.UI.Components
+{
+    public class IRectAreaContainer
+    {
+    }
+}
