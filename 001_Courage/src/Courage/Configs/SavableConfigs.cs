@@ -1,6 +1,5 @@
 using SyroLio.Core;
 using SyroLio.Data;
-using SyroLio.Data.Xml;
 
 #pragma warning disable 649
 

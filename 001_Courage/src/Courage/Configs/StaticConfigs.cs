@@ -1,6 +1,5 @@
 using SyroLio.Core;
 using SyroLio.Data;
-using SyroLio.Data.Xml;
 
 #pragma warning disable 649
 
@@ -16,6 +15,8 @@ namespace Courage.Configs
 
         public CharactersStaticConfig CharactersStaticConfig;
         public GameSettingsStaticConfig GameSettingsStaticConfig;
+        // Seconds from a boss starting to close in to its appearing noise; the tree gives no value.
+        public float GirlBossCloseningDelay;
 
         public StaticConfigs()
         {

@@ -10,7 +10,7 @@ namespace SyroLio.Utils
         /// <summary>
         /// Получает прямоугольник камеры в мировых координатах
         /// </summary>
-        public static Rect GetWorldCameraRect(Camera camera)
+        public static Rect GetWorldCameraRect(this Camera camera)
         {
             // Scales the normalized viewport size by the orthographic extent. With size 5 and
             // aspect 1.6, a full viewport gives 16 × 10 world units.

@@ -1,6 +1,5 @@
 using Courage.Domain.Game;
 using Courage.Enums.Game;
-using Courage.Sound.Commands.Global;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 using Courage.Triggers;
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
@@ -9,7 +8,6 @@ using Courage.UI.Game.Commands;
 using Courage.UI.Game.DecorationsGenerator.Commands.AllWorldsDecorations;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.InputController;
-using Courage.UI.Game.Lib;
 using Courage.UI.Game.States;
 using DG.Tweening;
 using SyroLio.Core;
@@ -32,7 +30,7 @@ namespace Courage.UI.Game
             public readonly bool ShowStoryText;
             public readonly GirlModel GirlModel;
 
-            public ParamsClass(EWorldType worldType, bool showStoryText, GirlModel girlModel)
+            public ParamsClass(EWorldType worldType, bool showStoryText = false, GirlModel girlModel = null)
             {
                 WorldType = worldType;
                 ShowStoryText = showStoryText;

@@ -1,4 +1,3 @@
-using Courage.GlobalConstants;
 using Courage.UI.Game.CCamera;
 using Courage.UI.Game.CCamera.Components;
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
@@ -8,11 +7,9 @@ using SyroLio.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Courage.UI.Game.Characters.Enemies.Common;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 using SyroLio.Core;
 using DG.Tweening;
-using Courage.Sound.Lib;
 using Courage.UI.Game.Components;
 
 namespace Courage.UI.Game

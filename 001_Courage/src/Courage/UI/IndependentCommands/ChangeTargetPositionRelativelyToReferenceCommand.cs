@@ -105,6 +105,12 @@ namespace Courage.UI.IndependentCommands
 
                 IsInLateUpdate = isInLateUpdate;
             }
+
+            // Follows in LateUpdate; by default only on Y, as the boss strips do.
+            public ParamsClass(GameObject goTarget, GameObject goReference, bool trackX = false, bool trackY = true)
+                : this(goTarget, goReference, trackX, trackY, true)
+            {
+            }
         }
 
         #endregion

@@ -71,7 +71,7 @@ namespace Courage.UI.IndependentCommands
             float height = targetCamera.orthographicSize * 2;
             float width = height / Screen.height * Screen.width;
 
-            if (ResizingType == EResizingType.AdjustToFullSize)
+            if (ResizingType == EResizingType.AdjustToFullSize || ResizingType == EResizingType.AdjustWidthAndHeight)
             {
                 // Stretches each axis independently, so the sprite's aspect ratio is not kept.
                 transform.localScale = new Vector3(width / referenceSpriteWidth, height / referenceSpriteHeight, transform.localScale.z);

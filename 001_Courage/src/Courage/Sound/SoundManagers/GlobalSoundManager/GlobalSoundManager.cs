@@ -3,7 +3,6 @@ using Courage.Enums.Game;
 using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
-using DG.Tweening.Core;
 using SyroLio;
 
 #pragma warning disable 649

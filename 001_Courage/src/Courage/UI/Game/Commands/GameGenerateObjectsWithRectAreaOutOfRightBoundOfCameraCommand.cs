@@ -298,7 +298,7 @@ namespace Courage.UI.Game.Commands
             public readonly float FirstSpawnPosX;
             public readonly bool FirstSpawnWithNextObjXOffset;
 
-            public ParamsClass(float firstSpawnPosX, bool firstSpawnWithNextObjXOffset)
+            public ParamsClass(float firstSpawnPosX, bool firstSpawnWithNextObjXOffset = false)
             {
                 FirstSpawnPosX = firstSpawnPosX;
                 FirstSpawnWithNextObjXOffset = firstSpawnWithNextObjXOffset;

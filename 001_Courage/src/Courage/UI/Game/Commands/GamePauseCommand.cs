@@ -1,15 +1,12 @@
 using System;
 using Courage.Enums;
 using Courage.UI.Ads;
-using Courage.UI.Common;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.Characters;
 using Courage.UI.Game.Characters.Enemies;
 using Courage.UI.Game.PopUps;
 using DG.Tweening;
-using Exposed;
 using SyroLio.Core;
-using SyroLio.Core.Events;
 using SyroLio.UI;
 using UnityEngine.UI;
 

@@ -1,12 +1,9 @@
 using System;
 using Courage.Enums;
-using Courage.UI.Common;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.Characters;
 using Courage.UI.Game.PopUps;
-using Exposed;
 using SyroLio.Core;
-using SyroLio.Core.Events;
 using SyroLio.UI;
 using UnityEngine.UI;
 

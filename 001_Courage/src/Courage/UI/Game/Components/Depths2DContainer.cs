@@ -1,5 +1,4 @@
 using System;
-using Courage.Domain.Common;
 using UnityEngine;
 
 namespace Courage.UI.Game.Components

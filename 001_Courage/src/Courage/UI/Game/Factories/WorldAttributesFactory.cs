@@ -1,32 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Courage.Enums.Game;
-using Courage.Enums.Game.UI;
 using Courage.UI.Components;
-using Courage.UI.Components.VisualObjectsActivities;
-using Courage.UI.CompositeCommands;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecorations;
 using Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecorations.Components;
 using Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.Components;
-using Courage.UI.Game.Managers;
-using Boomlagoon.JSON;
 using SyroLio.Core;
 using SyroLio.UI;
-using Courage.UI.Components.Behaviors.ActiveToPassive;
-using Courage.UI.Components.Behaviors;
 using Courage.UI.Game.Components;
-using Courage.UI.Game.Components.Behaviors;
-using Courage.UI.Game.Components.Effects;
 using Courage.UI.Game.DecorationsGenerator.Commands;
-using Courage.UI.Game.Enums;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.LikeDecorations.Commands;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations;
-using Courage.UI.Game.Enums.Localization;
 
 namespace Courage.UI.Game.Factories
 {

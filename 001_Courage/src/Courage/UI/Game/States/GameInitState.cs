@@ -1,12 +1,8 @@
 using Courage.Domain.Game;
-using Courage.Domain.Game.Services;
 using SyroLio.Core;
 using Courage.UI.Game.Characters.Girl;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.GridPlateStepsGeneration;
-using Courage.UI.Menu.Gem;
 using UnityEngine;
-using SyroLio.Core.Extensions;
 
 namespace Courage.UI.Game.States
 {

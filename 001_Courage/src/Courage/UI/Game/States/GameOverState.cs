@@ -1,11 +1,7 @@
 using System;
 using Courage.Domain.Game;
-using SyroLio.Core.Extensions;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.PopUps;
-using Courage.UI.Popups;
-using Courage.UI.Popups.Templates;
-using Courage.UI.Popups.ViewControllers.Templates;
 using Courage.UI.Menu;
 using Courage.UI.Ads;
 using SyroLio.UI;

@@ -266,7 +266,7 @@ namespace Courage.UI.Game.States
             CharactersFactory.Instance.RemoveBoss(obj);
             Controller.BossEnemy = null;
 
-            Controller.ApplyGameOverState(new GameOverState.ParamsClass(EGameOverType.LevelCompleted));
+            Controller.ApplyGameOverState(new GameOverState.ParamsClass(EGameOverType.GirlWin));
         }
 
         private void OnBossAttackCharging_Handler(BossEnemyController obj)

@@ -5,22 +5,15 @@ using Courage.UI.Game.Characters.Girl;
 using Courage.Enums.Game;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.Commands.GenerateEnemies;
-using Courage.UI.Game.ZoneTriggers;
-using Courage.UI.AppCamera;
-using Sound.SoundPlayers;
 using Courage.UI.Components;
 using DG.Tweening;
-using Courage.UI.Game.Characters.Enemies.BasicEnemies;
 using Courage.UI.IndependentCommands;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.DecorationsGenerator.Commands;
 using Courage.UI.Game.DecorationsGenerator;
 using Courage.UI.Game.DecorationsGenerator.States;
-using Courage.Sound.SoundPlayers;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 using Courage.UI.Game.CCamera.States;
-using Courage.Sound.SoundPositionalPlayers.Weapon;
-using Courage.Sound.SoundManagers.FxSoundManager;
 
 namespace Courage.UI.Game.States
 {

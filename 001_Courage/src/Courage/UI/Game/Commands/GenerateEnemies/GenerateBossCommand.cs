@@ -1,11 +1,9 @@
 using System;
-using Courage.UI.Common;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.Characters;
 using Courage.UI.Game.Characters.Enemies;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
-using Courage.UI.Game.CinematicViews;
 using DG.Tweening;
 using SyroLio.Core;
 using UnityEngine;

@@ -6,7 +6,6 @@ using Courage.UI.Game.Characters.Enemies;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
 using Courage.UI.Game.Characters.Enemies.CommonEnemy;
 using Courage.UI.Game.Characters.Enemies.CommonEnemy.States;
-using Courage.UI.Common;
 using Courage.UI.Game.Characters.Enemies.Flying1Enemy;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 using SyroLio.Core;

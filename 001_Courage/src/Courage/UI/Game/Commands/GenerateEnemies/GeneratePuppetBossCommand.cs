@@ -1,5 +1,4 @@
 using Courage.Enums.Game.Characters;
-using Courage.UI.Common;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
 using Courage.UI.Game.Characters.Enemies.PuppetBossEnemy;
 using UnityEngine;

@@ -25,7 +25,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands
         /// </summary>
         public new class ParamsClass : GameGenerateObjectsWithRectAreaOutOfRightBoundOfCameraCommand<CSprite>.ParamsClass
         {
-            public ParamsClass(float firstSpawnPosX, bool firstSpawnWithNextObjXOffset)
+            public ParamsClass(float firstSpawnPosX, bool firstSpawnWithNextObjXOffset = false)
                 : base(firstSpawnPosX, firstSpawnWithNextObjXOffset)
             {
             }

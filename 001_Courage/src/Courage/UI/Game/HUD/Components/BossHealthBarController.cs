@@ -1,5 +1,4 @@
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
-using Courage.UI.Game.Characters.Enemies.Common;
 using DG.Tweening;
 using SyroLio.UI;
 using UnityEngine;

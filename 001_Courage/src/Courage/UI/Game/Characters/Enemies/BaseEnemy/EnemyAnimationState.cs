@@ -7,8 +7,6 @@ namespace Courage.UI.Game.Characters.Enemies.BaseEnemy
     /// Animation states run on the view's own state machine, apart from the enemy's logic states.
     /// </summary>
     public abstract class EnemyAnimationState<TInput, TResult> : StateCommandWithGetComponentController<EnemyView, TInput, TResult>
-        where TInput : class
-        where TResult : class
     {
         public StateMachine StateMachine { get { return Controller.AnimationStateMachine; } }
         public Animation FbxAnimation { get { return Controller.FbxAnimation; } }

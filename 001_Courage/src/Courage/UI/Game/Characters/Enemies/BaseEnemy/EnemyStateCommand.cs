@@ -8,8 +8,6 @@ namespace Courage.UI.Game.Characters.Enemies.BaseEnemy
 	/// Команда для EnemyController
 	/// </summary>
 	public abstract class EnemyStateCommand<TInput, TResult> : StateCommandWithGetComponentController<EnemyController, TInput, TResult> 
-        where TInput : class
-		where TResult: class
     {
         protected EnemyView View { get { return Controller.View; } }
         protected EnemyModel Model { get { return Controller.Model; } }

@@ -1,8 +1,6 @@
 using BlinksImageSequence;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
 using Courage.UI.Game.Characters.Enemies.BossEnemy.AnimationStates;
-using Courage.UI.Game.Effects;
-using Courage.UI.Game.Particles;
 using SyroLio.Core;
 using SyroLio.UI.Behaviours;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using BlinksImageSequence;
-using Courage.UI.Picks;
 using SyroLio.Core;
 using SyroLio.UI;
 using SyroLio.UI.Commands;

@@ -5,7 +5,6 @@ using Courage.UI.Game.Characters.Enemies.PuppetBossEnemy.Components;
 using DG.Tweening;
 using SyroLio.Core;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Courage.UI.Game.Characters.Enemies.PuppetBossEnemy
 {

@@ -3,7 +3,6 @@ using Courage.UI.Game.Characters.Enemies.SmallFishEnemy.AnimationStates;
 using DG.Tweening;
 using SyroLio.Core;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Courage.UI.Game.Characters.Enemies.SmallFishEnemy
 {

@@ -1,5 +1,3 @@
-using Courage.UI.Game.DecorationsGenerator.Commands.BaseCommands;
-using Courage.UI.Game.DecorationsGenerator.Params;
 using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.AllWorldsDecorations

@@ -1,8 +1,5 @@
 using System;
-using Courage.Enums.Game.GameWorlds;
 using Courage.Enums.Game.WorldDecorations;
-using Courage.UI.Game.DecorationsGenerator.Commands.BaseCommands;
-using Courage.UI.Game.DecorationsGenerator.Params;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.AllWorldsDecorations
 {

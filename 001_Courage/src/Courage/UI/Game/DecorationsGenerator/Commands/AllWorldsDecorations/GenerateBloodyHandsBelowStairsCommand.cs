@@ -1,5 +1,4 @@
 using Courage.Enums.Game.WorldDecorations;
-using Courage.UI.Game.DecorationsGenerator.Commands.BaseCommands;
 using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.AllWorldsDecorations

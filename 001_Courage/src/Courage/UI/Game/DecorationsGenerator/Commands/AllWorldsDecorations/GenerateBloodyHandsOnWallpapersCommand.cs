@@ -1,7 +1,4 @@
 using Courage.Enums.Game.WorldDecorations;
-using Courage.UI.Game.DecorationsGenerator.Commands.BaseCommands;
-using Courage.UI.Game.DecorationsGenerator.Controllers;
-using Courage.UI.Game.DecorationsGenerator.Params;
 using SyroLio.Utils;
 using UnityEngine;
 

@@ -1,11 +1,11 @@
 using Courage.Enums.Game;
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.References;
 using SyroLio.Core;
 using UnityEngine;
 namespace Courage.UI.Game.DecorationsGenerator.Commands.AllWorldsDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns the boss icon for the current world on the wallpaper layer, at the depth of the
 	/// BloodyHands reference.

@@ -5,9 +5,7 @@ using SyroLio.Utils;
 using System;
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.Math;
 using SyroLio.Core;
-using SyroLio.Core.NonSceneObjects.Commands;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

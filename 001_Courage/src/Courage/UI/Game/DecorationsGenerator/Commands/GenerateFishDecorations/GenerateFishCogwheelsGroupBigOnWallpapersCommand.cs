@@ -1,4 +1,3 @@
-using Courage.UI.Game.Math;
 using Courage.UI.Game.Factories;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.Components;

@@ -2,10 +2,6 @@ using System;
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
 using SyroLio.Core;
-using SyroLio.DevTools;
-using SyroLio.Factories;
-using SyroLio.Files.CoreData;
-using SyroLio.Math;
 using UnityEngine;
 using UnityEngine.Events;
 

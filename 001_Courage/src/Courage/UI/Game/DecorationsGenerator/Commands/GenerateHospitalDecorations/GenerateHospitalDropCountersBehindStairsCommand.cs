@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns drip counters at a random depth between the Stairs depth and the far drip counter
 	/// edge behind the stairs.

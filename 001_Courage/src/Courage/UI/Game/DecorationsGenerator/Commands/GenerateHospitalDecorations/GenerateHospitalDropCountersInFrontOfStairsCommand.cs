@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns drip counters in front of the stairs at random depths between the nearest and farest
 	/// drip counter edges.

@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Lays Plitka1 tiles on the stairs, mostly edge to edge, with an occasional gap or small
 	/// upward step.

@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Lays Plitka2 tiles across the wallpaper in one row, with occasional gaps and raised tiles.
 	/// </summary>

@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns one of two posters on the wallpaper, tilted and scaled, just behind the Pictures
 	/// layer.

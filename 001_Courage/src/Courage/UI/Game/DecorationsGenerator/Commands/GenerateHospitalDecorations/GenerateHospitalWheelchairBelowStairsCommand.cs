@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Scatters sparse wheelchairs below the stairs, strongly tilted, at depths up to 2 units
 	/// nearer than the TvsOnStairs depth.

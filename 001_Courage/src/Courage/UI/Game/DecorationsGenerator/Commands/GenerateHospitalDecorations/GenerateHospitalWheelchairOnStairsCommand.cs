@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Places wheelchairs on the stairs at one fixed height and spacing, just in front of the
 	/// handrails, with no parallax registration.

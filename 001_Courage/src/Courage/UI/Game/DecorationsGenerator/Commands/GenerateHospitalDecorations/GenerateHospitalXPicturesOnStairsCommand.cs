@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Reuses the wallpaper X pictures but puts them at the ClocksOnStairs depth and takes them out
 	/// of parallax.

@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns one of six X pictures on the wallpaper, tilted and scaled, at the Pictures depth.
 	/// </summary>

@@ -1,8 +1,6 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Components;
-using Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Walls;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.MainControllers;
 using SyroLio.Core;
 using SyroLio.Utils;
 using UnityEngine;

@@ -5,8 +5,6 @@ using SyroLio.UI.Commands;
 namespace Courage.UI.Game.Characters.Enemies.BaseEnemy.States
 {
     public abstract class EnemyState<TInput, TResult> : EnemyStateCommand<TInput, TResult> 
-		where TInput : class
-		where TResult: class
     {
         protected virtual void ApplyDamage(float damage)
         {

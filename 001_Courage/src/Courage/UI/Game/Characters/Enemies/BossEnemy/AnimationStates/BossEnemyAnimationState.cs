@@ -2,15 +2,11 @@ using SyroLio.Core;
 using SyroLio.UI.Commands;
 using UnityEngine;
 using Courage.Domain.Game;
-using Courage.Domain.Configs;
-using Courage.Domain.Prefs;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
 
 namespace Courage.UI.Game.Characters.Enemies.BossEnemy.AnimationStates
 {
     public abstract class BossEnemyAnimationState<TInput, TResult> : EnemyAnimationState<TInput, TResult>
-        where TInput : class
-        where TResult : class
     {
         /// <summary>
         /// Hides the base Controller with a cast; the view has to be a BossEnemyView or the cast

@@ -1,6 +1,5 @@
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 using Courage.UI.Game.Characters.Enemies.BaseEnemy;
-using Courage.UI.Game.Effects;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Courage.UI.Picks;
 using SyroLio.Core;
 using UnityEngine;
 

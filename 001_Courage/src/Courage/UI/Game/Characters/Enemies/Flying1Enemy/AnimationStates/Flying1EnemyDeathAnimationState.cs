@@ -2,7 +2,6 @@ using Courage.UI.Game.Characters.Enemies.CommonEnemy;
 using UnityEngine;
 using DG.Tweening;
 using SyroLio.Core;
-using Courage.Sound.AbstractSoundManagers;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
 
 namespace Courage.UI.Game.Characters.Enemies.Flying1Enemy.AnimationStates

@@ -4,7 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using SyroLio.Core;
 using Courage.Sound.SoundManagers.GlobalSoundManager;
-using Courage.Sound.AbstractSoundManagers;
 
 namespace Courage.UI.Game.Characters.Enemies.GrannyBossEnemy.AnimationStates
 {

@@ -61,7 +61,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.
 		protected virtual FishBoubleController GetNewObj()
 		{
 			var newObj = Singleton<WorldAttributesFactory>.Instance.CreateDecorationFromCache
-							(UnityEngine.Random.Range(0, 2) == 0 ? EWorldAttributeType.Bubble02 : EWorldAttributeType.Bubble03).GetComponent<FishBoubleController>();
+							(UnityEngine.Random.Range(0, 2) == 0 ? EWorldAttributeType.Bouble1 : EWorldAttributeType.Bouble2).GetComponent<FishBoubleController>();
 			newObj.transform.SetParent(Singleton<WorldAttributesFactory>.Instance.GoDecorationsContainer.transform, true);
 			return newObj;
 		}

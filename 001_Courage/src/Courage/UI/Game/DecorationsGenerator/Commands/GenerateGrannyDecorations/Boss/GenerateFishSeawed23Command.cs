@@ -1,6 +1,5 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.References;
 using Courage.UI.IndependentCommands;
 using SyroLio.Core;
 using SyroLio.Utils;
@@ -8,6 +7,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss
 {
+    using Components = Courage.UI.Components;
     /// <summary>
     /// Spawns Seaweed2 or Seaweed3 at random depths between GrannyKusokB and GrannyKusokC,
     /// following the camera mount.

@@ -1,12 +1,12 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.References;
 using Courage.UI.IndependentCommands;
 using SyroLio.Core;
 using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss
 {
+    using Components = Courage.UI.Components;
     /// <summary>
     /// Spawns BossSkull1 between the wallpaper and GrannyKusokA depths, randomly scaled and
     /// mirrored.

@@ -1,8 +1,5 @@
 using SyroLio.Core;
 using UnityEngine;
-using SyroLio.Factories;
-using SyroLio.Files.CoreData;
-using SyroLio.Math;
 using SyroLio.Utils;
 using UnityEngine.Events;
 using Courage.UI.Components;

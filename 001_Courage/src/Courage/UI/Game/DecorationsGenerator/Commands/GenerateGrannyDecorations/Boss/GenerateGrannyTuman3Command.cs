@@ -1,14 +1,11 @@
 using System;
 using Courage.Enums.Game.WorldDecorations;
-using Courage.Meta.Levels.Talks.Parameters;
 using Courage.UI.Components;
 using Courage.UI.Game.Components;
 using Courage.UI.Game.Factories;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using SyroLio.Core;
-using SyroLio.DevTools;
-using SyroLio.Factories;
 using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss

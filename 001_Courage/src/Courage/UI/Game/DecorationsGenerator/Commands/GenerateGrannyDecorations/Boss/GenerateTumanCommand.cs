@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Courage.Enums.Game.WorldDecorations;
-using Courage.Meta.Levels.Talks.Parameters;
 using Courage.UI.Components;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.Components;
@@ -8,8 +7,6 @@ using Courage.UI.Game.Factories;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using SyroLio.Core;
-using SyroLio.DevTools;
-using SyroLio.Factories;
 using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss

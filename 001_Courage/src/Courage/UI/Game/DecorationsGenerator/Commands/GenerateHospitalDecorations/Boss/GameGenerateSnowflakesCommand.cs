@@ -1,17 +1,10 @@
-using Courage.Data.Data._2D;
 using Courage.Enums;
-using Courage.Enums.UI;
-using Courage.Enums.Utils;
-using Courage.GsmSystem.GsmSystemVS1.GsmObjectsManager;
-using Courage.InternalData._2D;
 using Courage.UI.Components;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.Factories;
 using Courage.UI.IndependentCommands;
-using Courage.Utils;
 using DG.Tweening;
 using SyroLio.Core;
-using SyroLio.Core.MgCommandSystem;
 using UnityEngine;
 using Courage.Enums.Game.WorldDecorations;
 

@@ -1,12 +1,12 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.References;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using SyroLio.Core;
 using UnityEngine;
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations.Boss
 {
+    using Components = Courage.UI.Components;
     /// <summary>
     /// Spawns FishKusokB wall pieces at the GrannyKusokB depth and fades the rightmost one after
     /// generation ends.

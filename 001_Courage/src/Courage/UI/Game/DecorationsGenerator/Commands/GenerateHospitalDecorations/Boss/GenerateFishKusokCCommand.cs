@@ -1,6 +1,5 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.References;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using SyroLio.Core;
@@ -8,6 +7,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations.Boss
 {
+    using Components = Courage.UI.Components;
     /// <summary>
     /// Spawns FishKusokC wall pieces at the GrannyKusokC depth and fades the rightmost one after
     /// generation ends.

@@ -1,5 +1,4 @@
 using Courage.UI.Game.Factories;
-using SyroLio.Core.Events;
 using SyroLio.Core;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations.Boss

@@ -7,6 +7,7 @@ using UnityEngine;
 
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorations.Boss
 {
+	using Components = Courage.UI.Components;
 	/// <summary>
 	/// Spawns one of five XB pictures per slot, tilted, scaled and drifting left, at a depth
 	/// between the Bosses and GrannyKusokA layers.
@@ -75,18 +76,18 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 			// rate.
 			MonoCommand.ExecuteOn<MoveTargetByVectorCommand>(g_Cloud.gameObject, new MoveTargetByVectorCommand.ParamsClass(
 				g_Cloud.gameObject,
-				targetMovingVector: Vector3.left,
-				considerDeltaTime: false,
-				movingSpeed: Random.Range(0.3f, 0.9f)
+				Vector3.left,
+				false,
+				Random.Range(0.3f, 0.9f)
 			));
 
 			// Only Y and Z follow the camera mount; X is left to the left drift and to X parallax.
 			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(g_Cloud.gameObject, new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(
 				g_Cloud.gameObject,
-				referenceGO: Controller.Girl.View.CameraMount.gameObject,
-				considerX: false,
-				considerY: true,
-				considerZ: true
+				Controller.Girl.View.CameraMount.gameObject,
+				false,
+				true,
+				true
 			));
 
 			// Only X parallax is used, unlike the XY parallax of the other hospital generators,

@@ -2,7 +2,6 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
 {
     using Components;
     using Courage.UI.Components;
-    using Courage.UI.Game.Commands.Generate;
     using Courage.UI.Game.Factories;
     using Courage.UI.IndependentCommands;
     using SyroLio.Core;

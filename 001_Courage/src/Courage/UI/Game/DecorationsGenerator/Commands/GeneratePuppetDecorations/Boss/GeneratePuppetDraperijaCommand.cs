@@ -1,7 +1,6 @@
 namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecorations.Boss
 {
     using Courage.UI.Components;
-    using Courage.UI.Game.Commands.Generate;
     using Courage.UI.Game.Factories;
     using Courage.UI.IndependentCommands;
     using DG.Tweening;

@@ -1,11 +1,7 @@
 using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Components;
 using Courage.UI.Game.Commands;
-using Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Walls;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.MainControllers;
-using Courage.UI.Game.MicroControllers;
-using Courage.UI.Game.ParallaxController;
 using Courage.UI.IndependentCommands;
 using DG.Tweening;
 using SyroLio.Core;

@@ -1,11 +1,7 @@
 using Courage.Enums.Game.WorldDecorations;
-using Courage.MovingObjects.Controllers;
 using Courage.UI.Components;
 using Courage.UI.Game.Commands;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.MainControllers;
-using Courage.UI.Game.MicroControllers;
-using Courage.UI.Game.ParallaxController;
 using Courage.UI.IndependentCommands;
 using SyroLio.Core;
 using UnityEngine;

@@ -3,8 +3,6 @@ using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Components;
 using Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.MainControllers;
-using Courage.UI.Game.MicroControllers;
 using Courage.UI.IndependentCommands;
 using Courage.UI.Game.Components;
 using DG.Tweening;
@@ -65,19 +63,19 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
             // this command finishes.
             MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(
                     obj.SpriteRenderer,
-                    startScale: 0.5f,
-                    maxScale: 1f,
-                    minSpeed: 10,
-                    maxSpeed: 14,
-                    minSpeedIncreaseByXLeft: 0.04f,
-                    maxSpeedIncreaseByXLeft: 0.13f,
-                    minSpeedDecreaseByXRight: 3f,
-                    maxSpeedDecreaseByXRight: 6f,
-                    decreaseAlphaOverTime: true,
-                    showDuration: lifeTime,
-                    useCustomAnimationCurve: true,
-                    animationCurveInDuration: 3f,
-                    animationCurveOutDuration: 3f) })
+                    0.5f,
+                    1f,
+                    10,
+                    14,
+                    0.04f,
+                    0.13f,
+                    3f,
+                    6f,
+                    true,
+                    lifeTime,
+                    true,
+                    3f,
+                    3f) })
                 .AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
         }
 

@@ -3,8 +3,6 @@ using Courage.Enums.Game.WorldDecorations;
 using Courage.UI.Components;
 using Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecorations.Boss;
 using Courage.UI.Game.Factories;
-using Courage.UI.Game.MainControllers;
-using Courage.UI.Game.MicroControllers;
 using Courage.UI.IndependentCommands;
 using Courage.UI.Game.Components;
 using DG.Tweening;
@@ -54,19 +52,19 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
             // Scale goes from 0.3 to 0.6. Finishing notifies OnTumanLifeFinished.
             MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(
                     obj.SpriteRenderer,
-                    startScale: 0.3f,
-                    maxScale: 0.6f,
-                    minSpeed: 15,
-                    maxSpeed: 20,
-                    minSpeedIncreaseByXLeft: 0.04f,
-                    maxSpeedIncreaseByXLeft: 0.07f,
-                    minSpeedDecreaseByXRight: 3f,
-                    maxSpeedDecreaseByXRight: 6f,
-                    decreaseAlphaOverTime: true,
-                    showDuration: lifeTime,
-                    useCustomAnimationCurve: true,
-                    animationCurveInDuration: 3f,
-                    animationCurveOutDuration: 3f) })
+                    0.3f,
+                    0.6f,
+                    15,
+                    20,
+                    0.04f,
+                    0.07f,
+                    3f,
+                    6f,
+                    true,
+                    lifeTime,
+                    true,
+                    3f,
+                    3f) })
                 .AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
             // Registered after setup. OnBeforeObjDestroy removes it.
             View.ParallaxController.AddObjForXParallaxing(obj.transform);

@@ -1,0 +1,10 @@
+namespace Courage.Enums
+{
+    public enum ETutorialType
+    {
+        GameBegin,
+        FirsCrawling,
+        FirsBoss,
+        FirsBossAttack
+    }
+}

@@ -1,0 +1,10 @@
+namespace Courage.Enums.Game
+{
+    public enum EWorldType
+    {
+        Granny,
+        Fish,
+        Puppet,
+        Hospital
+    }
+}

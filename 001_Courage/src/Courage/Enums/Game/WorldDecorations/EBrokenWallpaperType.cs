@@ -1,0 +1,8 @@
+namespace Courage.Enums.Game.WorldDecorations
+{
+    public enum EBrokenWallpaperType
+    {
+        HoleOpen,
+        HoleClose
+    }
+}

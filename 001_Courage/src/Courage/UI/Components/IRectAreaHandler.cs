@@ -1,0 +1,7 @@
+namespace Courage.UI.Components
+{
+    public interface IRectAreaHandler
+    {
+        RectArea RectArea { get; }
+    }
+}

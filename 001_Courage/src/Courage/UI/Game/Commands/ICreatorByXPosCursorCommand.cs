@@ -1,0 +1,7 @@
+namespace Courage.UI.Game.Commands
+{
+    public interface ICreatorByXPosCursorCommand
+    {
+        float PosXCreationCursor { get; set; }
+    }
+}

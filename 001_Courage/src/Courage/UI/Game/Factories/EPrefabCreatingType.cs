@@ -1,0 +1,8 @@
+namespace Courage.UI.Game.Factories
+{
+    public enum EPrefabCreatingType
+    {
+        OnlySaveInCache,
+        CloneFromCacheOrInstantinateNewToCacheAndCloneFromCache
+    }
+}

@@ -1,0 +1,8 @@
+namespace Courage.UI.Game.States
+{
+    public enum EGameOverType
+    {
+        GirlDied,
+        GirlWin
+    }
+}

@@ -1,0 +1,11 @@
+namespace Courage.UI.IndependentCommands
+{
+    public enum EResizingType
+    {
+        DoNotAdjust,
+        AdjustToFullSize,
+        AdjustOnlyWidthAndSaveRatio,
+        AdjustOnlyHeightAndSaveRatio,
+        AdjustWidthAndHeight
+    }
+}

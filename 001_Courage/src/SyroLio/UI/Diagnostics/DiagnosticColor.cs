@@ -1,0 +1,8 @@
+namespace SyroLio.UI.Diagnostics
+{
+    public enum DiagnosticColor
+    {
+        Blue,
+        White
+    }
+}

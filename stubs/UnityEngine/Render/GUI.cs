@@ -1,0 +1,92 @@
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextAnchor) and Gizmos: nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.black;
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize;
+        public float fixedWidth;
+        public TextAnchor alignment;
+        public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState(), hover = new GUIStyleState();
+
+        public GUIStyle() { }
+
+        public GUIStyle(GUIStyle other)
+        {
+            fontSize = other.fontSize;
+            fixedWidth = other.fixedWidth;
+            alignment = other.alignment;
+            normal.textColor = other.normal.textColor;
+            active.textColor = other.active.textColor;
+            focused.textColor = other.focused.textColor;
+            hover.textColor = other.hover.textColor;
+        }
+    }
+
+    public sealed class GUISkin : Object
+    {
+        public GUIStyle button = new GUIStyle { alignment = TextAnchor.MiddleCenter };
+    }
+
+    public static class GUIUtility
+    {
+        internal static string systemCopyBuffer { get; set; } = "";
+    }
+
+    public static class GUI
+    {
+        static readonly List<string> _clicks = new List<string>();
+
+        public static Color color { get; set; } = Color.white;
+        public static Color backgroundColor { get; set; } = Color.white;
+        public static GUISkin skin { get; } = new GUISkin();
+
+        // Stand-in: the next Button drawn with this text reports a click.
+        public static void SimulateClick(string label) { _clicks.Add(label); }
+
+        public static bool Button(Rect position, string text) { return _clicks.Remove(text); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return _clicks.Remove(text); }
+        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Box(Rect position, string text) { }
+        public static string TextField(Rect position, string text) { return text; }
+        public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue) { return value; }
+    }
+
+    public static class GUILayout
+    {
+        public static void BeginArea(Rect screenRect) { }
+        public static void EndArea() { }
+        public static void BeginHorizontal() { }
+        public static void EndHorizontal() { }
+        public static Vector2 BeginScrollView(Vector2 scrollPosition) { return scrollPosition; }
+        public static void EndScrollView() { }
+        public static void Label(string text) { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+}

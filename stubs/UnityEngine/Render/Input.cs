@@ -1,0 +1,85 @@
+// Stand-in for Unity's Input, Touch and TouchPhase: one simulated finger, also reported as mouse button 0.
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+
+    public static class Input
+    {
+        static bool _active, _down, _up;
+        static Vector2 _pos, _delta;
+        static TouchPhase _phase;
+
+        static Input()
+        {
+            Frames.EndOfFrame += Age;
+        }
+
+        public static bool multiTouchEnabled { get; set; } = true;
+        // Stand-in: settable so a test can tilt the device.
+        public static Vector3 acceleration { get; set; }
+
+        public static Vector3 mousePosition { get { return new Vector3(_pos.x, _pos.y, 0f); } }
+        public static bool GetMouseButton(int button) { return button == 0 && _active && _phase != TouchPhase.Ended; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
+
+        public static int touchCount { get { return _active ? 1 : 0; } }
+
+        public static Touch GetTouch(int index)
+        {
+            return new Touch { fingerId = 0, position = _pos, deltaPosition = _delta, phase = _phase, tapCount = 1 };
+        }
+
+        public static Touch[] touches { get { return _active ? new[] { GetTouch(0) } : new Touch[0]; } }
+
+        // Stand-in: puts the finger down at screenPos, or moves it there if it is already down.
+        public static void SimulateTouch(Vector2 screenPos)
+        {
+            if (!_active || _phase == TouchPhase.Ended)
+            {
+                _active = true;
+                _down = true;
+                _phase = TouchPhase.Began;
+                _delta = Vector2.zero;
+            }
+            else
+            {
+                _delta += screenPos - _pos;
+                if (_phase != TouchPhase.Began) _phase = _delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary;
+            }
+            _pos = screenPos;
+        }
+
+        // Stand-in: lifts the finger; the next frame sees Ended, the one after no touch.
+        public static void SimulateRelease()
+        {
+            if (!_active) return;
+            _phase = TouchPhase.Ended;
+            _up = true;
+        }
+
+        static void Age()
+        {
+            _down = _up = false;
+            if (_phase == TouchPhase.Ended) _active = false;
+            _phase = TouchPhase.Stationary;
+            _delta = Vector2.zero;
+        }
+    }
+}
