@@ -7,7 +7,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
         InQuad,
         OutQuad,

@@ -266,6 +266,8 @@ namespace UnityEngine
             {
                 foreach (Assembly a in asms)
                 {
+                    if (a.IsDynamic)
+                        continue;
                     Type[] types;
                     try { types = a.GetTypes(); }
                     catch (ReflectionTypeLoadException e) { types = e.Types; }

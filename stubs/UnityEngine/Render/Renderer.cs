@@ -1,6 +1,7 @@
 // Stand-in for Unity's Renderer, SpriteRenderer, Sprite and Material.
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -81,7 +82,7 @@ namespace UnityEngine
         }
     }
 
-    public class Sprite : Object
+    public class Sprite : Object, IBlankAsset
     {
         public Texture2D texture;
         public Rect rect = new Rect(0f, 0f, 100f, 100f);
@@ -95,6 +96,16 @@ namespace UnityEngine
                 Vector2 size = rect.size / pixelsPerUnit;
                 Vector2 center = (rect.size * 0.5f - pivot) / pixelsPerUnit;
                 return new Bounds(new Vector3(center.x, center.y, 0f), new Vector3(size.x, size.y, 0f));
+            }
+        }
+
+        // A prefab's blank sprite {"object":"Sprite","width":64,"height":64}: that many pixels, pivot at the centre.
+        public void InitBlank(JsonElement json)
+        {
+            if (json.TryGetProperty("width", out JsonElement w) && json.TryGetProperty("height", out JsonElement h))
+            {
+                rect = new Rect(0f, 0f, w.GetSingle(), h.GetSingle());
+                pivot = rect.size * 0.5f;
             }
         }
 

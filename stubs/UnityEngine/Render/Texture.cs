@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -12,11 +13,20 @@ namespace UnityEngine
         ARGB32 = 5
     }
 
-    public class Texture : Object
+    public class Texture : Object, IBlankAsset
     {
         public int width { get; set; }
         public int height { get; set; }
         public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
+
+        public void InitBlank(JsonElement json)
+        {
+            if (json.TryGetProperty("width", out JsonElement w) && json.TryGetProperty("height", out JsonElement h))
+            {
+                width = w.GetInt32();
+                height = h.GetInt32();
+            }
+        }
     }
 
     public class Texture2D : Texture
@@ -24,6 +34,8 @@ namespace UnityEngine
         public TextureFormat format { get; private set; }
         // RGBA, 4 bytes a pixel, row 0 at the bottom as in Unity.
         byte[] _pixels;
+
+        Texture2D() { format = TextureFormat.RGBA32; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
@@ -35,7 +47,14 @@ namespace UnityEngine
             _pixels = new byte[width * height * 4];
         }
 
-        internal byte[] Pixels { get { return _pixels ??= new byte[width * height * 4]; } }
+        internal byte[] Pixels
+        {
+            get
+            {
+                if (_pixels == null || _pixels.Length != width * height * 4) _pixels = new byte[width * height * 4];
+                return _pixels;
+            }
+        }
 
         // Copies from the screen image that Camera renders now (the back buffer at end of frame).
         public void ReadPixels(Rect source, int destX, int destY)
