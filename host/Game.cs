@@ -1,0 +1,108 @@
+// The start's engine side: registers the scenes, loads "Menu", runs frames and plays input; used by Program and the tests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Courage.Host
+{
+    public static class Game
+    {
+        public const float kStep = 1f / 30f;
+
+        public static void Boot(string dataPath)
+        {
+            Application.persistentDataPath = Path.GetFullPath(dataPath);
+            Scenes.RegisterAll();
+            SceneManager.LoadScene("Menu");
+            Frames.Step(kStep);
+        }
+
+        public static void Wait(float seconds)
+        {
+            Frames.Advance(seconds, kStep);
+        }
+
+        // Clicks the active object of that name (Button or two-state button); false if none is active.
+        public static bool Click(string name)
+        {
+            GameObject go = Find(name);
+            bool clicked = StandInInput.Click(go);
+            Frames.Step(kStep);
+            return clicked;
+        }
+
+        public static void Touch(float x, float y)
+        {
+            Input.SimulateTouch(new Vector2(x, y));
+            Frames.Step(kStep);
+        }
+
+        public static void Release()
+        {
+            Input.SimulateRelease();
+            Frames.Step(kStep);
+        }
+
+        // The first object of that name in the active scene or the DontDestroyOnLoad roots, active ones first.
+        public static GameObject Find(string name)
+        {
+            GameObject inactive = null;
+            foreach (GameObject root in Roots())
+                foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+                    if (t.name == name)
+                    {
+                        if (t.gameObject.activeInHierarchy)
+                            return t.gameObject;
+                        inactive = inactive ?? t.gameObject;
+                    }
+            return inactive;
+        }
+
+        public static string Tree()
+        {
+            var sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
+            foreach (GameObject root in Roots())
+                Write(sb, root.transform, 1);
+            return sb.ToString();
+        }
+
+        static List<GameObject> Roots()
+        {
+            var roots = new List<GameObject>(SceneManager.GetActiveScene().GetRootGameObjects());
+            foreach (Transform t in Object.FindObjectsOfType<Transform>())
+                if (t.parent == null && t.gameObject.scene.name == "DontDestroyOnLoad" && !roots.Contains(t.gameObject))
+                    roots.Add(t.gameObject);
+            return roots;
+        }
+
+        static void Write(StringBuilder sb, Transform t, int depth)
+        {
+            sb.Append(' ', depth * 2).Append(t.name);
+            var parts = new List<string>();
+            foreach (Component c in t.GetComponents<Component>())
+            {
+                if (c is Transform)
+                    continue;
+                string s = c.GetType().Name;
+                if (c is Graphic g)
+                    s += " a=" + g.color.a.ToString("0.##");
+                else if (c is CanvasGroup cg)
+                    s += " a=" + cg.alpha.ToString("0.##");
+                else if (c is AudioSource a && a.isPlaying)
+                    s += " playing v=" + a.volume.ToString("0.##");
+                parts.Add(s);
+            }
+            if (parts.Count > 0)
+                sb.Append(" [").Append(string.Join(", ", parts)).Append(']');
+            if (!t.gameObject.activeSelf)
+                sb.Append(" (inactive)");
+            sb.Append('\n');
+            foreach (Transform child in t)
+                Write(sb, child, depth + 1);
+        }
+    }
+}
