@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Courage.States;
+using Courage.Sound.SoundManagers.GlobalSoundManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -19,6 +21,15 @@ namespace Courage.Host
             Scenes.RegisterAll();
             SceneManager.LoadScene("Menu");
             Frames.Step(kStep);
+        }
+
+        // Ends the run: the ready state goes first, as its release reads AppController, which a later read would create again.
+        public static void Quit()
+        {
+            var app = UnityEngine.Object.FindObjectOfType<AppController>();
+            if (app != null)
+                UnityEngine.Object.DestroyImmediate(app.GetComponent<AppReadyState>());
+            Frames.Reset();
         }
 
         public static void Wait(float seconds)
@@ -73,7 +84,7 @@ namespace Courage.Host
         static List<GameObject> Roots()
         {
             var roots = new List<GameObject>(SceneManager.GetActiveScene().GetRootGameObjects());
-            foreach (Transform t in Object.FindObjectsOfType<Transform>())
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
                 if (t.parent == null && t.gameObject.scene.name == "DontDestroyOnLoad" && !roots.Contains(t.gameObject))
                     roots.Add(t.gameObject);
             return roots;
@@ -94,6 +105,10 @@ namespace Courage.Host
                     s += " a=" + cg.alpha.ToString("0.##");
                 else if (c is AudioSource a && a.isPlaying)
                     s += " playing v=" + a.volume.ToString("0.##");
+                else if (c is GlobalSoundManager m && m.AudioMixers != null)
+                    foreach (string p in new[] { "MusicVolume", "SfxVolume" })
+                        if (m.AudioMixers.MainMixer.GetFloat(p, out float db))
+                            s += " " + p + "=" + db.ToString("0.#") + "dB";
                 parts.Add(s);
             }
             if (parts.Count > 0)

@@ -17,6 +17,7 @@ namespace Courage.Host
             view.SoundBtn = TwoStateButton("SoundBtn", canvas);
             view.MusicBtn = TwoStateButton("MusicBtn", canvas);
             view.SplashImg = Scenes.Node("SplashImg", canvas, typeof(Image)).GetComponent<Image>();
+            view.SplashImg.color = new Color(1f, 1f, 1f, 0f);
             new GameObject("MenuSceneController").AddComponent<MenuSceneController>().View = view;
         }
 

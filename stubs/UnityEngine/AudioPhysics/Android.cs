@@ -32,6 +32,11 @@ namespace UnityEngine
             return Result<T>(methodName, args);
         }
 
+        public void CallStatic(string methodName, params object[] args)
+        {
+            Record(_name + "." + methodName, args);
+        }
+
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return Result<T>(methodName, args);
@@ -88,6 +93,13 @@ namespace UnityEngine
         public AndroidJavaProxy(string javaInterface)
         {
             this.javaInterface = new AndroidJavaClass(javaInterface);
+        }
+
+        // Java calling the interface: the C# method of that name, public or not, gets the arguments.
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        {
+            var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            return method.Invoke(this, args) as AndroidJavaObject;
         }
     }
 }

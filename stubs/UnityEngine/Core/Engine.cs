@@ -365,6 +365,9 @@ namespace UnityEngine
             foreach (GameObject go in s_GameObjects.ToArray())
                 if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
                     DestroyNow(go);
+            foreach (GameObject go in s_GameObjects.ToArray())
+                if (!go.m_Destroyed)
+                    DestroyNow(go);
             s_GameObjects.Clear();
             s_Components.Clear();
             s_StartQueue.Clear();

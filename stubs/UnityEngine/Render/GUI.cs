@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextAnchor) and Gizmos: nothing is drawn.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextAnchor) and Gizmos: texts drawn are recorded, no pixels.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -49,12 +49,27 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        internal static string systemCopyBuffer { get; set; } = "";
+        public static string systemCopyBuffer { get; set; } = "";
     }
 
     public static class GUI
     {
         static readonly List<string> _clicks = new List<string>();
+        static int _frame = -1;
+
+        // Stand-in: the texts drawn (buttons, labels, boxes, fields) in the last frame that drew any.
+        public static readonly List<string> Drawn = new List<string>();
+
+        internal static string Draw(string text)
+        {
+            if (_frame != Time.frameCount)
+            {
+                Drawn.Clear();
+                _frame = Time.frameCount;
+            }
+            Drawn.Add(text);
+            return text;
+        }
 
         public static Color color { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
@@ -63,12 +78,12 @@ namespace UnityEngine
         // Stand-in: the next Button drawn with this text reports a click.
         public static void SimulateClick(string label) { _clicks.Add(label); }
 
-        public static bool Button(Rect position, string text) { return _clicks.Remove(text); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return _clicks.Remove(text); }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static string TextField(Rect position, string text) { return text; }
+        public static bool Button(Rect position, string text) { return _clicks.Remove(Draw(text)); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return _clicks.Remove(Draw(text)); }
+        public static void Label(Rect position, string text) { Draw(text); }
+        public static void Label(Rect position, string text, GUIStyle style) { Draw(text); }
+        public static void Box(Rect position, string text) { Draw(text); }
+        public static string TextField(Rect position, string text) { return Draw(text); }
         public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue) { return value; }
     }
 
@@ -80,7 +95,7 @@ namespace UnityEngine
         public static void EndHorizontal() { }
         public static Vector2 BeginScrollView(Vector2 scrollPosition) { return scrollPosition; }
         public static void EndScrollView() { }
-        public static void Label(string text) { }
+        public static void Label(string text) { GUI.Draw(text); }
     }
 
     public static class Gizmos

@@ -284,11 +284,11 @@ namespace SyroLio.Debugs
 
 			if (GUI.Button(new Rect(console.Width - 160, console.Height - 70, btnWidth, btnHeight), "Copy"))
 			{
-				// Writes the clipboard through the non-public GUIUtility.systemCopyBuffer property
+				// Writes the clipboard through the public GUIUtility.systemCopyBuffer property
 				// via reflection; the copy holds console and protocol logs together.
 				Type guiUtilityType = typeof(GUIUtility);
 				var text = console.Log + "\n\nProtocol\n" + _protocol.Log;
-				PropertyInfo sysCopyBufferProperty = guiUtilityType.GetProperty("systemCopyBuffer", BindingFlags.Static | BindingFlags.NonPublic);
+				PropertyInfo sysCopyBufferProperty = guiUtilityType.GetProperty("systemCopyBuffer", BindingFlags.Static | BindingFlags.Public);
 				sysCopyBufferProperty.SetValue(null, text, null);
 				UniClipboard.GetText();
 				SaveLogs();

@@ -36,6 +36,7 @@ namespace SyroLio.UI.Commands
 
         [SerializeField]
         private Vector2 _offset;
+        private Vector2 velocity;
 
         public const float DEFAULT_SMOOTH_TIME = 0.3f;
 
@@ -60,8 +61,6 @@ namespace SyroLio.UI.Commands
         protected override void OnLateUpdate()
         {
             base.OnLateUpdate();
-
-            Vector2 velocity = Vector2.zero;
 
             float newX = Mathf.SmoothDamp (_parameters.Target.position.x, _parameters.Destination.position.x + _offset.x, ref velocity.x, _parameters.SmoothTime);
 

@@ -1,0 +1,36 @@
+using UnityEngine;
+using Xunit;
+
+namespace Courage.Tests.App
+{
+    public class FaderTests : StartTest
+    {
+        // Job 7: instant show/hide; the animated show runs on unscaled time (even paused), the hide fades then deactivates.
+        [Fact]
+        public void FaderShowsAndHides()
+        {
+            Boot(0.5f);
+            AppView.Instance.InstantlyShowBlackForegroundFader();
+            Assert.True(Fader.gameObject.activeSelf);
+            Assert.Equal(1f, Fader.color.a);
+            AppView.Instance.InstantlyHideBlackForegroundFader();
+            Assert.False(Fader.gameObject.activeSelf);
+            Assert.Equal(0f, Fader.color.a);
+
+            Time.timeScale = 0f;
+            AppView.Instance.AnimatedShowBlackForegroundFader();
+            Run(0.5f);
+            Assert.InRange(Fader.color.a, 0.3f, 0.9f);
+            Run(0.55f);
+            Assert.Equal(1f, Fader.color.a);
+
+            Time.timeScale = 1f;
+            AppView.Instance.AnimatedHideBlackForegroundFader();
+            Run(1.4f);
+            Assert.True(Fader.gameObject.activeSelf);
+            Run(0.15f);
+            Assert.False(Fader.gameObject.activeSelf);
+            Assert.Empty(Errors);
+        }
+    }
+}
