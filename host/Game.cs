@@ -40,7 +40,7 @@ namespace Courage.Host
         // Clicks the active object of that name (Button or two-state button); false if none is active.
         public static bool Click(string name)
         {
-            GameObject go = Find(name);
+            GameObject go = Find(name, StandInInput.Receives);
             bool clicked = StandInInput.Click(go);
             Frames.Step(kStep);
             return clicked;
@@ -58,19 +58,32 @@ namespace Courage.Host
             Frames.Step(kStep);
         }
 
-        // The first object of that name in the active scene or the DontDestroyOnLoad roots, active ones first.
-        public static GameObject Find(string name)
+        // The first object of that name in the active scene or the DontDestroyOnLoad roots, preferred (by default active) ones first.
+        public static GameObject Find(string name, Predicate<GameObject> preferred = null)
         {
             GameObject inactive = null;
             foreach (GameObject root in Roots())
                 foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
                     if (t.name == name)
                     {
-                        if (t.gameObject.activeInHierarchy)
+                        if (preferred == null ? t.gameObject.activeInHierarchy : preferred(t.gameObject))
                             return t.gameObject;
                         inactive = inactive ?? t.gameObject;
                     }
             return inactive;
+        }
+
+        // An object's world position and, through the main camera, its screen position (to aim a touch).
+        public static string Where(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null)
+                return "[host] no object named " + name;
+            Vector3 p = go.transform.position;
+            string s = "[where] " + name + " world " + p;
+            if (Camera.main != null)
+                s += " screen " + Camera.main.WorldToScreenPoint(p);
+            return s;
         }
 
         public static string Tree()

@@ -7,7 +7,7 @@ namespace Courage.Host
 {
     public static class Program
     {
-        const string kHelp = "commands: wait SECONDS | click NAME | touch X Y | release | tree | quit";
+        const string kHelp = "commands: wait SECONDS | click NAME | touch X Y | release | where NAME | tree | quit";
 
         public static int Main(string[] args)
         {
@@ -18,6 +18,7 @@ namespace Courage.Host
             Game.Boot(data);
             Console.WriteLine("[host] saves go to " + Application.persistentDataPath + "; " + kHelp);
             string line;
+            int urls = 0, calls = 0;
             while ((line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
@@ -42,6 +43,9 @@ namespace Courage.Host
                         case "release":
                             Game.Release();
                             break;
+                        case "where":
+                            Console.WriteLine(Game.Where(line.Substring(5).Trim()));
+                            break;
                         case "tree":
                             Console.Write(Game.Tree());
                             break;
@@ -57,6 +61,11 @@ namespace Courage.Host
                 {
                     Console.WriteLine("[host] bad arguments; " + kHelp);
                 }
+                // What the stand-ins recorded meanwhile: opened addresses and calls into the Android bridge.
+                for (; urls < Application.OpenedUrls.Count; urls++)
+                    Console.WriteLine("[url] " + Application.OpenedUrls[urls]);
+                for (; calls < AndroidJavaObject.Calls.Count; calls++)
+                    Console.WriteLine("[android] " + AndroidJavaObject.Calls[calls]);
             }
             return 0;
         }

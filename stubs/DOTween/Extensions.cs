@@ -42,7 +42,7 @@ namespace DG.Tweening
         // Completing first jumps to the end value and raises the completion callbacks.
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (!t.active)
+            if (t == null || !t.active)
             {
                 return;
             }

@@ -1,35 +1,38 @@
-using Courage.Domain.Game;
+using System.Diagnostics;
 using Courage.Enums.Game;
-using Courage.Enums.Game.Characters;
-using Courage.UI.Game.Characters.Enemies.BossEnemy;
-using Courage.UI.Game.Characters.Enemies.FishBossEnemy;
-using Courage.UI.Game.Factories;
+using Courage.UI.Game;
+using Courage.UI.Game.Characters.Enemies.BossEnemy.States;
+using SyroLio.UI;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
 namespace Courage.Tests.Bosses
 {
-    public class ScratchTests : EngineTest
+    public class ScratchTests : Courage.Tests.Game.GameTest
     {
         private readonly ITestOutputHelper _out;
         public ScratchTests(ITestOutputHelper o) { _out = o; }
 
-        [Theory]
-        [InlineData(EWorldType.Fish, EEnemyType.FishBoss)]
-        [InlineData(EWorldType.Puppet, EEnemyType.PuppetBoss)]
-        [InlineData(EWorldType.Hospital, EEnemyType.HospitalBoss)]
-        public void Loads(EWorldType w, EEnemyType t)
+        [Fact]
+        public void Timing()
         {
-            SyroLio.Core.Singleton<CharactersFactory>.Initialize().CreateResourcesCacheForWorldType(w);
-            var boss = (BossEnemyController)CharactersFactory.Instance.CreateBoss(t);
-            boss.Init(new EnemyModel(t, "x", 60, 0f, 1, 2.5f, 4.5f));
-            Run(1);
-            var fish = CharactersFactory.Instance.CreateEnemy(EEnemyType.SmallFish);
-            Run(1);
-            foreach (var l in Logs) _out.WriteLine(l);
-            _out.WriteLine(boss.WeakPoints.Count + " " + boss.RectArea.WorldRect);
-            Assert.Empty(Errors);
+            var sw = Stopwatch.StartNew();
+            Random.InitState(1);
+            Boot();
+            Model.SavableConfigs.AppSettingsSavableConfig.TutorialsOn = false;
+            var s = Model.StaticConfigs.GameSettingsStaticConfig;
+            s.BossFirstSpawningDelayRandFrom = s.BossFirstSpawningDelayRandTo = 3f;
+            _out.WriteLine("boot " + sw.ElapsedMilliseconds);
+            var gm = new Courage.Domain.Game.GirlModel(1000, 0.219f, 0.06f, 5, 12);
+            UIManager.Load(typeof(GameSceneController), new object[] { new GameSceneController.ParamsClass(EWorldType.Fish, false, gm) });
+            Frames.Advance(0.5f, 0.05f);
+            _out.WriteLine("load " + sw.ElapsedMilliseconds);
+            int n = 0;
+            while (!(Ctrl.BossEnemy?.StateMachine.State is BossEnemyAttackState)) { Frames.Step(0.05f); n++; }
+            _out.WriteLine("attack after " + n + " frames " + sw.ElapsedMilliseconds);
+            Frames.Advance(10, 0.05f);
+            _out.WriteLine("+10s " + sw.ElapsedMilliseconds);
         }
     }
 }

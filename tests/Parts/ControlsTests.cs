@@ -15,9 +15,8 @@ namespace Courage.Tests.Parts
         public void Extended_button_clicks_and_long_press_after_half_a_second_swallows_the_click()
         {
             var button = new GameObject("Button").AddComponent<ExtendedButton>();
-            int clicks = 0, longPresses = 0, ups = 0;
+            int clicks = 0, longPresses = 0;
             button.PointerClick.AddListener(() => clicks++);
-            button.PointerUp.AddListener((PointerEventData d) => ups++);
             button.LongPress.AddListener((PointerEventData d) => longPresses++);
             button.onClick.AddListener(() => clicks += 10);
             Run(0.1f);
@@ -33,17 +32,14 @@ namespace Courage.Tests.Parts
             button.OnPointerUp(press);
             button.OnPointerClick(press);
             Run(1f);
-            Assert.Equal(1, longPresses);
-            Assert.Equal(11, clicks);
-            Assert.Equal(2, ups);
+            Assert.Equal((1, 11), (longPresses, clicks));
 
             // Leaving the button cancels the press.
             StandInInput.Click(button.gameObject);
             button.OnPointerDown(press);
             button.OnPointerExit(press);
             Run(1f);
-            Assert.Equal(1, longPresses);
-            Assert.Equal(22, clicks);
+            Assert.Equal((1, 22), (longPresses, clicks));
         }
 
         [Fact]

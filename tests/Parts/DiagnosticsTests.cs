@@ -25,6 +25,7 @@ namespace Courage.Tests.Parts
         public void Debug_panel_collects_pages_copies_clears_and_mails_the_log()
         {
             Frames.CallOnGUI = true;
+            Application.OpenedUrls.Clear();
             var diagnostics = MonoCommand.ExecuteOn<DiagnosticCommand>(new GameObject("Diagnostics"), new DebugTarget());
             Frames.Step(0.05f);
             Assert.NotNull(MonoSingleton<DebugPanel>.Instance);

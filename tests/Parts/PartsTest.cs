@@ -1,4 +1,3 @@
-using System;
 using System.Reflection;
 using UnityEngine;
 
@@ -9,16 +8,7 @@ namespace Courage.Tests.Parts
     {
         protected static void Set(object target, string field, object value)
         {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null)
-                {
-                    f.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
         }
 
         // An inactive object wakes its components only when activated, after the fields are set.
@@ -32,6 +22,7 @@ namespace Courage.Tests.Parts
         public override void Dispose()
         {
             Frames.CallOnGUI = false;
+            Input.acceleration = Vector3.zero;
             base.Dispose();
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BlinksImageSequence;
 using FoodFactoryAnimations;
 using taltetec;
@@ -44,18 +45,20 @@ namespace Courage.Tests.Parts
             white.InitRenderers();
             Run(0.1f);
 
-            // Auto blinks come 1 to 2 s apart; each plays its three frames and opens the eye again.
+            // Auto blinks come 1 to 2 s apart; each shows its three frames 0.1 s each, then opens the eye.
             var eye = eyes[0].GetComponent<Renderer>();
             var open0 = GameObject.Find("Open0").GetComponent<Renderer>();
-            var blinks = 0;
+            var blinks = new List<int>();
             for (var t = 0.1f; t < 4f; t += 0.05f)
             {
                 var shut = eye.enabled;
                 Frames.Step(0.05f);
                 if (!shut && eye.enabled && !open0.enabled)
-                    blinks++;
+                    blinks.Add(0);
+                if (eye.enabled)
+                    blinks[blinks.Count - 1]++;
             }
-            Assert.InRange(blinks, 2, 3);
+            Assert.Equal(new[] { 9, 9 }, blinks.GetRange(0, 2));
             Run(0.5f);
             Assert.Equal((false, true), (eye.enabled, open0.enabled));
 
@@ -124,12 +127,9 @@ namespace Courage.Tests.Parts
             var uvs = go.AddComponent<AnimatedUVs>();
             uvs.uvAnimationRate = new Vector2(0.5f, 0.25f);
             Set(uvs, "_material", material);
-            Set(go.AddComponent<Rotate>(), "_vector", new Vector3(0, 0, 90));
             var spin = new GameObject("Spin");
             Set(spin.AddComponent<Rotate>(), "_vector", new Vector3(0, 0, 90));
-            var face = new GameObject("Face");
-            face.transform.position = new Vector3(3, 0, 0);
-            face.AddComponent<Billboard>();
+            var face = go.AddComponent<Billboard>().transform;
             var renderer = go.AddComponent<Renderer>();
             Set(go.AddComponent<SetSortingOrder>(), "_setSortingOrderLayer", 12);
             var costume = new GameObject("Costume").AddComponent<FairyCostumeSettings>();
@@ -150,7 +150,7 @@ namespace Courage.Tests.Parts
 
             Assert.Equal(0.25f, material.GetTextureOffset("_MainTex").y, 4);
             Assert.Equal(90f, spin.transform.eulerAngles.z, 2);
-            Assert.True((new Vector3(-3, 0, -10).normalized - face.transform.forward).magnitude < 1e-4f);
+            Assert.True((new Vector3(-3, 0, -10).normalized - face.forward).magnitude < 1e-4f);
             Assert.Equal(12, renderer.sortingOrder);
             Assert.Equal("Pink", renderer.sharedMaterial.name);
             Assert.Equal((false, true), (hat.enabled, crown.enabled));

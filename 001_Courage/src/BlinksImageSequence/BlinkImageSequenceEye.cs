@@ -50,6 +50,7 @@ namespace BlinksImageSequence
 		public void Play()
 		{
 			_index = 0;
+			_timer = 0;
 			enabled = true;
 			MyRenderer.enabled = true;
 

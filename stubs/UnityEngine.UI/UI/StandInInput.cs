@@ -10,7 +10,7 @@ namespace UnityEngine.UI
         // first object handling it (Button presses onClick, Toggle flips isOn). False if inactive.
         public static bool Click(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy)
+            if (!Receives(go))
             {
                 return false;
             }
@@ -23,6 +23,26 @@ namespace UnityEngine.UI
             var clicked = Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
             Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
             return clicked;
+        }
+
+        // Active, and under no CanvasGroup that stops raycasts (the raycaster skips those).
+        public static bool Receives(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.blocksRaycasts)
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         // A drag from one screen point to another in the given number of moves.

@@ -1,0 +1,123 @@
+using System.Linq;
+using Courage.Enums.Game;
+using Courage.UI.Game.Characters.Enemies.BossEnemy;
+using Courage.UI.Game.Characters.Enemies.BossEnemy.States;
+using Courage.UI.Game.Characters.Enemies.WeakPoint;
+using Courage.UI.Game.States;
+using Courage.UI.Game.StoryTexts;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Courage.Tests.Enemies
+{
+    public class BossFightTests : EnemiesTest
+    {
+        static CanvasGroup HealthBar { get { return Find("BossHealthBar").GetComponent<CanvasGroup>(); } }
+
+        // Job 5: the Granny icon shows on a wallpaper before the boss delay; the boss comes closer, shows its weak points
+        // and the health bar; it charges and strikes, and with the light off when the strike begins the girl dodges it.
+        [Fact]
+        public void BossComesAfterItsIconAndTheGirlDodgesItsStrikeWithTheLightOff()
+        {
+            Play(false, 3f);
+            Assert.True(RunUntil(() => Find("GrannyIcon(Clone)")?.activeInHierarchy == true, 2.5f));
+            Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
+            Assert.True(RunUntil(() => Boss != null, 10f));
+            Assert.IsType<GamePlayVsBossState>(Ctrl.StateMachine.State);
+            BossEnemyController boss = Boss;
+            Assert.IsType<BossEnemyGettingCloserToGirlState>(boss.StateMachine.State);
+            Assert.All(boss.WeakPoints, w => Assert.False(w.IsInteractable));
+            Assert.True(RunUntil(() => boss.StateMachine.State is BossEnemyAttackState && boss.WeakPoints.All(w => w.IsInteractable), 30f));
+            Assert.Equal(1f, HealthBar.alpha);
+            Assert.Equal("The Hag", Find("BossName").GetComponent<Text>().text);
+            Assert.True(boss.transform.position.x - Ctrl.Girl.transform.position.x < 1.6f);
+
+            float health = Ctrl.Girl.Model.Health;
+            bool charged = false;
+            boss.OnAttackCharging_Event += b => charged = true;
+            int strikes = 0;
+            boss.OnAttackInitiated_Event += b => strikes++;
+            Assert.True(Fight(boss, () => strikes == 1, 8f));
+            Assert.True(charged);
+            Assert.Equal(health, Ctrl.Girl.Model.Health);
+            Assert.True(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
+            Assert.Empty(Errors);
+        }
+
+        // Rule: a strike that begins while the light is on is not dodged: it takes a heart.
+        [Fact]
+        public void AStrikeBegunWithTheLightOnTakesAHeart()
+        {
+            BossEnemyController boss = ReachBossAttack();
+            float health = Ctrl.Girl.Model.Health;
+            int strikes = 0;
+            boss.OnAttackInitiated_Event += b => strikes++;
+            WeakPointController point = boss.WeakPoints[5];
+            Assert.True(RunUntil(() => strikes == 1, 6f, () => Shine(point.transform.position)));
+            Assert.Equal(health - 1f, Ctrl.Girl.Model.Health);
+            Assert.False(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
+            Assert.Empty(Errors);
+        }
+
+        // Job 5: the health bar follows the weak points' health; a third of them burnt sends the boss off to rest and the
+        // enemies round comes back; 22 s later it has walked away.
+        [Fact]
+        public void AThirdOfTheWeakPointsBurntSendsTheBossToRest()
+        {
+            Model.StaticConfigs.GameSettingsStaticConfig.BossSubsequentSpawningDelayRandFrom = 30f;
+            Model.StaticConfigs.GameSettingsStaticConfig.BossSubsequentSpawningDelayRandTo = 30f;
+            BossEnemyController boss = ReachBossAttack();
+            Slider bar = Find("HealthSlider").GetComponent<Slider>();
+            Assert.True(Fight(boss, () => boss.WeakPoints[0].Health < boss.WeakPoints[0].MaxHealth / 2f, 10f));
+            Run(0.1f);
+            Assert.Equal(boss.WeakPoints.Average(w => w.Health / w.MaxHealth), bar.value, 3);
+            Assert.True(bar.value < 1f);
+
+            Assert.True(Fight(boss, () => boss.WeakPoints[0].IsDead, 10f));
+            Assert.IsType<BossEnemyAttackState>(boss.StateMachine.State);
+            Assert.True(Fight(boss, () => boss.StateMachine.State is BossEnemyGoOutAndRelaxState, 15f));
+            Assert.Equal(2, boss.WeakPoints.Count(w => w.IsDead));
+            Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
+            Assert.Equal(2, Ctrl.Model.RoundIndex);
+            Run(1.5f);
+            Assert.Equal(0f, HealthBar.alpha);
+            Assert.True(boss.gameObject.activeInHierarchy);
+            Assert.True(RunUntil(() => !boss.gameObject.activeInHierarchy, 21f));
+            Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
+            Assert.Empty(Errors);
+        }
+
+        // Job 5: with the last weak points burnt (four went in the two earlier rests) the boss dissolves with BossDying and
+        // the world is won: its story is unlocked and saved, the story text shows, and Continue reloads into the next
+        // world of WorldsOrderList with the same girl.
+        [Fact]
+        public void LastWeakPointsBurntKillTheBossAndWinTheWorld()
+        {
+            BossEnemyController boss = ReachBossAttack();
+            foreach (WeakPointController point in boss.WeakPoints.Take(4))
+            {
+                point.Health = 0f;
+                point.IsDead = true;
+            }
+            Assert.True(Fight(boss, () => boss.StateMachine.State is BossEnemyDeadState, 15f));
+            Run(0.1f);
+            Assert.True(Sound.BossDying.isPlaying);
+            Assert.IsType<GamePlayVsBossState>(Ctrl.StateMachine.State);
+            Assert.True(RunUntil(() => Ctrl.StateMachine.State is GameOverState, 5.5f));
+            Assert.True(boss == null);
+            Assert.False(Saved.PlayerSavableConfig.Player.MapBosesStoriesToUnlockStatus[EWorldType.Granny]);
+
+            var girlModel = Ctrl.Girl.Model;
+            var won = Ctrl;
+            Assert.True(RunUntil(() => Ctrl.View.GoStoryTextsContainer.GetComponentInChildren<StoryTextController>() != null, 3f));
+            Assert.True(Saved.PlayerSavableConfig.Player.MapBosesStoriesToUnlockStatus[EWorldType.Granny]);
+            Assert.True(RunUntil(() => Find("ContinueBtn")?.activeInHierarchy == true, 10f));
+            Click("ContinueBtn");
+            Assert.True(RunUntil(() => Ctrl != won && Ctrl.Girl != null, 5f));
+            Assert.Equal(Model.StaticConfigs.GameSettingsStaticConfig.WorldsOrderList[1], Ctrl.Model.CurrentWorldType);
+            Assert.Same(girlModel, Ctrl.Girl.Model);
+            Assert.Empty(Errors);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using Courage.UI.Game.Characters.Enemies.BaseEnemy;
+using Courage.UI.Game.Characters.Enemies.BossEnemy;
+using Courage.UI.Game.Characters.Enemies.BossEnemy.States;
+using Courage.UI.Game.Characters.Enemies.Flying1Enemy;
+using Courage.UI.Game.Factories;
+using UnityEngine;
+using Xunit;
+
+namespace Courage.Tests.Enemies
+{
+    // Plays into the first world (Granny) and drives the flashlight by touches, as a player does.
+    public abstract class EnemiesTest : Courage.Tests.Game.GameTest
+    {
+        protected static T[] Live<T>() where T : EnemyController
+        {
+            return CharactersFactory.Instance.GoEnemiesContainer.GetComponentsInChildren<T>().ToArray();
+        }
+
+        protected static BossEnemyController Boss { get { return Live<BossEnemyController>().FirstOrDefault(); } }
+
+        // Runs in 1/15 s frames until the condition holds or the time is up; true if it held.
+        protected static bool RunUntil(Func<bool> done, float seconds, Action eachFrame = null)
+        {
+            for (float t = 0f; t < seconds; t += 1f / 15f)
+            {
+                if (done())
+                    return true;
+                eachFrame?.Invoke();
+                Frames.Step(1f / 15f);
+            }
+            return done();
+        }
+
+        // Holds the light on a world point (the finger follows it frame by frame).
+        protected static void Shine(Vector3 world)
+        {
+            Input.SimulateTouch(Ctrl.View.MainCamera.WorldToScreenPoint(world));
+        }
+
+        // The boss 3 s into the run, once it has come close, attacks and shows its weak points.
+        protected BossEnemyController ReachBossAttack()
+        {
+            Play(false, 3f);
+            Assert.True(RunUntil(() => Boss != null && Boss.StateMachine.State is BossEnemyAttackState
+                && Boss.WeakPoints.All(w => w.IsInteractable), 40f));
+            return Boss;
+        }
+
+        // Burns flyers nearing the girl, else the boss's weak points, and lets go while the boss charges a strike.
+        protected static bool Fight(BossEnemyController boss, Func<bool> done, float seconds)
+        {
+            bool charging = false;
+            Action<BossEnemyController> charge = b => charging = true, strike = b => charging = false;
+            boss.OnAttackCharging_Event += charge;
+            boss.OnAttackInitiated_Event += strike;
+            bool held = RunUntil(done, seconds, () =>
+            {
+                Transform girl = Ctrl.Girl.transform;
+                var flyer = Live<Flying1EnemyController>().FirstOrDefault(f => f.Model.Health > 0 && Vector3.Distance(f.transform.position, girl.position) < 0.7f);
+                var point = boss.WeakPoints.FirstOrDefault(w => !w.IsDead && w.IsInteractable);
+                if (charging || (flyer == null && point == null))
+                    Input.SimulateRelease();
+                else
+                    Shine(flyer != null ? flyer.transform.Find("WeakPoint").position : point.transform.position);
+            });
+            Input.SimulateRelease();
+            boss.OnAttackCharging_Event -= charge;
+            boss.OnAttackInitiated_Event -= strike;
+            return held;
+        }
+    }
+}

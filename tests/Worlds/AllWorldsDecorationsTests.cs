@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.Linq;
+using Courage.Enums.Game;
+using Courage.UI.Components;
+using Courage.UI.Game.Characters.Girl.States;
+using Courage.UI.IndependentCommands;
+using UnityEngine;
+using Xunit;
+
+namespace Courage.Tests.Worlds
+{
+    public class AllWorldsDecorationsTests : AllWorldsTest
+    {
+        // Pieces joined edge to edge from behind the camera's left edge to past its right edge, none left wholly behind.
+        static void AssertCover(List<CSprite> pieces, Rect cam)
+        {
+            Assert.InRange(pieces[0].RectArea.WorldRect.xMin, float.MinValue, cam.xMin);
+            Assert.InRange(pieces[0].RectArea.WorldRect.xMax, cam.xMin - 0.05f, float.MaxValue);
+            Assert.InRange(pieces[pieces.Count - 1].RectArea.WorldRect.xMax, cam.xMax, float.MaxValue);
+            for (int i = 1; i < pieces.Count; i++)
+                Assert.InRange(pieces[i].RectArea.WorldRect.xMin - pieces[i - 1].RectArea.WorldRect.xMax, -0.02f, 0.02f);
+        }
+
+        // Job: the girl walks down along the moving vector and the camera follows her; stairs, handrails and wallpapers are
+        // laid ahead of the camera's right edge and taken away behind its left edge; parallax moves the wallpaper layer.
+        [Fact]
+        public void GirlWalksDownAndStairsHandrailsWallpapersFollowTheCamera()
+        {
+            PlayWorld(EWorldType.Granny);
+            Transform girl = Ctrl.Girl.transform, cam = Ctrl.View.MainCamera.transform;
+            Vector3 girl0 = girl.position;
+            float girlDy = girl0.y - StairsLineY(girl0.x), camDx = cam.position.x - girl0.x;
+            float stairsDy = Ctrl.View.StartPointOfMovingVector.position.y - Ctrl.View.StairsCentralPoint.position.y;
+            CSprite firstStairs = Pieces(Waf.GoStairsContainer)[0], firstHandrail = Pieces(Waf.GoHandrailsContainer)[0];
+            for (int i = 0; i < 16; i++)
+            {
+                Run(0.75f);
+                foreach (GameObject container in new[] { Waf.GoStairsContainer, Waf.GoHandrailsContainer, Waf.GoWallpapersContainer })
+                    AssertCover(Pieces(container), CameraRect);
+                foreach (CSprite stairs in Pieces(Waf.GoStairsContainer))
+                    Assert.Equal(StairsLineY(stairs.transform.position.x) + stairsDy, stairs.transform.position.y, 2);
+                if (Ctrl.Girl.StateMachine.State is GirlWalkOnStairsState)
+                {
+                    Assert.Equal(girlDy, girl.position.y - StairsLineY(girl.position.x), 2);
+                    Assert.Equal(camDx, cam.position.x - girl.position.x, 1);
+                }
+            }
+            Assert.InRange(girl.position.x - girl0.x, 2f, 4f);
+            Assert.False(firstStairs.gameObject.activeSelf);
+            Assert.False(firstHandrail.gameObject.activeSelf);
+
+            CSprite wallpaper = Pieces(Waf.GoWallpapersContainer)[0], stairsPiece = Pieces(Waf.GoStairsContainer)[0];
+            Vector3 wall0 = wallpaper.transform.position, stairs0 = stairsPiece.transform.position, camBefore = cam.position;
+            Frames.Step(1f / 30f);
+            Vector3 moved = cam.position - camBefore;
+            Assert.NotEqual(0f, moved.x);
+            Assert.Equal(wall0.x + moved.x * wall0.z, wallpaper.transform.position.x, 4);
+            Assert.Equal(wall0.y + moved.y * wall0.z, wallpaper.transform.position.y, 4);
+            Assert.Equal(stairs0, stairsPiece.transform.position);
+            Assert.Empty(Errors);
+        }
+
+        // A piece that leaves the camera on the left goes back to the pool: parked inactive at -100 without its sprite,
+        // its black plane with it; pieces are taken from the pool again, so walking on makes no new units.
+        [Fact]
+        public void PiecesBehindTheCameraGoBackToThePoolAndAreTakenAgain()
+        {
+            PlayWorld(EWorldType.Granny);
+            Transform pool = Waf.GoPoolsContainer.transform.Find("PoolOfDecorations");
+            CSprite stairs = Pieces(Waf.GoStairsContainer)[0];
+            CSprite plane = Decorations("BlackPlane").First(p => Mathf.Abs(p.transform.position.x - stairs.transform.position.x) < 0.01f);
+            int units = pool.childCount + Decorations("").Count + Pieces(Waf.GoStairsContainer).Count + Pieces(Waf.GoHandrailsContainer).Count + Pieces(Waf.GoWallpapersContainer).Count;
+            float xMax = stairs.RectArea.WorldRect.xMax;
+            RunUntil(() => !stairs.gameObject.activeSelf);
+            Assert.InRange(CameraRect.xMin - xMax, 0f, 0.05f);
+            foreach (CSprite unit in new[] { stairs, plane })
+            {
+                Assert.Same(pool, unit.transform.parent);
+                Assert.Equal(new Vector3(-100f, -100f, -100f), unit.transform.position);
+                Assert.Null(unit.SpriteRenderer.sprite);
+                Assert.False(unit.gameObject.activeSelf);
+            }
+            Run(20f);
+            Assert.Equal(units, pool.childCount + Decorations("").Count + Pieces(Waf.GoStairsContainer).Count + Pieces(Waf.GoHandrailsContainer).Count + Pieces(Waf.GoWallpapersContainer).Count);
+            Assert.Empty(Errors);
+        }
+
+        // The boss state opens a hole in the wall right after the last wallpaper and lays no more wallpapers; when the boss
+        // walks away the hole closes right after it, and the wallpapers and wall decorations go on after the closing piece.
+        [Fact]
+        public void WallpaperHoleOpensAfterTheLastWallpaperAndClosesBeforeTheNext()
+        {
+            PlayWorld(EWorldType.Granny, 3f);
+            RunUntil(() => InBossState);
+            RunUntil(() => Pieces(Waf.GoWallpapersContainer, "WallpaperHoleOpen").Count > 0);
+            CSprite open = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleOpen").Single();
+            CSprite last = Pieces(Waf.GoWallpapersContainer, "Wallpaper").Last(w => w != open);
+            Assert.InRange(open.RectArea.WorldRect.xMin - last.RectArea.WorldRect.xMax, -0.01f, 0.01f);
+            Assert.Equal(open.RectArea.WorldRect.xMax, Ctrl.View.LastCreatedWallpaperXEdge, 3);
+            Run(1f);
+            Assert.DoesNotContain(Pieces(Waf.GoWallpapersContainer), w => w.RectArea.WorldRect.xMin > open.RectArea.WorldRect.xMin);
+            RunUntil(() => Ctrl.BossEnemy != null);
+
+            Ctrl.BossEnemy.ApplyGoOutAndRelaxStateState(Ctrl.Girl);
+            float edge = Mathf.Max(Ctrl.View.LastCreatedWallpaperXEdge, CameraRect.xMax);
+            Frames.Step(1f / 30f);
+            Assert.False(InBossState);
+            CSprite close = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Single();
+            Assert.InRange(close.RectArea.WorldRect.xMin - edge, -0.02f, 0.02f);
+            Assert.InRange(close.RectArea.WorldRect.xMin - open.RectArea.WorldRect.xMax, -0.02f, 0.02f);
+            CSprite next = Pieces(Waf.GoWallpapersContainer).First(w => w.RectArea.WorldRect.xMin > close.RectArea.WorldRect.xMin);
+            Assert.InRange(next.RectArea.WorldRect.xMin - close.RectArea.WorldRect.xMax, -0.01f, 0.01f);
+            Assert.True(Decorations("BloodyHand").Any(h => h.RectArea.WorldRect.xMin >= close.RectArea.WorldRect.xMax));
+            Run(3f);
+            Assert.Single(Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose"));
+            Assert.Empty(Errors);
+        }
+
+        // AdjustWidthAndHeight stretches the black background and the foreground vignette to the camera's view and keeps
+        // them on its x/y every frame, through the boss framing's zoom; the boss background comes stretched at once.
+        [Fact]
+        public void BackgroundsAreStretchedToTheCameraViewAndFollowIt()
+        {
+            PlayWorld(EWorldType.Granny, 3f);
+            var resized = Waf.GoParentContainer.GetComponentsInChildren<ResizeSpriteRendererToOrtoCameraSizeCommand>();
+            Assert.Equal(new[] { "BlackBackground", "ForegroundVignette" }, resized.Select(r => r.spriteRenderer.sprite.name).OrderBy(n => n));
+            Assert.Equal(Depths.BlackBackground.position.z, resized.Single(r => r.spriteRenderer.sprite.name == "BlackBackground").transform.position.z);
+            RunUntil(() => InBossState);
+            Frames.Step(1f / 30f);
+            var boss = Waf.GoDecorationsContainer.GetComponentsInChildren<ResizeSpriteRendererToOrtoCameraSizeCommand>().Single();
+            Assert.Equal("BossBackground", boss.spriteRenderer.sprite.name);
+            foreach (float wait in new[] { 0f, 10f })
+            {
+                Run(wait);
+                Rect cam = CameraRect;
+                foreach (var r in resized.Append(boss))
+                {
+                    Bounds sprite = r.spriteRenderer.sprite.bounds;
+                    Assert.Equal(cam.width, r.transform.localScale.x * sprite.size.x, 1);
+                    Assert.Equal(cam.height, r.transform.localScale.y * sprite.size.y, 1);
+                    Assert.Equal(cam.center.x, r.transform.position.x, 1);
+                    Assert.Equal(cam.center.y, r.transform.position.y, 1);
+                }
+            }
+            Assert.InRange(CameraRect.height, 2.8f, 3.2f);
+            Assert.Empty(Errors);
+        }
+    }
+}
