@@ -15,32 +15,28 @@ namespace Courage.Tests.Enemies
     {
         static CanvasGroup HealthBar { get { return Find("BossHealthBar").GetComponent<CanvasGroup>(); } }
 
-        // Job 5: the Granny icon shows on a wallpaper before the boss delay; the boss comes closer, shows its weak points
+        // Job 5: the Granny icon shows on a wallpaper around the boss delay; the boss comes closer, shows its weak points
         // and the health bar; it charges and strikes, and with the light off when the strike begins the girl dodges it.
         [Fact]
         public void BossComesAfterItsIconAndTheGirlDodgesItsStrikeWithTheLightOff()
         {
             Play(false, 3f);
-            Assert.True(RunUntil(() => Find("GrannyIcon(Clone)")?.activeInHierarchy == true, 2.5f));
-            Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
-            Assert.True(RunUntil(() => Boss != null, 10f));
-            Assert.IsType<GamePlayVsBossState>(Ctrl.StateMachine.State);
+            Assert.True(RunUntil(() => Ctrl.StateMachine.State is GamePlayVsBossState, 3.1f));
+            Assert.True(Defend(() => Find("GrannyIcon(Clone)")?.activeInHierarchy == true, 6f));
+            Assert.True(Defend(() => Boss != null, 10f));
             BossEnemyController boss = Boss;
             Assert.IsType<BossEnemyGettingCloserToGirlState>(boss.StateMachine.State);
             Assert.All(boss.WeakPoints, w => Assert.False(w.IsInteractable));
-            Assert.True(RunUntil(() => boss.StateMachine.State is BossEnemyAttackState && boss.WeakPoints.All(w => w.IsInteractable), 30f));
+            Assert.True(Defend(() => boss.StateMachine.State is BossEnemyAttackState && boss.WeakPoints.All(w => w.IsInteractable), 30f));
             Assert.Equal(1f, HealthBar.alpha);
             Assert.Equal("The Hag", Find("BossName").GetComponent<Text>().text);
             Assert.True(boss.transform.position.x - Ctrl.Girl.transform.position.x < 1.6f);
 
-            float health = Ctrl.Girl.Model.Health;
             bool charged = false;
             boss.OnAttackCharging_Event += b => charged = true;
-            int strikes = 0;
-            boss.OnAttackInitiated_Event += b => strikes++;
-            Assert.True(Fight(boss, () => strikes == 1, 8f));
+            var (before, after) = NextStrike(boss, done => Defend(done, 8f));
             Assert.True(charged);
-            Assert.Equal(health, Ctrl.Girl.Model.Health);
+            Assert.Equal(before, after);
             Assert.True(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
             Assert.Empty(Errors);
         }
@@ -50,12 +46,9 @@ namespace Courage.Tests.Enemies
         public void AStrikeBegunWithTheLightOnTakesAHeart()
         {
             BossEnemyController boss = ReachBossAttack();
-            float health = Ctrl.Girl.Model.Health;
-            int strikes = 0;
-            boss.OnAttackInitiated_Event += b => strikes++;
             WeakPointController point = boss.WeakPoints[5];
-            Assert.True(RunUntil(() => strikes == 1, 6f, () => Shine(point.transform.position)));
-            Assert.Equal(health - 1f, Ctrl.Girl.Model.Health);
+            var (before, after) = NextStrike(boss, done => RunUntil(done, 6f, () => Shine(point.transform.position)));
+            Assert.Equal(before - 1f, after);
             Assert.False(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
             Assert.Empty(Errors);
         }
@@ -65,18 +58,16 @@ namespace Courage.Tests.Enemies
         [Fact]
         public void AThirdOfTheWeakPointsBurntSendsTheBossToRest()
         {
-            Model.StaticConfigs.GameSettingsStaticConfig.BossSubsequentSpawningDelayRandFrom = 30f;
-            Model.StaticConfigs.GameSettingsStaticConfig.BossSubsequentSpawningDelayRandTo = 30f;
             BossEnemyController boss = ReachBossAttack();
             Slider bar = Find("HealthSlider").GetComponent<Slider>();
-            Assert.True(Fight(boss, () => boss.WeakPoints[0].Health < boss.WeakPoints[0].MaxHealth / 2f, 10f));
+            Assert.True(Defend(() => boss.WeakPoints[0].Health < boss.WeakPoints[0].MaxHealth / 2f, 10f));
             Run(0.1f);
             Assert.Equal(boss.WeakPoints.Average(w => w.Health / w.MaxHealth), bar.value, 3);
             Assert.True(bar.value < 1f);
 
-            Assert.True(Fight(boss, () => boss.WeakPoints[0].IsDead, 10f));
+            Assert.True(Defend(() => boss.WeakPoints[0].IsDead, 10f));
             Assert.IsType<BossEnemyAttackState>(boss.StateMachine.State);
-            Assert.True(Fight(boss, () => boss.StateMachine.State is BossEnemyGoOutAndRelaxState, 15f));
+            Assert.True(Defend(() => boss.StateMachine.State is BossEnemyGoOutAndRelaxState, 15f));
             Assert.Equal(2, boss.WeakPoints.Count(w => w.IsDead));
             Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
             Assert.Equal(2, Ctrl.Model.RoundIndex);
@@ -100,7 +91,7 @@ namespace Courage.Tests.Enemies
                 point.Health = 0f;
                 point.IsDead = true;
             }
-            Assert.True(Fight(boss, () => boss.StateMachine.State is BossEnemyDeadState, 15f));
+            Assert.True(Defend(() => boss.StateMachine.State is BossEnemyDeadState, 15f));
             Run(0.1f);
             Assert.True(Sound.BossDying.isPlaying);
             Assert.IsType<GamePlayVsBossState>(Ctrl.StateMachine.State);

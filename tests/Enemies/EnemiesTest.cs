@@ -43,32 +43,55 @@ namespace Courage.Tests.Enemies
         protected BossEnemyController ReachBossAttack()
         {
             Play(false, 3f);
-            Assert.True(RunUntil(() => Boss != null && Boss.StateMachine.State is BossEnemyAttackState
+            Assert.True(Defend(() => Boss != null && Boss.StateMachine.State is BossEnemyAttackState
                 && Boss.WeakPoints.All(w => w.IsInteractable), 40f));
             return Boss;
         }
 
-        // Burns flyers nearing the girl, else the boss's weak points, and lets go while the boss charges a strike.
-        protected static bool Fight(BossEnemyController boss, Func<bool> done, float seconds)
+        // Plays on: burns flyers nearing the girl, else the boss's shown weak points, and lets go while the boss charges a strike.
+        protected static bool Defend(Func<bool> done, float seconds)
         {
+            BossEnemyController watched = null;
             bool charging = false;
             Action<BossEnemyController> charge = b => charging = true, strike = b => charging = false;
-            boss.OnAttackCharging_Event += charge;
-            boss.OnAttackInitiated_Event += strike;
             bool held = RunUntil(done, seconds, () =>
             {
-                Transform girl = Ctrl.Girl.transform;
-                var flyer = Live<Flying1EnemyController>().FirstOrDefault(f => f.Model.Health > 0 && Vector3.Distance(f.transform.position, girl.position) < 0.7f);
-                var point = boss.WeakPoints.FirstOrDefault(w => !w.IsDead && w.IsInteractable);
+                BossEnemyController boss = Boss;
+                if (boss != null && boss != watched)
+                {
+                    boss.OnAttackCharging_Event += charge;
+                    boss.OnAttackInitiated_Event += strike;
+                    watched = boss;
+                }
+                Vector3 girl = Ctrl.Girl.transform.position;
+                var flyer = Live<Flying1EnemyController>().FirstOrDefault(f => f.Model.Health > 0 && Vector3.Distance(f.transform.position, girl) < 0.7f);
+                var point = boss?.WeakPoints.FirstOrDefault(w => !w.IsDead && w.IsInteractable);
                 if (charging || (flyer == null && point == null))
                     Input.SimulateRelease();
                 else
                     Shine(flyer != null ? flyer.transform.Find("WeakPoint").position : point.transform.position);
             });
             Input.SimulateRelease();
-            boss.OnAttackCharging_Event -= charge;
-            boss.OnAttackInitiated_Event -= strike;
+            if (watched != null)
+            {
+                watched.OnAttackCharging_Event -= charge;
+                watched.OnAttackInitiated_Event -= strike;
+            }
             return held;
+        }
+
+        // The girl's health just before and just after the boss's next strike lands on her.
+        protected static (float before, float after) NextStrike(BossEnemyController boss, Func<Func<bool>, bool> run)
+        {
+            float before = -1f, after = -1f;
+            Action<BossEnemyController> strike = b => before = Ctrl.Girl.Model.Health;
+            Action<float, EnemyController> hit = (d, e) => { if (e == boss && before >= 0f && after < 0f) after = Ctrl.Girl.Model.Health; };
+            boss.OnAttackInitiated_Event += strike;
+            Ctrl.Girl.OnRecieveDamage += hit;
+            Assert.True(run(() => after >= 0f));
+            boss.OnAttackInitiated_Event -= strike;
+            Ctrl.Girl.OnRecieveDamage -= hit;
+            return (before, after);
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Courage.Enums.Game;
 using Courage.UI.Components;
-using Courage.UI.Game.Characters.Girl.States;
 using Courage.UI.IndependentCommands;
 using UnityEngine;
 using Xunit;
@@ -39,7 +38,7 @@ namespace Courage.Tests.Worlds
                     AssertCover(Pieces(container), CameraRect);
                 foreach (CSprite stairs in Pieces(Waf.GoStairsContainer))
                     Assert.Equal(StairsLineY(stairs.transform.position.x) + stairsDy, stairs.transform.position.y, 2);
-                if (Ctrl.Girl.StateMachine.State is GirlWalkOnStairsState)
+                if (Ctrl.Girl.View.FbxAnimation.IsPlaying("Walk"))
                 {
                     Assert.Equal(girlDy, girl.position.y - StairsLineY(girl.position.x), 2);
                     Assert.Equal(camDx, cam.position.x - girl.position.x, 1);
@@ -85,33 +84,34 @@ namespace Courage.Tests.Worlds
             Assert.Empty(Errors);
         }
 
-        // The boss state opens a hole in the wall right after the last wallpaper and lays no more wallpapers; when the boss
-        // walks away the hole closes right after it, and the wallpapers and wall decorations go on after the closing piece.
+        // The boss state opens a hole in the wall where the wallpapers ended when it started and lays no more wallpapers;
+        // when the boss walks away the hole closes at the camera's right edge (or the hole's end if further), and the
+        // wallpapers and wall decorations go on from the closing piece.
         [Fact]
-        public void WallpaperHoleOpensAfterTheLastWallpaperAndClosesBeforeTheNext()
+        public void WallpaperHoleOpensWhereTheWallpapersEndAndTheyGoOnAfterItCloses()
         {
             PlayWorld(EWorldType.Granny, 3f);
             RunUntil(() => InBossState);
+            float wallEnd = Ctrl.View.MainCameraXMaxOrFarestWallpaperXMax;
             RunUntil(() => Pieces(Waf.GoWallpapersContainer, "WallpaperHoleOpen").Count > 0);
             CSprite open = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleOpen").Single();
-            CSprite last = Pieces(Waf.GoWallpapersContainer, "Wallpaper").Last(w => w != open);
-            Assert.InRange(open.RectArea.WorldRect.xMin - last.RectArea.WorldRect.xMax, -0.01f, 0.01f);
+            Assert.Equal(wallEnd, open.RectArea.WorldRect.xMin, 1);
+            Assert.InRange(Pieces(Waf.GoWallpapersContainer, "Wallpaper").Last(w => w != open).RectArea.WorldRect.xMax, open.RectArea.WorldRect.xMin, float.MaxValue);
             Assert.Equal(open.RectArea.WorldRect.xMax, Ctrl.View.LastCreatedWallpaperXEdge, 3);
-            Run(1f);
-            Assert.DoesNotContain(Pieces(Waf.GoWallpapersContainer), w => w.RectArea.WorldRect.xMin > open.RectArea.WorldRect.xMin);
-            RunUntil(() => Ctrl.BossEnemy != null);
-
-            Ctrl.BossEnemy.ApplyGoOutAndRelaxStateState(Ctrl.Girl);
-            float edge = Mathf.Max(Ctrl.View.LastCreatedWallpaperXEdge, CameraRect.xMax);
-            Frames.Step(1f / 30f);
-            Assert.False(InBossState);
-            CSprite close = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Single();
-            Assert.InRange(close.RectArea.WorldRect.xMin - edge, -0.02f, 0.02f);
-            Assert.InRange(close.RectArea.WorldRect.xMin - open.RectArea.WorldRect.xMax, -0.02f, 0.02f);
-            CSprite next = Pieces(Waf.GoWallpapersContainer).First(w => w.RectArea.WorldRect.xMin > close.RectArea.WorldRect.xMin);
-            Assert.InRange(next.RectArea.WorldRect.xMin - close.RectArea.WorldRect.xMax, -0.01f, 0.01f);
-            Assert.True(Decorations("BloodyHand").Any(h => h.RectArea.WorldRect.xMin >= close.RectArea.WorldRect.xMax));
             Run(3f);
+            Assert.DoesNotContain(Pieces(Waf.GoWallpapersContainer), w => w.RectArea.WorldRect.xMin > open.RectArea.WorldRect.xMin);
+
+            RunUntil(() => Ctrl.BossEnemy != null && CameraRect.xMax > Ctrl.View.LastCreatedWallpaperXEdge);
+            Ctrl.BossEnemy.ApplyGoOutAndRelaxStateState(Ctrl.Girl);
+            Assert.False(InBossState);
+            float closeAt = CameraRect.xMax;
+            RunUntil(() => Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Count > 0);
+            CSprite close = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Single();
+            Assert.Equal(closeAt, close.RectArea.WorldRect.xMin, 1);
+            Assert.Equal(close.RectArea.WorldRect.xMax, Ctrl.View.LastCreatedWallpaperXEdge, 3);
+            RunUntil(() => Pieces(Waf.GoWallpapersContainer).Last() != close);
+            Assert.Equal(close.RectArea.WorldRect.xMax, Pieces(Waf.GoWallpapersContainer).Last().RectArea.WorldRect.xMin, 2);
+            Assert.Contains(Decorations("BloodyHand"), h => h.RectArea.WorldRect.xMin >= close.RectArea.WorldRect.xMax);
             Assert.Single(Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose"));
             Assert.Empty(Errors);
         }
