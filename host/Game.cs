@@ -15,8 +15,10 @@ namespace Courage.Host
     {
         public const float kStep = 1f / 30f;
 
-        public static void Boot(string dataPath)
+        public static void Boot(string dataPath, int? seed = null)
         {
+            if (seed.HasValue)
+                UnityEngine.Random.InitState(seed.Value);
             Application.persistentDataPath = Path.GetFullPath(dataPath);
             Scenes.RegisterAll();
             SceneManager.LoadScene("Menu");
@@ -73,17 +75,20 @@ namespace Courage.Host
             return inactive;
         }
 
-        // An object's world position and, through the main camera, its screen position (to aim a touch).
+        // Each active object of that name: its world position and, through the main camera, its screen position (to aim a touch).
         public static string Where(string name)
         {
-            GameObject go = Find(name);
-            if (go == null)
-                return "[host] no object named " + name;
-            Vector3 p = go.transform.position;
-            string s = "[where] " + name + " world " + p;
-            if (Camera.main != null)
-                s += " screen " + Camera.main.WorldToScreenPoint(p);
-            return s;
+            var sb = new StringBuilder();
+            foreach (GameObject root in Roots())
+                foreach (Transform t in root.GetComponentsInChildren<Transform>())
+                    if (t.name == name)
+                    {
+                        sb.Append("[where] ").Append(name).Append(" world ").Append(t.position);
+                        if (Camera.main != null)
+                            sb.Append(" screen ").Append(Camera.main.WorldToScreenPoint(t.position));
+                        sb.Append('\n');
+                    }
+            return sb.Length > 0 ? sb.ToString() : "[host] nothing active named " + name + "\n";
         }
 
         public static string Tree()

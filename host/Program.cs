@@ -12,10 +12,13 @@ namespace Courage.Host
         public static int Main(string[] args)
         {
             string data = "save";
+            int? seed = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--data")
                     data = args[i + 1];
-            Game.Boot(data);
+                else if (args[i] == "--seed")
+                    seed = int.Parse(args[i + 1], CultureInfo.InvariantCulture);
+            Game.Boot(data, seed);
             Console.WriteLine("[host] saves go to " + Application.persistentDataPath + "; " + kHelp);
             string line;
             int urls = 0, calls = 0;
@@ -44,7 +47,7 @@ namespace Courage.Host
                             Game.Release();
                             break;
                         case "where":
-                            Console.WriteLine(Game.Where(line.Substring(5).Trim()));
+                            Console.Write(Game.Where(line.Substring(5).Trim()));
                             break;
                         case "tree":
                             Console.Write(Game.Tree());

@@ -21,8 +21,10 @@ namespace Courage.Tests.Enemies
         public void BossComesAfterItsIconAndTheGirlDodgesItsStrikeWithTheLightOff()
         {
             Play(false, 3f);
-            Assert.True(RunUntil(() => Ctrl.StateMachine.State is GamePlayVsBossState, 3.1f));
-            Assert.True(Defend(() => Find("GrannyIcon(Clone)")?.activeInHierarchy == true, 6f));
+            Sprite icon = Find("GrannyIcon(Clone)").GetComponent<SpriteRenderer>().sprite;
+            Assert.True(Defend(() => Object.FindObjectsOfType<SpriteRenderer>().Any(r => r.sprite == icon && r.gameObject.activeInHierarchy), 1f));
+            Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
+            Assert.True(Defend(() => Ctrl.StateMachine.State is GamePlayVsBossState, 3f));
             Assert.True(Defend(() => Boss != null, 10f));
             BossEnemyController boss = Boss;
             Assert.IsType<BossEnemyGettingCloserToGirlState>(boss.StateMachine.State);
@@ -37,6 +39,7 @@ namespace Courage.Tests.Enemies
             var (before, after) = NextStrike(boss, done => Defend(done, 8f));
             Assert.True(charged);
             Assert.Equal(before, after);
+            Run(0.1f);
             Assert.True(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
             Assert.Empty(Errors);
         }
@@ -49,6 +52,7 @@ namespace Courage.Tests.Enemies
             WeakPointController point = boss.WeakPoints[5];
             var (before, after) = NextStrike(boss, done => RunUntil(done, 6f, () => Shine(point.transform.position)));
             Assert.Equal(before - 1f, after);
+            Run(0.1f);
             Assert.False(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
             Assert.Empty(Errors);
         }
@@ -69,12 +73,12 @@ namespace Courage.Tests.Enemies
             Assert.IsType<BossEnemyAttackState>(boss.StateMachine.State);
             Assert.True(Defend(() => boss.StateMachine.State is BossEnemyGoOutAndRelaxState, 15f));
             Assert.Equal(2, boss.WeakPoints.Count(w => w.IsDead));
+            Run(1.5f);
             Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
             Assert.Equal(2, Ctrl.Model.RoundIndex);
-            Run(1.5f);
             Assert.Equal(0f, HealthBar.alpha);
             Assert.True(boss.gameObject.activeInHierarchy);
-            Assert.True(RunUntil(() => !boss.gameObject.activeInHierarchy, 21f));
+            Assert.True(Defend(() => !boss.gameObject.activeInHierarchy, 21f));
             Assert.IsType<GamePlayVsEnemiesState>(Ctrl.StateMachine.State);
             Assert.Empty(Errors);
         }
@@ -86,10 +90,11 @@ namespace Courage.Tests.Enemies
         public void LastWeakPointsBurntKillTheBossAndWinTheWorld()
         {
             BossEnemyController boss = ReachBossAttack();
-            foreach (WeakPointController point in boss.WeakPoints.Take(4))
+            foreach (WeakPointController point in boss.WeakPoints.Skip(2))
             {
                 point.Health = 0f;
                 point.IsDead = true;
+                point.IsInteractable = false;
             }
             Assert.True(Defend(() => boss.StateMachine.State is BossEnemyDeadState, 15f));
             Run(0.1f);

@@ -13,6 +13,13 @@ namespace Courage.Tests.Enemies
     // Plays into the first world (Granny) and drives the flashlight by touches, as a player does.
     public abstract class EnemiesTest : Courage.Tests.Game.GameTest
     {
+        // The stand-in's simulated finger outlives Frames.Reset: lift it so the next test starts with none.
+        public override void Dispose()
+        {
+            Input.SimulateRelease();
+            base.Dispose();
+        }
+
         protected static T[] Live<T>() where T : EnemyController
         {
             return CharactersFactory.Instance.GoEnemiesContainer.GetComponentsInChildren<T>().ToArray();

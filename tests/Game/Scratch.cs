@@ -23,7 +23,7 @@ namespace Courage.Tests.Game
             {
                 WeakPointController wp = null;
                 foreach (var w in Object.FindObjectsOfType<WeakPointController>())
-                    if (w.gameObject.activeInHierarchy && w.GetComponent<Collider2D>() != null && w.GetComponent<Collider2D>().enabled) { wp = w; break; }
+                    if (w.gameObject.activeInHierarchy && !w.IsDead && w.IsInteractable) { wp = w; break; }
                 if (wp != null)
                 {
                     Vector3 sp = Ctrl.View.MainCamera.WorldToScreenPoint(wp.transform.position);
@@ -34,7 +34,8 @@ namespace Courage.Tests.Game
                 string s = $"scene={Scene} state={c?.StateMachine?.State?.GetType().Name} boss={c?.BossEnemy?.StateMachine?.State?.GetType().Name} bossHp={(c?.BossEnemy != null ? c.BossEnemy.PercentagedHealth : -1):0.0} wp={(wp != null)} world={c?.Model?.CurrentWorldType} story={(c != null && c.View.GoStoryTextsContainer.transform.childCount > 0)}";
                 if (s != last) _o.WriteLine($"t={i / 30f:0.0} {s}");
                 last = s;
-                if (Active("ContinueBtn") && i % 30 == 0) Click("ContinueBtn");
+                if (Find("ContinueBtn") != null && Find("ContinueBtn").activeInHierarchy && i % 30 == 0) { _o.WriteLine("click continue " + Click("ContinueBtn")); }
+                if (c != null && c.Model != null && c.Model.CurrentWorldType != Courage.Enums.Game.EWorldType.Granny && c.Girl != null) { _o.WriteLine($"next world {c.Model.CurrentWorldType} girl hp {c.Girl.Model.Health} life {c.Girl.Model.TimeOfLife:0.0} story unlocked {Saved.PlayerSavableConfig.Player.MapBosesStoriesToUnlockStatus[Courage.Enums.Game.EWorldType.Granny]}"); Run(3f); break; }
             }
             foreach (var e in Errors) _o.WriteLine("ERR " + e.Substring(0, System.Math.Min(600, e.Length)));
         }

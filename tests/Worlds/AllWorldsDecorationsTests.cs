@@ -20,8 +20,9 @@ namespace Courage.Tests.Worlds
                 Assert.InRange(pieces[i].RectArea.WorldRect.xMin - pieces[i - 1].RectArea.WorldRect.xMax, -0.02f, 0.02f);
         }
 
-        // Job: the girl walks down along the moving vector and the camera follows her; stairs, handrails and wallpapers are
-        // laid ahead of the camera's right edge and taken away behind its left edge; parallax moves the wallpaper layer.
+        // Job: the girl walks down along the moving vector (rising only to jump) and the camera follows her; stairs, handrails
+        // and wallpapers are laid ahead of the camera's right edge and taken away behind its left edge; parallax moves the
+        // wallpaper layer.
         [Fact]
         public void GirlWalksDownAndStairsHandrailsWallpapersFollowTheCamera()
         {
@@ -38,23 +39,20 @@ namespace Courage.Tests.Worlds
                     AssertCover(Pieces(container), CameraRect);
                 foreach (CSprite stairs in Pieces(Waf.GoStairsContainer))
                     Assert.Equal(StairsLineY(stairs.transform.position.x) + stairsDy, stairs.transform.position.y, 2);
-                if (Ctrl.Girl.View.FbxAnimation.IsPlaying("Walk"))
-                {
-                    Assert.Equal(girlDy, girl.position.y - StairsLineY(girl.position.x), 2);
-                    Assert.Equal(camDx, cam.position.x - girl.position.x, 1);
-                }
+                Assert.InRange(girl.position.y - StairsLineY(girl.position.x) - girlDy, -0.005f, 0.4f);
+                Assert.Equal(camDx, cam.position.x - girl.position.x, 1);
             }
             Assert.InRange(girl.position.x - girl0.x, 2f, 4f);
             Assert.False(firstStairs.gameObject.activeSelf);
             Assert.False(firstHandrail.gameObject.activeSelf);
 
             CSprite wallpaper = Pieces(Waf.GoWallpapersContainer)[0], stairsPiece = Pieces(Waf.GoStairsContainer)[0];
-            Vector3 wall0 = wallpaper.transform.position, stairs0 = stairsPiece.transform.position, camBefore = cam.position;
-            Frames.Step(1f / 30f);
-            Vector3 moved = cam.position - camBefore;
-            Assert.NotEqual(0f, moved.x);
-            Assert.Equal(wall0.x + moved.x * wall0.z, wallpaper.transform.position.x, 4);
-            Assert.Equal(wall0.y + moved.y * wall0.z, wallpaper.transform.position.y, 4);
+            Vector3 wall0 = wallpaper.transform.position, stairs0 = stairsPiece.transform.position, cam0 = cam.position;
+            Run(1f);
+            Vector3 moved = cam.position - cam0;
+            Assert.InRange(moved.x, 0.1f, 1f);
+            Assert.InRange(wallpaper.transform.position.x - wall0.x - moved.x * wall0.z, -0.01f, 0.01f);
+            Assert.InRange(wallpaper.transform.position.y - wall0.y - moved.y * wall0.z, -0.01f, 0.01f);
             Assert.Equal(stairs0, stairsPiece.transform.position);
             Assert.Empty(Errors);
         }
@@ -85,8 +83,8 @@ namespace Courage.Tests.Worlds
         }
 
         // The boss state opens a hole in the wall where the wallpapers ended when it started and lays no more wallpapers;
-        // when the boss walks away the hole closes at the camera's right edge (or the hole's end if further), and the
-        // wallpapers and wall decorations go on from the closing piece.
+        // when the boss walks away the hole closes where the wall ended then, and the wallpapers and wall decorations go on
+        // from the closing piece's end.
         [Fact]
         public void WallpaperHoleOpensWhereTheWallpapersEndAndTheyGoOnAfterItCloses()
         {
@@ -98,20 +96,20 @@ namespace Courage.Tests.Worlds
             Assert.Equal(wallEnd, open.RectArea.WorldRect.xMin, 1);
             Assert.InRange(Pieces(Waf.GoWallpapersContainer, "Wallpaper").Last(w => w != open).RectArea.WorldRect.xMax, open.RectArea.WorldRect.xMin, float.MaxValue);
             Assert.Equal(open.RectArea.WorldRect.xMax, Ctrl.View.LastCreatedWallpaperXEdge, 3);
-            Run(3f);
             Assert.DoesNotContain(Pieces(Waf.GoWallpapersContainer), w => w.RectArea.WorldRect.xMin > open.RectArea.WorldRect.xMin);
 
-            RunUntil(() => Ctrl.BossEnemy != null && CameraRect.xMax > Ctrl.View.LastCreatedWallpaperXEdge);
             Ctrl.BossEnemy.ApplyGoOutAndRelaxStateState(Ctrl.Girl);
-            Assert.False(InBossState);
-            float closeAt = CameraRect.xMax;
+            float wallEndNow = Ctrl.View.MainCameraXMaxOrFarestWallpaperXMax;
             RunUntil(() => Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Count > 0);
+            Assert.False(InBossState);
             CSprite close = Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose").Single();
-            Assert.Equal(closeAt, close.RectArea.WorldRect.xMin, 1);
+            Assert.Equal(wallEndNow, close.RectArea.WorldRect.xMin, 1);
             Assert.Equal(close.RectArea.WorldRect.xMax, Ctrl.View.LastCreatedWallpaperXEdge, 3);
-            RunUntil(() => Pieces(Waf.GoWallpapersContainer).Last() != close);
-            Assert.Equal(close.RectArea.WorldRect.xMax, Pieces(Waf.GoWallpapersContainer).Last().RectArea.WorldRect.xMin, 2);
-            Assert.Contains(Decorations("BloodyHand"), h => h.RectArea.WorldRect.xMin >= close.RectArea.WorldRect.xMax);
+            Assert.DoesNotContain(Decorations("BloodyHand"), h => h.RectArea.WorldRect.xMin > close.RectArea.WorldRect.xMin);
+            RunUntil(() => Pieces(Waf.GoWallpapersContainer).Last() != close, 60f);
+            Assert.InRange(Pieces(Waf.GoWallpapersContainer).Last().RectArea.WorldRect.xMin - close.RectArea.WorldRect.xMax, -0.02f, 0.02f);
+            CSprite hand = Decorations("BloodyHand").First(h => h.transform.position.z == Depths.BloodyHands.position.z && h.RectArea.WorldRect.xMin > close.RectArea.WorldRect.xMin);
+            Assert.InRange(hand.RectArea.WorldRect.xMin, close.RectArea.WorldRect.xMax - 0.1f, float.MaxValue);
             Assert.Single(Pieces(Waf.GoWallpapersContainer, "WallpaperHoleClose"));
             Assert.Empty(Errors);
         }

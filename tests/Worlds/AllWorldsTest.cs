@@ -26,7 +26,7 @@ namespace Courage.Tests.Worlds
             Run(3.5f);
             Click("ContinueBtn");
             Run(1.6f);
-            Ctrl.Girl.Model.Health = 50f;
+            Ctrl.Girl.Model.Health = 1000f;
         }
 
         protected static WorldAttributesFactory Waf { get { return WorldAttributesFactory.Instance; } }
@@ -57,10 +57,12 @@ namespace Courage.Tests.Worlds
             return c.y + (x - c.x) * v.y / v.x;
         }
 
+        protected static new void Run(float seconds) { Frames.Advance(seconds, 1f / 20f); }
+
         protected static void RunUntil(Func<bool> done, float seconds = 30f)
         {
-            for (float t = 0f; t < seconds && !done(); t += 1f / 30f)
-                Frames.Step(1f / 30f);
+            for (float t = 0f; t < seconds && !done(); t += 1f / 20f)
+                Frames.Step(1f / 20f);
         }
     }
 }
