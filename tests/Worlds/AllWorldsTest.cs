@@ -22,6 +22,7 @@ namespace Courage.Tests.Worlds
             var settings = Model.StaticConfigs.GameSettingsStaticConfig;
             settings.WorldsOrderList[0] = world;
             settings.BossFirstSpawningDelayRandFrom = settings.BossFirstSpawningDelayRandTo = bossDelay;
+            settings.BossSubsequentSpawningDelayRandFrom = settings.BossSubsequentSpawningDelayRandTo = 100f;
             Click("PlayBtn");
             Run(3.5f);
             Click("ContinueBtn");
