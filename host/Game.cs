@@ -25,9 +25,12 @@ namespace Courage.Host
             Frames.Step(kStep);
         }
 
-        // Ends the run: the ready state goes first, as its release reads AppController, which a later read would create again.
+        // Ends the run: the scene's objects go first, then the persistent ones, the ready state first of them,
+        // as its release reads AppController, which a later read would create again.
         public static void Quit()
         {
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+                UnityEngine.Object.DestroyImmediate(root);
             var app = UnityEngine.Object.FindObjectOfType<AppController>();
             if (app != null)
                 UnityEngine.Object.DestroyImmediate(app.GetComponent<AppReadyState>());
