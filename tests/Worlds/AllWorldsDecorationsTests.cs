@@ -66,7 +66,8 @@ namespace Courage.Tests.Worlds
             Transform pool = Waf.GoPoolsContainer.transform.Find("PoolOfDecorations");
             CSprite stairs = Pieces(Waf.GoStairsContainer)[0];
             CSprite plane = Decorations("BlackPlane").First(p => Mathf.Abs(p.transform.position.x - stairs.transform.position.x) < 0.01f);
-            int units = pool.childCount + Decorations("").Count + Pieces(Waf.GoStairsContainer).Count + Pieces(Waf.GoHandrailsContainer).Count + Pieces(Waf.GoWallpapersContainer).Count;
+            System.Func<int> units = () => pool.childCount + new[] { Waf.GoDecorationsContainer, Waf.GoStairsContainer, Waf.GoHandrailsContainer, Waf.GoWallpapersContainer }.Sum(c => Pieces(c).Count);
+            int before = units();
             float xMax = stairs.RectArea.WorldRect.xMax;
             RunUntil(() => !stairs.gameObject.activeSelf);
             Assert.InRange(CameraRect.xMin - xMax, 0f, 0.05f);
@@ -78,7 +79,7 @@ namespace Courage.Tests.Worlds
                 Assert.False(unit.gameObject.activeSelf);
             }
             Run(20f);
-            Assert.Equal(units, pool.childCount + Decorations("").Count + Pieces(Waf.GoStairsContainer).Count + Pieces(Waf.GoHandrailsContainer).Count + Pieces(Waf.GoWallpapersContainer).Count);
+            Assert.Equal(before, units());
             Assert.Empty(Errors);
         }
 
@@ -115,7 +116,7 @@ namespace Courage.Tests.Worlds
         }
 
         // AdjustWidthAndHeight stretches the black background and the foreground vignette to the camera's view and keeps
-        // them on its x/y every frame, through the boss framing's zoom; the boss background comes stretched at once.
+        // them on its x/y every frame, through the boss framing's zoom; the boss background likewise.
         [Fact]
         public void BackgroundsAreStretchedToTheCameraViewAndFollowIt()
         {
