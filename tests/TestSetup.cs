@@ -35,6 +35,8 @@ namespace Courage.Tests
         {
             Application.logMessageReceived -= OnLog;
             Frames.Reset();
+            if (Directory.Exists(Application.persistentDataPath))
+                Directory.Delete(Application.persistentDataPath, true);
         }
     }
 }
