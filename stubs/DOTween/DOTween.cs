@@ -26,11 +26,6 @@ namespace DG.Tweening
             return KillWhere(t => t.target == targetOrId, complete);
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            return KillWhere(t => true, complete);
-        }
-
         static int KillWhere(System.Predicate<Tween> match, bool complete)
         {
             var found = _tweens.FindAll(t => t.active && match(t));

@@ -5,20 +5,10 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
+    // The one ease the game uses.
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
-        linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic,
-        punch
+        easeOutBack
     }
 
     [NonSerialized] private float _from;
@@ -26,14 +16,10 @@ public class iTween : MonoBehaviour
     [NonSerialized] private float _time;
     [NonSerialized] private float _delay;
     [NonSerialized] private float _elapsed;
-    [NonSerialized] private EaseType _ease;
     [NonSerialized] private bool _ignoreTimeScale;
     [NonSerialized] private bool _running;
-    [NonSerialized] private object _onUpdate;
-    [NonSerialized] private object _onComplete;
-    [NonSerialized] private object _onCompleteParams;
-    [NonSerialized] private GameObject _onUpdateTarget;
-    [NonSerialized] private GameObject _onCompleteTarget;
+    [NonSerialized] private Action<float> _onUpdate;
+    [NonSerialized] private Action _onComplete;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -46,31 +32,17 @@ public class iTween : MonoBehaviour
         return hash;
     }
 
-    // Keys: from, to, time (1), delay (0), easetype (easeOutExpo), ignoretimescale, onupdate and
-    // oncomplete (a method name sent to onupdatetarget/oncompletetarget, or an Action, Action<float>
-    // or Action<object>), oncompleteparams.
+    // Keys: from, to, time, delay, easetype, ignoretimescale, onupdate (Action<float>), oncomplete (Action or null).
     public static void ValueTo(GameObject target, Hashtable args)
     {
-        var a = new Hashtable();
-        foreach (DictionaryEntry entry in args)
-        {
-            a[entry.Key.ToString().ToLowerInvariant()] = entry.Value;
-        }
-
         var tween = target.AddComponent<iTween>();
-        tween._from = Convert.ToSingle(a["from"]);
-        tween._to = Convert.ToSingle(a["to"]);
-        tween._time = a.ContainsKey("time") ? Convert.ToSingle(a["time"]) : 1f;
-        tween._delay = a.ContainsKey("delay") ? Convert.ToSingle(a["delay"]) : 0f;
-        tween._ease = a["easetype"] is string easeName
-            ? (EaseType)Enum.Parse(typeof(EaseType), easeName, true)
-            : a.ContainsKey("easetype") ? (EaseType)a["easetype"] : EaseType.easeOutExpo;
-        tween._ignoreTimeScale = a.ContainsKey("ignoretimescale") && (bool)a["ignoretimescale"];
-        tween._onUpdate = a["onupdate"];
-        tween._onComplete = a["oncomplete"];
-        tween._onCompleteParams = a["oncompleteparams"];
-        tween._onUpdateTarget = a["onupdatetarget"] as GameObject ?? target;
-        tween._onCompleteTarget = a["oncompletetarget"] as GameObject ?? target;
+        tween._from = Convert.ToSingle(args["from"]);
+        tween._to = Convert.ToSingle(args["to"]);
+        tween._time = Convert.ToSingle(args["time"]);
+        tween._delay = Convert.ToSingle(args["delay"]);
+        tween._ignoreTimeScale = (bool)args["ignoretimescale"];
+        tween._onUpdate = (Action<float>)args["onupdate"];
+        tween._onComplete = (Action)args["oncomplete"];
         tween._running = true;
     }
 
@@ -116,115 +88,17 @@ public class iTween : MonoBehaviour
 
         _elapsed += dt;
         var percent = _time > 0f ? Mathf.Clamp01(_elapsed / _time) : 1f;
-        Call(_onUpdate, _onUpdateTarget, _from + (_to - _from) * Ease(_ease, percent));
+        _onUpdate(_from + (_to - _from) * EaseOutBack(percent));
         if (percent >= 1f && _running)
         {
             Finish();
-            Call(_onComplete, _onCompleteTarget, _onCompleteParams);
+            _onComplete?.Invoke();
         }
     }
 
-    private static void Call(object callback, GameObject target, object arg)
+    private static float EaseOutBack(float t)
     {
-        if (callback is string method)
-        {
-            if (arg == null)
-            {
-                target.SendMessage(method);
-            }
-            else
-            {
-                target.SendMessage(method, arg);
-            }
-        }
-        else if (callback is Action action)
-        {
-            action();
-        }
-        else if (callback is Action<float> update)
-        {
-            update(Convert.ToSingle(arg));
-        }
-        else if (callback is Action<object> call)
-        {
-            call(arg);
-        }
-    }
-
-    private static float Ease(EaseType ease, float t)
-    {
-        switch (ease)
-        {
-            case EaseType.linear:
-                return t;
-            case EaseType.spring:
-                return (Mathf.Sin(t * Mathf.PI * (0.2f + 2.5f * t * t * t)) * Mathf.Pow(1f - t, 2.2f) + t) * (1f + 1.2f * (1f - t));
-            case EaseType.punch:
-                return t <= 0f || t >= 1f ? 0f : Mathf.Pow(2f, -10f * t) * Mathf.Sin((t - 0.075f) * 2f * Mathf.PI / 0.3f);
-        }
-
-        var name = ease.ToString();
-        if (name.StartsWith("easeInOut"))
-        {
-            var family = name.Substring(9);
-            return t < 0.5f ? EaseIn(family, 2f * t) / 2f : 1f - EaseIn(family, 2f - 2f * t) / 2f;
-        }
-
-        if (name.StartsWith("easeOut"))
-        {
-            return 1f - EaseIn(name.Substring(7), 1f - t);
-        }
-
-        return EaseIn(name.Substring(6), t);
-    }
-
-    private static float EaseIn(string family, float t)
-    {
-        switch (family)
-        {
-            case "Quad":
-                return t * t;
-            case "Cubic":
-                return t * t * t;
-            case "Quart":
-                return t * t * t * t;
-            case "Quint":
-                return t * t * t * t * t;
-            case "Sine":
-                return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-            case "Expo":
-                return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
-            case "Circ":
-                return 1f - Mathf.Sqrt(1f - t * t);
-            case "Back":
-                return t * t * (2.70158f * t - 1.70158f);
-            case "Elastic":
-                return t <= 0f || t >= 1f ? t : -Mathf.Pow(2f, 10f * (t - 1f)) * Mathf.Sin((t - 1.075f) * 2f * Mathf.PI / 0.3f);
-            default:
-                return 1f - BounceOut(1f - t);
-        }
-    }
-
-    private static float BounceOut(float t)
-    {
-        if (t < 1f / 2.75f)
-        {
-            return 7.5625f * t * t;
-        }
-
-        if (t < 2f / 2.75f)
-        {
-            t -= 1.5f / 2.75f;
-            return 7.5625f * t * t + 0.75f;
-        }
-
-        if (t < 2.5f / 2.75f)
-        {
-            t -= 2.25f / 2.75f;
-            return 7.5625f * t * t + 0.9375f;
-        }
-
-        t -= 2.625f / 2.75f;
-        return 7.5625f * t * t + 0.984375f;
+        t = 1f - t;
+        return 1f - t * t * (2.70158f * t - 1.70158f);
     }
 }

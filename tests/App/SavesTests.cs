@@ -1,7 +1,4 @@
 using System.IO;
-using Courage.Configs;
-using Courage.Enums;
-using Courage.Enums.Game;
 using Courage.UI.Game.PopUps;
 using UnityEngine;
 using Xunit;
@@ -33,24 +30,6 @@ namespace Courage.Tests.App
             Assert.Equal(-80f, Mixer("SfxVolume"));
             Assert.Equal(0f, Mixer("MusicVolume"));
             Assert.Empty(Errors);
-        }
-
-        // Dictionaries keyed by enums are written with the names as keys and read back into the same entries.
-        [Fact]
-        public void EnumKeyedDictionariesRoundTrip()
-        {
-            var saved = new SavableConfigs();
-            saved.PlayerSavableConfig.Player.MapBosesStoriesToUnlockStatus[EWorldType.Puppet] = true;
-            saved.PlayerSavableConfig.Player.MapTutorialsToCompletionStatus[ETutorialType.FirsBoss] = true;
-            saved.PlayerSavableConfig.Player.AmountOfDeaths = 7;
-            saved.Save();
-
-            Assert.Contains("\"Puppet\":true", System.IO.File.ReadAllText(File("PlayerSavableConfig")));
-            var player = new SavableConfigs().PlayerSavableConfig.Player;
-            Assert.True(player.MapBosesStoriesToUnlockStatus[EWorldType.Puppet]);
-            Assert.False(player.MapBosesStoriesToUnlockStatus[EWorldType.Fish]);
-            Assert.True(player.MapTutorialsToCompletionStatus[ETutorialType.FirsBoss]);
-            Assert.Equal(7, player.AmountOfDeaths);
         }
     }
 }

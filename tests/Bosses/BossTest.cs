@@ -20,11 +20,8 @@ namespace Courage.Tests.Bosses
 
         protected void StartWorld(EWorldType world, float health = 1000f)
         {
-            UnityEngine.Random.InitState(1);
-            Boot();
-            Model.SavableConfigs.AppSettingsSavableConfig.TutorialsOn = false;
+            Boot(false, 3f);
             var settings = Model.StaticConfigs.GameSettingsStaticConfig;
-            settings.BossFirstSpawningDelayRandFrom = settings.BossFirstSpawningDelayRandTo = 3f;
             settings.BossSubsequentSpawningDelayRandFrom = settings.BossSubsequentSpawningDelayRandTo = 3f;
             GirlModel = new GirlModel { Health = health };
             UIManager.Load(typeof(GameSceneController), new object[] { new GameSceneController.ParamsClass(world, false, GirlModel) });
@@ -38,16 +35,10 @@ namespace Courage.Tests.Bosses
         // Steps until done, failing after max seconds; each looks at the frame just run.
         protected static void Until(Func<bool> done, float max = 40f)
         {
-            for (float t = 0f; !done(); t += kStep)
-            {
-                Assert.True(t < max, "not within " + max + " s");
-                Frames.Step(kStep);
-            }
+            Assert.True(RunUntil(done, max, kStep), "not within " + max + " s");
         }
 
         protected static void UntilAttack() { Until(() => Boss != null && Boss.StateMachine.State is BossEnemyAttackState); }
-
-        protected static void Aim(Vector3 world) { Input.SimulateTouch(Ctrl.View.MainCamera.WorldToScreenPoint(world)); }
 
         // The light on an empty spot above the girl: no dodge, no jump.
         protected static void AimAway() { Aim(Ctrl.Girl.transform.position + new Vector3(-0.5f, 1.2f, 0f)); }

@@ -40,15 +40,13 @@ namespace Courage.Tests.Bosses
             Assert.Empty(Errors);
         }
 
-        // No interstitial after a world other than the second, nor after the second when none is loaded: the story comes
-        // straight away.
-        [Theory]
-        [InlineData(EWorldType.Puppet, true)]
-        [InlineData(EWorldType.Fish, false)]
-        public void WithoutTheSecondWorldOrALoadedAdTheStoryComesStraightAway(EWorldType world, bool adLoaded)
+        // No interstitial after the second world when none is loaded: the story comes straight away. (After another
+        // world, see Enemies.BossFightTests.)
+        [Fact]
+        public void WithoutALoadedAdTheSecondWorldsStoryComesStraightAway()
         {
-            StandIn.FailNextLoads(adLoaded ? 0 : 1000);
-            StartWorld(world);
+            StandIn.FailNextLoads(1000);
+            StartWorld(EWorldType.Fish);
             UntilAttack();
             Boss.ApplyDeadState();
             Until(() => Ctrl.StateMachine.State is GameOverState, 6f);
@@ -56,7 +54,7 @@ namespace Courage.Tests.Bosses
             Until(() => Showing("ContinueBtn"), 4f);
             StandIn.FailNextLoads(0);
             Assert.Equal(shown, StandIn.Shown);
-            Assert.True(Active(world + "Story"));
+            Assert.True(Active("FishStory"));
             Assert.Empty(Errors);
         }
 

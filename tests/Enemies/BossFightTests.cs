@@ -1,10 +1,13 @@
 using System.Linq;
+using AudienceNetwork;
 using Courage.Enums.Game;
+using Courage.UI.Ads;
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
 using Courage.UI.Game.Characters.Enemies.BossEnemy.States;
 using Courage.UI.Game.Characters.Enemies.WeakPoint;
 using Courage.UI.Game.States;
 using Courage.UI.Game.StoryTexts;
+using SyroLio.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -50,7 +53,7 @@ namespace Courage.Tests.Enemies
         {
             BossEnemyController boss = ReachBossAttack();
             WeakPointController point = boss.WeakPoints[5];
-            var (before, after) = NextStrike(boss, done => RunUntil(done, 6f, () => Shine(point.transform.position)));
+            var (before, after) = NextStrike(boss, done => RunUntil(done, 6f, () => Aim(point.transform.position)));
             Assert.Equal(before - 1f, after);
             Run(0.1f);
             Assert.False(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
@@ -84,8 +87,8 @@ namespace Courage.Tests.Enemies
         }
 
         // Job 5: with the last weak points burnt (four went in the two earlier rests) the boss dissolves with BossDying and
-        // the world is won: its story is unlocked and saved, the story text shows, and Continue reloads into the next
-        // world of WorldsOrderList with the same girl.
+        // the world is won: its story is unlocked and saved, the story text shows with no interstitial though one is loaded
+        // (not the second world), and Continue reloads into the next world of WorldsOrderList with the same girl.
         [Fact]
         public void LastWeakPointsBurntKillTheBossAndWinTheWorld()
         {
@@ -106,7 +109,10 @@ namespace Courage.Tests.Enemies
 
             var girlModel = Ctrl.Girl.Model;
             var won = Ctrl;
+            Assert.True(MonoSingleton<AdsService>.Instance.IsLoaded);
+            int shown = StandIn.Shown;
             Assert.True(RunUntil(() => Ctrl.View.GoStoryTextsContainer.GetComponentInChildren<StoryTextController>() != null, 3f));
+            Assert.Equal(shown, StandIn.Shown);
             Assert.True(Saved.PlayerSavableConfig.Player.MapBosesStoriesToUnlockStatus[EWorldType.Granny]);
             Assert.True(RunUntil(() => Find("ContinueBtn")?.activeInHierarchy == true, 10f));
             Click("ContinueBtn");

@@ -44,7 +44,7 @@ namespace Courage.Tests.Enemies
             Assert.True(RunUntil(() => Live<Flying1EnemyController>().Any(f => Ctrl.View.MainCameraRect.Contains(f.transform.position)), 4f));
             Flying1EnemyController flyer = Live<Flying1EnemyController>().First(f => Ctrl.View.MainCameraRect.Contains(f.transform.position));
             Transform weakPoint = flyer.transform.Find("WeakPoint");
-            Assert.True(RunUntil(() => flyer.StateMachine.State is EnemyDeadState, 0.5f, () => Shine(weakPoint.position)));
+            Assert.True(RunUntil(() => flyer.StateMachine.State is EnemyDeadState, 0.5f, () => Aim(weakPoint.position)));
             Courage.Host.Game.Release();
             Assert.True(Sound.BurningEnemies.isPlaying);
             Run(0.5f);
@@ -56,9 +56,12 @@ namespace Courage.Tests.Enemies
             Assert.Empty(Errors);
         }
 
-        // Job 3: with the light off, a crawler's danger zone reaching the girl makes her jump it: no heart lost to it, it crawls on past her.
-        [Fact]
-        public void WithTheLightOffTheGirlJumpsOverACrawler()
+        // Job 3: with the light off, a crawler's danger zone reaching the girl makes her jump it: no heart lost to it, it crawls
+        // on past her. Rule: with the light on she does not jump and its knife takes a heart.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheGirlJumpsACrawlerWithTheLightOffAndItsKnifeHitsWithItOn(bool light)
         {
             Play();
             var hits = new List<EnemyController>();
@@ -66,31 +69,15 @@ namespace Courage.Tests.Enemies
             Assert.True(RunUntil(() => Live<Crawling1EnemyController>().Length > 0, 6f));
             Crawling1EnemyController crawler = Live<Crawling1EnemyController>()[0];
             bool jumped = false;
-            Assert.True(RunUntil(() => crawler.transform.position.x < Ctrl.Girl.transform.position.x - 0.3f, 15f,
-                () => jumped |= Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly")));
-            Assert.True(jumped);
-            Assert.DoesNotContain(crawler, hits);
-            Assert.IsType<CommonEnemyAttackState>(crawler.StateMachine.State);
-            Assert.Empty(Errors);
-        }
-
-        // Rule: with the light on, the girl does not jump and the crawler's knife takes a heart.
-        [Fact]
-        public void WithTheLightOnTheCrawlersKnifeHits()
-        {
-            Play();
-            var hits = new List<EnemyController>();
-            Ctrl.Girl.OnRecieveDamage += (d, e) => hits.Add(e);
-            Assert.True(RunUntil(() => Live<Crawling1EnemyController>().Length > 0, 6f));
-            Crawling1EnemyController crawler = Live<Crawling1EnemyController>()[0];
-            bool jumped = false;
-            Assert.True(RunUntil(() => hits.Contains(crawler), 15f, () =>
+            Assert.True(RunUntil(() => light ? hits.Contains(crawler) : crawler.transform.position.x < Ctrl.Girl.transform.position.x - 0.3f, 15f, () =>
             {
-                Shine(Ctrl.Girl.transform.position + new Vector3(-0.5f, 0.9f, 0f));
+                if (light)
+                    Aim(Ctrl.Girl.transform.position + new Vector3(-0.5f, 0.9f, 0f));
                 jumped |= Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly");
             }));
-            Assert.False(jumped);
-            Assert.IsType<CommonEnemyRunOutState>(crawler.StateMachine.State);
+            Assert.Equal(!light, jumped);
+            Assert.Equal(light, hits.Contains(crawler));
+            Assert.IsType(light ? typeof(CommonEnemyRunOutState) : typeof(CommonEnemyAttackState), crawler.StateMachine.State);
             Assert.Empty(Errors);
         }
     }

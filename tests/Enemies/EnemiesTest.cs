@@ -27,23 +27,10 @@ namespace Courage.Tests.Enemies
 
         protected static BossEnemyController Boss { get { return Live<BossEnemyController>().FirstOrDefault(); } }
 
-        // Runs in 1/15 s frames until the condition holds or the time is up; true if it held.
+        // In 1/15 s frames.
         protected static bool RunUntil(Func<bool> done, float seconds, Action eachFrame = null)
         {
-            for (float t = 0f; t < seconds; t += 1f / 15f)
-            {
-                if (done())
-                    return true;
-                eachFrame?.Invoke();
-                Frames.Step(1f / 15f);
-            }
-            return done();
-        }
-
-        // Holds the light on a world point (the finger follows it frame by frame).
-        protected static void Shine(Vector3 world)
-        {
-            Input.SimulateTouch(Ctrl.View.MainCamera.WorldToScreenPoint(world));
+            return RunUntil(done, seconds, 1f / 15f, eachFrame);
         }
 
         // The boss 3 s into the run, once it has come close, attacks and shows its weak points.
@@ -76,7 +63,7 @@ namespace Courage.Tests.Enemies
                 if (charging || (flyer == null && point == null))
                     Input.SimulateRelease();
                 else
-                    Shine(flyer != null ? flyer.transform.Find("WeakPoint").position : point.transform.position);
+                    Aim(flyer != null ? flyer.transform.Find("WeakPoint").position : point.transform.position);
             });
             Input.SimulateRelease();
             if (watched != null)

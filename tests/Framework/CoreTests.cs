@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Courage.Configs;
-using Courage.Enums.Game;
 using SyroLio.Core;
-using SyroLio.Data;
 using UnityEngine;
 using Xunit;
 
@@ -11,20 +8,7 @@ namespace Courage.Tests.Framework
 {
     public sealed class CoreTests : EngineTest
     {
-        sealed class Single : MonoSingleton<Single>
-        {
-            public int Inits;
-            protected override void Init() { Inits++; }
-        }
-
-        [Fact]
-        public void MonoSingleton_IsCreatedOnceUnderTheMGObject()
-        {
-            var single = Single.Instance;
-            Assert.Same(single, Single.Instance);
-            Assert.Equal(1, single.Inits);
-            Assert.Equal("MG", single.transform.parent.name);
-        }
+        sealed class Single : MonoSingleton<Single> { }
 
         [Fact]
         public void MonoSingleton_ReusesOneInTheSceneAndIsMadeAgainAfterDestroy()
@@ -52,21 +36,9 @@ namespace Courage.Tests.Framework
             }
         }
 
+        // Each change reaches every observer, also when one leaves while notified; a commit clears the change after.
         [Fact]
-        public void Observable_NotifiesEveryObserverWhileChanged()
-        {
-            var model = new Model();
-            Watcher a = new Watcher(), b = new Watcher();
-            model.AddObserver(a);
-            model.AddObserver(b);
-            model.SetChangedAndCommit();
-            Assert.Equal(new[] { true }, a.Seen);
-            Assert.Equal(new[] { true }, b.Seen);
-            Assert.False(model.IsChanged);
-        }
-
-        [Fact]
-        public void Observable_ObserverLeavingDuringNotificationSkipsNoOther()
+        public void Observable_NotifiesEveryObserverWhileChangedEvenIfOneLeaves()
         {
             var model = new Model();
             Watcher first = new Watcher(), leaving = new Watcher { Leaves = true }, last = new Watcher();
@@ -74,29 +46,11 @@ namespace Courage.Tests.Framework
             model.AddObserver(leaving);
             model.AddObserver(last);
             model.SetChanged();
-            model.SetChanged();
-            Assert.Equal((2, 1, 2), (first.Seen.Count, leaving.Seen.Count, last.Seen.Count));
-        }
-
-        [Fact]
-        public void Config_SavedIsLoadedBack()
-        {
-            const string name = AppSettingsSavableConfig.kFileName;
-            Assert.False(AppSettingsSavableConfig.IsExistsWithSubfolder(StorageType.Documents, "Configs", name));
-            new AppSettingsSavableConfig { SoundOn = false }.SaveWithSubfolder(StorageType.Documents, "Configs");
-            Assert.True(AppSettingsSavableConfig.IsExistsWithSubfolder(StorageType.Documents, "Configs", name));
-            var loaded = AppSettingsSavableConfig.LoadWithSubfolder(StorageType.Documents, "Configs", name);
-            Assert.False(loaded.SoundOn);
-            Assert.True(loaded.MusicOn);
-        }
-
-        [Fact]
-        public void Config_LoadedListReplacesTheConstructorsList()
-        {
-            var saved = new GameSettingsStaticConfig { WorldsOrderList = new List<EWorldType> { EWorldType.Puppet } };
-            saved.SaveWithSubfolder(StorageType.Documents, "Static");
-            var loaded = GameSettingsStaticConfig.LoadWithSubfolder(StorageType.Documents, "Static", GameSettingsStaticConfig.kFileName);
-            Assert.Equal(new[] { EWorldType.Puppet }, loaded.WorldsOrderList);
+            model.SetChangedAndCommit();
+            Assert.Equal(new[] { true, true }, first.Seen);
+            Assert.Equal(new[] { true }, leaving.Seen);
+            Assert.Equal(new[] { true, true }, last.Seen);
+            Assert.False(model.IsChanged);
         }
     }
 

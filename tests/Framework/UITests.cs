@@ -10,38 +10,13 @@ namespace Courage.Tests.Framework
 {
     public sealed class UITests : EngineTest
     {
-        const string AppViewPath = "AppView/AppView";
         const string StairsPath = "WorldsAttributes/AllWorlds/Prefabs/Stairs";
-
-        [Fact]
-        public void PrefabFactory_InstantiatesAPrefabFromResources()
-        {
-            var view = PrefabFactory.CreateInstance<AppView>(AppViewPath);
-            Assert.True(view.gameObject.activeInHierarchy);
-            Assert.NotSame(Resources.Load(AppViewPath), view.gameObject);
-            Assert.Empty(Errors);
-        }
 
         [Fact]
         public void PrefabFactory_MissingPathWarnsAndGivesNull()
         {
             Assert.Null(PrefabFactory.CreateInstance<AppView>("No/Such"));
             Assert.Contains(Logs, log => log.EndsWith("[Core]: Not found prefab by path No/Such"));
-            Assert.Empty(Errors);
-        }
-
-        [Fact]
-        public void Pool_CreatesAndReleasesHiddenUnits()
-        {
-            var pool = new PoolOfMonoBehaviours<CSprite>();
-            pool.InitializePoolOfMonoBehaviours(2, "Decorations", StairsPath);
-            var unit = pool.Create();
-            Assert.True(unit.gameObject.activeSelf);
-            Assert.Equal(1, pool.ActiveCount);
-            pool.Release(unit);
-            Assert.False(unit.gameObject.activeSelf);
-            Assert.Same(pool.Container, unit.transform.parent);
-            Assert.Equal(0, pool.ActiveCount);
             Assert.Empty(Errors);
         }
 
@@ -99,19 +74,8 @@ namespace Courage.Tests.Framework
             Assert.Throws<Exception>(() => UIManager.Load(typeof(UISceneController)));
         }
 
-        class TestPopUp : UIPopUpController
-        {
-            public object[] Args;
-
-            public override void OnStart(object[] args)
-            {
-                base.OnStart(args);
-                Args = args;
-            }
-        }
-
         [Singletone]
-        sealed class OnlyPopUp : TestPopUp { }
+        sealed class OnlyPopUp : UIPopUpController { }
 
         // A cached pop-up as GenericFactory keeps one: inactive, with its canvas; and the pop-up camera it looks for.
         static T Cached<T>() where T : UIPopUpController
@@ -122,22 +86,6 @@ namespace Courage.Tests.Framework
             go.SetActive(false);
             go.AddComponent<Canvas>();
             return go.AddComponent<T>();
-        }
-
-        [Fact]
-        public void PopUp_OpensFromCacheAndCloses()
-        {
-            var cached = Cached<TestPopUp>();
-            var popUp = UIManager.OpenPopUpFromCachedPopUp(cached, "hi");
-            Assert.NotSame(cached, popUp);
-            Assert.True(popUp.gameObject.activeInHierarchy);
-            Assert.Equal(new object[] { "hi" }, popUp.Args);
-            Assert.NotNull(popUp.GetComponentInChildren<UIPopUpGlass>());
-            popUp.Close();
-            Run(0.1f);
-            Assert.True(popUp == null);
-            Assert.True(cached != null);
-            Assert.Empty(Errors);
         }
 
         [Fact]

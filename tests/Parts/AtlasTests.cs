@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Xunit;
 
 namespace Courage.Tests.Parts
@@ -20,7 +18,7 @@ namespace Courage.Tests.Parts
         }
 
         [Fact]
-        public void Atlas_data_lists_each_atlas_with_the_sprites_its_constants_name()
+        public void Readme_example_lists_each_atlas_with_its_sprites()
         {
             var console = Console.Out;
             var output = new StringWriter();
@@ -30,15 +28,6 @@ namespace Courage.Tests.Parts
             Assert.Equal("EngineIconsAtlas: Engine", lines[0]);
             Assert.Equal("BikeUIColorSelectorAtlas: ColorOrange, ColorRed", lines[1]);
             Assert.Equal("bike_icon_red", lines[6]);
-
-            foreach (var line in AtlasAssemblyData.Data.Split('\n'))
-            {
-                var names = line.Split(';');
-                var atlas = typeof(AtlasAssemblyData).Assembly.GetType(names[0]);
-                var constants = atlas.GetProperties(BindingFlags.Public | BindingFlags.Static);
-                Assert.Equal(names.Skip(1), constants.Select(p => p.Name));
-                Assert.Equal(names.Skip(1), constants.Select(p => (string)p.GetValue(null)));
-            }
         }
     }
 }

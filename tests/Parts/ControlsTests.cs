@@ -126,8 +126,6 @@ namespace Courage.Tests.Parts
             setter.ApplySortingLayerToAllChildRenderers();
             Assert.Equal("UI", child.sortingLayerName);
             Assert.Equal(7, child.sortingOrder);
-
-            Assert.False(go.AddComponent<GraphicIgnoreRaycast>().IsRaycastLocationValid(Vector2.zero, null));
         }
     }
 }

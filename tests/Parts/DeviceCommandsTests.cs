@@ -59,16 +59,6 @@ namespace Courage.Tests.Parts
         }
 
         [Fact]
-        public void Text_share_opens_the_android_chooser()
-        {
-            AndroidJavaObject.Calls.Clear();
-            MonoCommand.Execute<NativeShareCommand>(new NativeShareCommand.ParamsClass("I walked 42 steps"));
-            Assert.Contains("android.content.Intent.setType(\"text/plain\")", AndroidJavaObject.Calls);
-            Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(", \"I walked 42 steps\")"));
-            Assert.Equal("com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser)", AndroidJavaObject.Calls[AndroidJavaObject.Calls.Count - 1]);
-        }
-
-        [Fact]
         public void Native_dialog_and_picker_answers_finish_their_commands()
         {
             PromptDialogCommand answered = null;

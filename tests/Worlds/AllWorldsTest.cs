@@ -16,17 +16,9 @@ namespace Courage.Tests.Worlds
     {
         protected void PlayWorld(EWorldType world, float bossDelay = 100f)
         {
-            UnityEngine.Random.InitState(1);
-            Boot();
-            Model.SavableConfigs.AppSettingsSavableConfig.TutorialsOn = false;
+            Play(false, bossDelay, world);
             var settings = Model.StaticConfigs.GameSettingsStaticConfig;
-            settings.WorldsOrderList[0] = world;
-            settings.BossFirstSpawningDelayRandFrom = settings.BossFirstSpawningDelayRandTo = bossDelay;
             settings.BossSubsequentSpawningDelayRandFrom = settings.BossSubsequentSpawningDelayRandTo = 100f;
-            Click("PlayBtn");
-            Run(3.5f);
-            Click("ContinueBtn");
-            Run(1.6f);
             Ctrl.Girl.Model.Health = 1000f;
         }
 
@@ -58,12 +50,9 @@ namespace Courage.Tests.Worlds
             return c.y + (x - c.x) * v.y / v.x;
         }
 
+        // 1/20 s frames (the Fish and Puppet checks were timed at 1/30 s: they call Frames.Advance).
         protected static new void Run(float seconds) { Frames.Advance(seconds, 1f / 20f); }
 
-        protected static void RunUntil(Func<bool> done, float seconds = 30f)
-        {
-            for (float t = 0f; t < seconds && !done(); t += 1f / 20f)
-                Frames.Step(1f / 20f);
-        }
+        protected static void RunUntil(Func<bool> done, float seconds = 30f) { RunUntil(done, seconds, 1f / 20f); }
     }
 }

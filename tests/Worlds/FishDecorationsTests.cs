@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Courage.Tests.Worlds
 {
-    public class FishDecorationsTests : FishPuppetWorldTest
+    public class FishDecorationsTests : AllWorldsTest
     {
         // Job: the Fish run shows cog-wheel groups, corner pipes and pipe groups, rats with eyes, skulls, small cog-wheels
         // and bubbles; at the boss the backdrop strips, seaweed and boss cog-wheels join while the bubbles go on.
@@ -24,10 +24,10 @@ namespace Courage.Tests.Worlds
             Assert.True(shown.Overlaps(new[] { "StairsPipesGroup1", "StairsPipesGroup2", "StairsPipesGroup3", "StairsPipesGroup4" }));
             Assert.True(shown.Overlaps(new[] { "RatLeft", "RatRight" }));
             Assert.True(shown.Overlaps(new[] { "Bouble1", "Bouble2" }));
-            Assert.NotEmpty(Decorations.GetComponentsInChildren<CogWheelsGroupController>());
-            Assert.All(Decorations.GetComponentsInChildren<RatController>(), r => Assert.NotNull(r.Eye));
+            Assert.NotEmpty(Waf.GoDecorationsContainer.GetComponentsInChildren<CogWheelsGroupController>());
+            Assert.All(Waf.GoDecorationsContainer.GetComponentsInChildren<RatController>(), r => Assert.NotNull(r.Eye));
 
-            Run(8f);
+            Frames.Advance(8f);
             Assert.IsType<BossDecorationsGenerationState>(Ctrl.DecorationsGeneratorStateMachine.State);
             shown = Shown();
             foreach (string name in new[] { "BossBackground", "FishKusokA", "FishKusokB", "FishKusokC", "ChildsSkull", "Cogwheel2" })
@@ -44,10 +44,10 @@ namespace Courage.Tests.Worlds
         public void BubblesRiseFadeInAndLeaveAndTheirSoundPlays()
         {
             PlayWorld(EWorldType.Fish);
-            var bubbles = Decorations.GetComponentsInChildren<FishBoubleController>();
+            var bubbles = Waf.GoDecorationsContainer.GetComponentsInChildren<FishBoubleController>();
             FishBoubleController first = bubbles[0], last = bubbles[bubbles.Length - 1];
             float y = last.transform.position.y, alpha = last.CSprite.SpriteRenderer.color.a;
-            Run(1f);
+            Frames.Advance(1f);
             Assert.True(last.transform.position.y > y);
             Assert.True(last.CSprite.SpriteRenderer.color.a > alpha);
 
@@ -69,14 +69,14 @@ namespace Courage.Tests.Worlds
         public void CogwheelsTurnByTheirSpeedAndRatsEyesFlicker()
         {
             PlayWorld(EWorldType.Fish);
-            var wheels = Decorations.GetComponentsInChildren<CogwheelController>();
+            var wheels = Waf.GoDecorationsContainer.GetComponentsInChildren<CogwheelController>();
             Assert.Contains(wheels, w => w.InversedDirection);
             var before = wheels.Select(w => w.transform.localEulerAngles.z).ToArray();
             Frames.Step(0.1f);
             for (int i = 0; i < wheels.Length; i++)
                 Assert.Equal((wheels[i].InversedDirection ? -0.1f : 0.1f) * wheels[i].RotationSpeed, Mathf.DeltaAngle(before[i], wheels[i].transform.localEulerAngles.z), 2);
 
-            var rat = Decorations.GetComponentsInChildren<RatController>().First();
+            var rat = Waf.GoDecorationsContainer.GetComponentsInChildren<RatController>().First();
             Assert.Same(rat.EyeSpawnPoint, rat.Eye.transform.parent);
             Assert.Equal(rat.transform.position.z - 0.001f, rat.Eye.transform.position.z, 3);
             var seen = new System.Collections.Generic.HashSet<float>();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Courage.Tests.Worlds
 {
-    public class PuppetDecorationsTests : FishPuppetWorldTest
+    public class PuppetDecorationsTests : AllWorldsTest
     {
         // Job: the Puppet run shows its props (stair decals, skittles, balls, ladders, flags or curtains, swings,
         // balloons); at the boss the backdrop strips, ash, fog, boss pieces, the red vignette and the spotlights join.
@@ -23,14 +23,14 @@ namespace Courage.Tests.Worlds
             Assert.True(shown.Overlaps(new[] { "FrontalRopeLadder1", "FrontalRopeLadder2" }));
             Assert.True(shown.Overlaps(new[] { "Flazhki1", "Flazhki2", "Curtain1", "Curtain2" }));
 
-            Run(8f);
+            Frames.Advance(8f);
             Assert.IsType<BossDecorationsGenerationState>(Ctrl.DecorationsGeneratorStateMachine.State);
             shown = Shown();
             foreach (string name in new[] { "BossBackground", "PuppetKusokA", "PuppetKusokB", "BossRopeLadder", "BossFlazhki",
                 "Draperija", "BossKachelki2", "Pepel", "Tuman", "PuppetRedViniet", "StairsDecals", "Kegla" })
                 Assert.Contains(name, shown);
             Assert.True(shown.Overlaps(new[] { "BigKegla", "BigBlueBall", "BigRedBall" }));
-            Assert.NotNull(Decorations.GetComponentInChildren<PuppetBossSpotLishtsController>());
+            Assert.NotNull(Waf.GoDecorationsContainer.GetComponentInChildren<PuppetBossSpotLishtsController>());
             Assert.Empty(Errors);
         }
 
@@ -45,8 +45,8 @@ namespace Courage.Tests.Worlds
                 Frames.Step(1f / 30f);
                 Assert.False(Sound.FishBubbles.isPlaying);
             }
-            var swings = Decorations.GetComponentsInChildren<KacheliController>();
-            var balloons = Decorations.GetComponentsInChildren<BaloonController>();
+            var swings = Waf.GoDecorationsContainer.GetComponentsInChildren<KacheliController>();
+            var balloons = Waf.GoDecorationsContainer.GetComponentsInChildren<BaloonController>();
             Assert.NotEmpty(swings);
             Assert.NotEmpty(balloons);
             foreach (var k in swings)
@@ -70,8 +70,8 @@ namespace Courage.Tests.Worlds
         public void SpotlightsFollowTheCameraAndFlickerAndTheRedVignetteCoversTheView()
         {
             PlayWorld(EWorldType.Puppet, 2f);
-            Run(3f);
-            var lights = Decorations.GetComponentInChildren<PuppetBossSpotLishtsController>();
+            Frames.Advance(3f);
+            var lights = Waf.GoDecorationsContainer.GetComponentInChildren<PuppetBossSpotLishtsController>();
             var depths = Ctrl.View.Depths2DContainer;
             Assert.Equal(depths.Wallpapers.position.z + 0.009f, lights.SpotLights[0].transform.position.z, 4);
             Assert.Equal(depths.Wallpapers.position.z + 0.011f, lights.SpotLights[1].transform.position.z, 4);
@@ -91,7 +91,7 @@ namespace Courage.Tests.Worlds
             Assert.Equal(0f, Vector2.Distance(offset, lights.transform.position - cam.position), 1);
             Assert.True(alphas.Count > 10);
 
-            var vignette = Decorations.Find("PuppetRedViniet(Clone)(Clone)");
+            var vignette = Waf.GoDecorationsContainer.transform.Find("PuppetRedViniet(Clone)(Clone)");
             Rect view = Ctrl.View.MainCameraRect;
             Vector2 size = vignette.GetComponent<SpriteRenderer>().bounds.size;
             Assert.Equal(view.size.x, size.x, 2);

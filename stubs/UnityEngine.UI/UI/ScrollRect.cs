@@ -8,9 +8,7 @@ namespace UnityEngine.UI
     {
         public enum MovementType
         {
-            Unrestricted,
-            Elastic,
-            Clamped
+            Unrestricted
         }
 
         [SerializeField]
@@ -21,12 +19,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private bool m_Vertical = true;
-
-        [SerializeField]
-        private MovementType m_MovementType = MovementType.Elastic;
-
-        [SerializeField]
-        private bool m_Inertia = true;
 
         [NonSerialized]
         private bool m_Dragging;
@@ -55,21 +47,13 @@ namespace UnityEngine.UI
             set { m_Vertical = value; }
         }
 
-        public MovementType movementType
-        {
-            get { return m_MovementType; }
-            set { m_MovementType = value; }
-        }
-
-        public bool inertia
-        {
-            get { return m_Inertia; }
-            set { m_Inertia = value; }
-        }
+        // Stand-in: the drag moves the content directly; these settings are kept but not simulated.
+        public MovementType movementType { get; set; }
+        public bool inertia { get; set; }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || m_Content == null)
+            if (!IsActive() || m_Content == null)
             {
                 return;
             }
@@ -81,7 +65,7 @@ namespace UnityEngine.UI
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive())
+            if (!m_Dragging || !IsActive())
             {
                 return;
             }
@@ -103,10 +87,7 @@ namespace UnityEngine.UI
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left)
-            {
-                m_Dragging = false;
-            }
+            m_Dragging = false;
         }
     }
 }

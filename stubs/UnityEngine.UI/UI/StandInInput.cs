@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     public static class StandInInput
     {
         // A tap on the object: enter, down, up, click, exit, each sent up the hierarchy to the
-        // first object handling it (Button presses onClick, Toggle flips isOn). False if inactive.
+        // first object handling it (Button presses onClick). False if inactive.
         public static bool Click(GameObject go)
         {
             if (!Receives(go))
@@ -16,7 +16,7 @@ namespace UnityEngine.UI
             }
 
             var p = (Vector2)go.transform.position;
-            var data = new PointerEventData { position = p, pressPosition = p };
+            var data = new PointerEventData { position = p };
             Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
@@ -53,13 +53,11 @@ namespace UnityEngine.UI
                 return false;
             }
 
-            var data = new PointerEventData { position = from, pressPosition = from };
+            var data = new PointerEventData { position = from };
             var dragged = Send<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
             for (var i = 1; i <= steps; i++)
             {
-                var next = Vector2.Lerp(from, to, (float)i / steps);
-                data.delta = next - data.position;
-                data.position = next;
+                data.position = Vector2.Lerp(from, to, (float)i / steps);
                 Send<IDragHandler>(go, h => h.OnDrag(data));
             }
 

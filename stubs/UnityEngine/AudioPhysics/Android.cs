@@ -1,10 +1,9 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy): records each call and returns defaults.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         // Stand-in: every bridge call as "Class.member(args)"; a field read has no parentheses.
         public static readonly List<string> Calls = new List<string>();
@@ -47,10 +46,6 @@ namespace UnityEngine
             return Result<T>(fieldName, null);
         }
 
-        public void Dispose()
-        {
-        }
-
         public override string ToString()
         {
             return _name;
@@ -86,20 +81,11 @@ namespace UnityEngine
         }
     }
 
+    // Java never calls back in the stand-in.
     public class AndroidJavaProxy
     {
-        public readonly AndroidJavaClass javaInterface;
-
         public AndroidJavaProxy(string javaInterface)
         {
-            this.javaInterface = new AndroidJavaClass(javaInterface);
-        }
-
-        // Java calling the interface: the C# method of that name, public or not, gets the arguments.
-        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
-        {
-            var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            return method.Invoke(this, args) as AndroidJavaObject;
         }
     }
 }

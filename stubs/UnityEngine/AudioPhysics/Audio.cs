@@ -9,14 +9,6 @@ namespace UnityEngine
         // Stand-in: a blank silent clip; length is settable by prefab data, tests and the host.
         public float length { get; set; } = 1f;
 
-        public AudioClip() { }
-
-        public AudioClip(string name, float length)
-        {
-            this.name = name;
-            this.length = length;
-        }
-
         public bool LoadAudioData()
         {
             return true;
@@ -29,7 +21,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
 
         [NonSerialized] private bool _playing;

@@ -6,18 +6,16 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private const string kFileScheme = "file://";
 
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             bytes = new byte[0];
             if (url.StartsWith(kFileScheme, StringComparison.OrdinalIgnoreCase))
             {

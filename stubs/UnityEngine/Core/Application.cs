@@ -5,9 +5,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXEditor = 0, Android = 11 }
 
     public static class Application
     {
@@ -27,8 +27,8 @@ namespace UnityEngine
             set { s_PersistentDataPath = value; }
         }
 
-        public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static string dataPath { get; } = Path.Combine(AppContext.BaseDirectory, "Data");
+        public static RuntimePlatform platform { get; } = RuntimePlatform.Android;
 
         public static void OpenURL(string url) { OpenedUrls.Add(url); }
 
@@ -44,13 +44,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Application.Log(Text(message), Trace(), LogType.Log); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Application.Log(Text(message), Trace(), LogType.Warning); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Application.Log(Text(message), Trace(), LogType.Error); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Application.Log(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }

@@ -137,7 +137,7 @@ namespace UnityEngine
                     f.SetValue(target, DefaultFor(f.FieldType, depth));
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldStays)
         {
             if ((object)original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -159,14 +159,7 @@ namespace UnityEngine
                 foreach (var (s, d) in pairs)
                     CopyFields(s, d, map);
                 Transform st = srcRoot.m_Transform, dt = root.m_Transform;
-                if (position.HasValue)
-                {
-                    if (parent != null)
-                        dt.SetParent(parent, false);
-                    dt.position = position.Value;
-                    dt.rotation = rotation.Value;
-                }
-                else if (parent != null && !worldStays)
+                if (parent != null && !worldStays)
                 {
                     dt.SetParent(parent, false);
                 }

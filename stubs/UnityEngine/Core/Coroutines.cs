@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine scheduler, yield instructions and MonoBehaviour.Invoke timers.
+// Stand-in for Unity's coroutine scheduler, yield instructions and MonoBehaviour.InvokeRepeating timers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,57 +24,19 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_Seconds, m_Until = -1f;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0f)
-                    m_Until = Time.realtimeSinceStartup + m_Seconds;
-                if (Time.realtimeSinceStartup < m_Until)
-                    return true;
-                m_Until = -1f;
-                return false;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
-        public float progress { get; private set; }
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             isDone = true;
-            progress = 1f;
-            completed?.Invoke(this);
         }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
@@ -105,7 +67,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Routine = routine };
+            var co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             s_Running.Add(co);
             Resume(co);
@@ -176,10 +138,10 @@ namespace UnityEngine
                     Resume(co);
         }
 
-        internal static void Stop(MonoBehaviour owner, object routine)
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Running)
-                if (co.m_Owner == owner && (routine == null || routine == co || routine == co.m_Routine))
+                if (co.m_Owner == owner)
                     co.m_Stopped = true;
         }
 
@@ -195,16 +157,11 @@ namespace UnityEngine
             s_Timers.Add(new Timer { Owner = owner, Method = method, Time = UnityEngine.Time.s_Time + time, Rate = rate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
             foreach (Timer t in s_Timers)
-                if (t.Owner == owner && (method == null || t.Method == method))
+                if (t.Owner == owner)
                     t.Cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Timers.Exists(t => !t.Cancelled && t.Owner == owner && (method == null || t.Method == method));
         }
 
         internal static void RunInvokes()
@@ -213,10 +170,7 @@ namespace UnityEngine
             {
                 if (t.Cancelled || t.Time > UnityEngine.Time.s_Time)
                     continue;
-                if (t.Rate > 0f)
-                    t.Time += t.Rate;
-                else
-                    t.Cancelled = true;
+                t.Time += t.Rate;
                 var m = Engine.FindMethod(t.Owner.GetType(), t.Method);
                 if (m == null)
                     Debug.LogError("Trying to Invoke method: " + t.Owner.GetType().Name + "." + t.Method + " couldn't be called.");

@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         internal static readonly List<Component> s_Components = new List<Component>();
         static readonly List<Component> s_StartQueue = new List<Component>();
-        static readonly List<(Object obj, double time)> s_DestroyQueue = new List<(Object, double)>();
+        static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly List<GameObject> s_Pending = new List<GameObject>();
         static int s_Defer;
 
@@ -230,10 +230,10 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if ((object)obj != null)
-                s_DestroyQueue.Add((obj, Time.s_Time + t));
+                s_DestroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -290,8 +290,8 @@ namespace UnityEngine
                 Invoke(c, c.m_Msgs.OnDestroy);
             if (c is MonoBehaviour mb)
             {
-                Coroutines.Stop(mb, null);
-                Coroutines.CancelInvoke(mb, null);
+                Coroutines.Stop(mb);
+                Coroutines.CancelInvoke(mb);
             }
             c.m_Destroyed = true;
         }
@@ -329,12 +329,10 @@ namespace UnityEngine
         {
             for (int guard = 0; guard < 100 && s_DestroyQueue.Count > 0; guard++)
             {
-                var due = s_DestroyQueue.FindAll(e => e.time <= Time.s_Time);
-                if (due.Count == 0)
-                    break;
-                s_DestroyQueue.RemoveAll(e => e.time <= Time.s_Time);
-                foreach (var e in due)
-                    DestroyNow(e.obj);
+                Object[] due = s_DestroyQueue.ToArray();
+                s_DestroyQueue.Clear();
+                foreach (Object o in due)
+                    DestroyNow(o);
             }
         }
 
@@ -427,8 +425,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }

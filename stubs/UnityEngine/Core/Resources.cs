@@ -1,19 +1,15 @@
 // Stand-in for Unity's Resources: loads assets from <base>/Resources/<path>.json (fallback: 001_Courage/Resources found up from the current or base folder).
 //
 // Prefab format (one asset per file, comments and trailing commas allowed):
-//   GameObject node: { "name": "Girl", "active": true, "tag": "Girl", "layer": 8, "rect": false,
-//       "position": {"x":0,"y":0,"z":0}, "euler": {"x":0,"y":0,"z":30} or "rotation": {"x":0,"y":0,"z":0,"w":1}, "scale": {"x":1,"y":1,"z":1},
-//       rect only: "anchorMin", "anchorMax", "pivot", "sizeDelta", "anchoredPosition" ({"x":..,"y":..}),
-//       "components": [ { "type": "Full.Type.Name" (or a unique short name), "enabled": true, "fields": { "member": value, ... } } ],
+//   GameObject node: { "name": "Girl", "active": true, "tag": "Girl", "layer": 8, "rect": false, "position": {"x":0,"y":0,"z":0} (local),
+//       "components": [ { "type": "Full.Type.Name" (or a UnityEngine / UnityEngine.UI / UnityEngine.Audio short name), "fields": { "member": value, ... } } ],
 //       "children": [ node, ... ] }
-//     The root's name defaults to the file name. Positions/rotations/scales are local. Members are fields of any visibility,
-//     auto-property names or settable properties.
+//     The root's name defaults to the file name. Members are fields of any visibility, auto-property names or settable properties.
 //   Other asset: { "object": "TypeName", "name": "X", "fields": {...}, ...extra keys } (ScriptableObject, Sprite, AudioClip, ...);
-//     a type implementing IBlankAsset gets the whole JSON object in InitBlank first. "blank" is accepted for "object".
+//     a type implementing IBlankAsset gets the whole JSON object in InitBlank first.
 //   Values: numbers, bools, strings (enums by name), null; arrays for T[] / List<T>; {"x":..,"y":..} style objects for structs
-//     and plain classes (members by name); {"ref":"Child/Sub", "type":"UnityEngine.UI.Image"} = an object (or its component of
-//     "type" or of the field's type) in the same prefab by path from the root ("" = root); {"asset":"Sound/AudioSources/X"} =
-//     another resource; {"object":"Sprite","width":64,"height":64} = an inline asset.
+//     and plain classes (members by name); {"ref":"Child/Sub"} = an object (or its component of the field's type) in the same
+//     prefab by path from the root ("" = root); {"object":"Sprite","width":64,"height":64} = an inline asset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,7 +41,7 @@ namespace UnityEngine
             if (!File.Exists(file))
                 return null;
             JsonElement json = JsonDocument.Parse(File.ReadAllText(file), s_Options).RootElement;
-            if (json.TryGetProperty("object", out _) || json.TryGetProperty("blank", out _))
+            if (json.TryGetProperty("object", out _))
                 return s_Cache[path] = CreateAsset(json, null, Path.GetFileName(path));
             var pairs = new List<(Component, JsonElement)>();
             GameObject root = BuildNode(json, null, Path.GetFileName(path), pairs);
@@ -60,15 +56,7 @@ namespace UnityEngine
             return root;
         }
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            Object o = Load(path);
-            if (o is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance))
-                return go.GetComponent(systemTypeInstance);
-            return systemTypeInstance.IsInstanceOfType(o) ? o : null;
-        }
+        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         internal static void ClearCache() { s_Cache.Clear(); }
 
@@ -100,16 +88,8 @@ namespace UnityEngine
                 t.m_Parent = parent.m_Transform;
                 parent.m_Transform.m_Children.Add(t);
             }
-            foreach (string key in new[] { "position", "euler", "rotation", "scale", "anchorMin", "anchorMax", "pivot", "sizeDelta", "anchoredPosition" })
-            {
-                if (!n.TryGetProperty(key, out JsonElement v))
-                    continue;
-                if (key == "position") t.m_LocalPosition = (Vector3)Convert(v, typeof(Vector3), null);
-                else if (key == "euler") t.m_LocalRotation = Quaternion.Euler((Vector3)Convert(v, typeof(Vector3), null));
-                else if (key == "rotation") t.m_LocalRotation = (Quaternion)Convert(v, typeof(Quaternion), null);
-                else if (key == "scale") t.m_LocalScale = (Vector3)Convert(v, typeof(Vector3), null);
-                else SetMember(t, key, v, null);
-            }
+            if (n.TryGetProperty("position", out JsonElement pos))
+                t.m_LocalPosition = (Vector3)Convert(pos, typeof(Vector3), null);
             if (n.TryGetProperty("components", out JsonElement comps))
             {
                 foreach (JsonElement c in comps.EnumerateArray())
@@ -121,23 +101,8 @@ namespace UnityEngine
                         Debug.LogError("The referenced script (" + typeName + ") on " + go.name + " is missing!");
                         continue;
                     }
-                    Component comp;
-                    if (typeof(Transform).IsAssignableFrom(type))
-                    {
-                        comp = type == typeof(RectTransform) && !(go.m_Transform is RectTransform) ? Engine.ReplaceTransform(go) : go.m_Transform;
-                    }
-                    else
-                    {
-                        comp = (Component)Activator.CreateInstance(type, true);
-                        Engine.Attach(go, comp);
-                    }
-                    if (c.TryGetProperty("enabled", out JsonElement en))
-                    {
-                        if (comp is Behaviour b)
-                            b.m_Enabled = en.GetBoolean();
-                        else
-                            SetMember(comp, "enabled", en, go);
-                    }
+                    var comp = (Component)Activator.CreateInstance(type, true);
+                    Engine.Attach(go, comp);
                     pairs.Add((comp, Get(c, "fields")));
                 }
             }
@@ -149,7 +114,7 @@ namespace UnityEngine
 
         static Object CreateAsset(JsonElement json, GameObject root, string defaultName = "")
         {
-            string typeName = Str(json, "object") ?? Str(json, "blank");
+            string typeName = Str(json, "object");
             Type type = FindType(typeName);
             if (type == null)
             {
@@ -231,16 +196,9 @@ namespace UnityEngine
                     Debug.LogWarning("Prefab reference " + path.GetString() + " not found in " + root.name);
                     return null;
                 }
-                string typeName = Str(v, "type");
-                Type want = typeName != null ? FindType(typeName) : t;
-                return want == typeof(GameObject) || want == typeof(Object) ? found.gameObject : found.gameObject.GetComponent(want);
+                return t == typeof(GameObject) || t == typeof(Object) ? found.gameObject : found.gameObject.GetComponent(t);
             }
-            if (v.TryGetProperty("asset", out JsonElement asset))
-            {
-                Object o = Load(asset.GetString());
-                return o is GameObject go && t != typeof(GameObject) && t != typeof(Object) ? go.GetComponent(t) : o;
-            }
-            if (v.TryGetProperty("object", out _) || v.TryGetProperty("blank", out _))
+            if (v.TryGetProperty("object", out _))
                 return CreateAsset(v, root);
             object value = Cloner.Create(t);
             SetMembers(value, v, root);
@@ -262,20 +220,6 @@ namespace UnityEngine
             foreach (string full in new[] { name, "UnityEngine." + name, "UnityEngine.UI." + name, "UnityEngine.Audio." + name })
                 foreach (Assembly a in asms)
                     found = found ?? a.GetType(full);
-            if (found == null)
-            {
-                foreach (Assembly a in asms)
-                {
-                    if (a.IsDynamic)
-                        continue;
-                    Type[] types;
-                    try { types = a.GetTypes(); }
-                    catch (ReflectionTypeLoadException e) { types = e.Types; }
-                    foreach (Type t in types)
-                        if (t != null && t.Name == name && typeof(Object).IsAssignableFrom(t))
-                            found = t;
-                }
-            }
             return s_Types[name] = found;
         }
     }

@@ -6,15 +6,13 @@ namespace UnityEngine.SceneManagement
 {
     internal sealed class SceneData
     {
-        internal static SceneData s_Active = new SceneData("", -1);
-        internal static readonly SceneData s_DontDestroy = new SceneData("DontDestroyOnLoad", -1);
+        internal static SceneData s_Active = new SceneData("");
+        internal static readonly SceneData s_DontDestroy = new SceneData("DontDestroyOnLoad");
         internal readonly string m_Name;
-        internal readonly int m_BuildIndex;
 
-        internal SceneData(string name, int buildIndex)
+        internal SceneData(string name)
         {
             m_Name = name;
-            m_BuildIndex = buildIndex;
         }
     }
 
@@ -24,9 +22,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { m_Data = data; }
 
         public string name { get { return m_Data?.m_Name; } }
-        public int buildIndex { get { return m_Data?.m_BuildIndex ?? -1; } }
-        public bool isLoaded { get { return m_Data != null; } }
-        public bool IsValid() { return m_Data != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -40,7 +35,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, Action build)> s_Builders = new List<(string, Action)>();
         static readonly List<(int index, AsyncOperation op)> s_Loads = new List<(int, AsyncOperation)>();
 
-        // Stand-in only: the builder creates the scene's objects; the build index is the registration order.
+        // Stand-in only: the builder creates the scene's objects.
         public static void Register(string sceneName, Action build)
         {
             int i = s_Builders.FindIndex(b => b.name == sceneName);
@@ -53,15 +48,13 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene(SceneData.s_Active); }
 
         public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Queue(s_Builders.FindIndex(b => b.name == sceneName), sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Queue(sceneBuildIndex, "#" + sceneBuildIndex); }
 
-        static AsyncOperation Queue(int index, string label)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            if (index < 0 || index >= s_Builders.Count)
+            int index = s_Builders.FindIndex(b => b.name == sceneName);
+            if (index < 0)
             {
-                Debug.LogError("Scene '" + label + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return null;
             }
             var op = new AsyncOperation();
@@ -78,7 +71,7 @@ namespace UnityEngine.SceneManagement
                 s_Loads.RemoveAt(0);
                 foreach (GameObject root in GetActiveScene().GetRootGameObjects())
                     Engine.DestroyNow(root);
-                SceneData.s_Active = new SceneData(s_Builders[index].name, index);
+                SceneData.s_Active = new SceneData(s_Builders[index].name);
                 Engine.BeginDefer();
                 try
                 {
@@ -99,7 +92,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetScenes()
         {
             s_Loads.Clear();
-            SceneData.s_Active = new SceneData("", -1);
+            SceneData.s_Active = new SceneData("");
         }
     }
 }

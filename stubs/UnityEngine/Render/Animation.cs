@@ -9,16 +9,12 @@ namespace UnityEngine
     {
         Default = 0,
         Once = 1,
-        Clamp = 1,
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
+        Loop = 2
     }
 
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
     }
 
     public class AnimationState
@@ -33,7 +29,6 @@ namespace UnityEngine
         internal float fadeTo, fadeSpeed;
 
         public float length { get { return clip.length; } }
-        public float normalizedTime { get { return time / length; } set { time = value * length; } }
 
         internal void Stop()
         {
@@ -47,7 +42,6 @@ namespace UnityEngine
     {
         public AnimationClip clip;
         public List<AnimationClip> clips = new List<AnimationClip>();
-        public WrapMode wrapMode;
         public bool playAutomatically = true;
         [NonSerialized] List<AnimationState> _states;
 
@@ -69,7 +63,7 @@ namespace UnityEngine
         {
             if (c == null) return null;
             var s = States.Find(x => x.clip == c);
-            if (s == null) States.Add(s = new AnimationState { name = c.name, clip = c, wrapMode = c.wrapMode });
+            if (s == null) States.Add(s = new AnimationState { name = c.name, clip = c });
             return s;
         }
 
@@ -139,11 +133,6 @@ namespace UnityEngine
             foreach (var s in States) s.Stop();
         }
 
-        public void Stop(string name)
-        {
-            this[name]?.Stop();
-        }
-
         void Start()
         {
             if (playAutomatically && clip != null) Play();
@@ -165,8 +154,7 @@ namespace UnityEngine
                         if (s.fadeTo == 0f) s.Stop();
                     }
                 }
-                WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-                if ((mode == WrapMode.Once || mode == WrapMode.Default) && s.time >= s.length) s.Stop();
+                if (s.wrapMode != WrapMode.Loop && s.time >= s.length) s.Stop();
             }
         }
     }
@@ -192,7 +180,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { _triggers.Add(name); }
         public void SetBool(string name, bool value) { _bools[name] = value; }
-        public bool GetBool(string name) { _bools.TryGetValue(name, out bool v); return v; }
         public void SetFloat(string name, float value) { _floats[name] = value; }
         public float GetFloat(string name) { _floats.TryGetValue(name, out float v); return v; }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float depth;
         float _aspect = -1f;
 
         public static Camera main
@@ -97,15 +96,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 
     public sealed class SleepTimeout

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input, Touch and TouchPhase: one simulated finger, also reported as mouse button 0.
+// Stand-in for Unity's Input, Touch and TouchPhase: one simulated finger.
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -6,22 +6,19 @@ namespace UnityEngine
         Began,
         Moved,
         Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
-        static bool _active, _down, _up;
+        static bool _active;
         static Vector2 _pos, _delta;
         static TouchPhase _phase;
 
@@ -34,19 +31,12 @@ namespace UnityEngine
         // Stand-in: settable so a test can tilt the device.
         public static Vector3 acceleration { get; set; }
 
-        public static Vector3 mousePosition { get { return new Vector3(_pos.x, _pos.y, 0f); } }
-        public static bool GetMouseButton(int button) { return button == 0 && _active && _phase != TouchPhase.Ended; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
-
         public static int touchCount { get { return _active ? 1 : 0; } }
 
         public static Touch GetTouch(int index)
         {
-            return new Touch { fingerId = 0, position = _pos, deltaPosition = _delta, phase = _phase, tapCount = 1 };
+            return new Touch { fingerId = 0, position = _pos, phase = _phase };
         }
-
-        public static Touch[] touches { get { return _active ? new[] { GetTouch(0) } : new Touch[0]; } }
 
         // Stand-in: puts the finger down at screenPos, or moves it there if it is already down.
         public static void SimulateTouch(Vector2 screenPos)
@@ -54,7 +44,6 @@ namespace UnityEngine
             if (!_active || _phase == TouchPhase.Ended)
             {
                 _active = true;
-                _down = true;
                 _phase = TouchPhase.Began;
                 _delta = Vector2.zero;
             }
@@ -71,12 +60,10 @@ namespace UnityEngine
         {
             if (!_active) return;
             _phase = TouchPhase.Ended;
-            _up = true;
         }
 
         static void Age()
         {
-            _down = _up = false;
             if (_phase == TouchPhase.Ended) _active = false;
             _phase = TouchPhase.Stationary;
             _delta = Vector2.zero;

@@ -141,11 +141,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
-        public bool HasProperty(string name)
-        {
-            return _floats.ContainsKey(name) || _colors.ContainsKey(name) || _textures.ContainsKey(name);
-        }
-
         public void SetFloat(string name, float value) { _floats[name] = value; }
         public float GetFloat(string name) { _floats.TryGetValue(name, out float v); return v; }
         public void SetColor(string name, Color value) { _colors[name] = value; }
