@@ -130,6 +130,8 @@ namespace Courage.Host
                     foreach (string p in new[] { "MusicVolume", "SfxVolume" })
                         if (m.AudioMixers.MainMixer.GetFloat(p, out float db))
                             s += " " + p + "=" + db.ToString("0.#") + "dB";
+                if (c is Behaviour b && !b.enabled || c is Renderer r && !r.enabled)
+                    s += " off";
                 parts.Add(s);
             }
             if (parts.Count > 0)

@@ -1,9 +1,11 @@
 using System.Linq;
 using AudienceNetwork;
+using BlinksImageSequence;
 using Courage.Enums.Game;
 using Courage.UI.Ads;
 using Courage.UI.Game.Characters.Enemies.BossEnemy;
 using Courage.UI.Game.Characters.Enemies.BossEnemy.States;
+using Courage.UI.Game.Characters.Enemies.GrannyBossEnemy;
 using Courage.UI.Game.Characters.Enemies.WeakPoint;
 using Courage.UI.Game.States;
 using Courage.UI.Game.StoryTexts;
@@ -44,6 +46,28 @@ namespace Courage.Tests.Enemies
             Assert.Equal(before, after);
             Run(0.1f);
             Assert.True(Ctrl.Girl.View.FbxAnimation.IsPlaying("JumpFly"));
+            Assert.Empty(Errors);
+        }
+
+        // Job 5: the boss's charge, the warning before its strike, blinks its eyes: each blink eye shows in place of its
+        // resting eye, and when the sequence has played the resting eyes are back.
+        [Fact]
+        public void TheBossChargeBlinksItsEyesInPlaceOfItsRestingEyes()
+        {
+            BossEnemyController boss = ReachBossAttack();
+            var view = (GrannyBossEnemyView)boss.View;
+            Renderer[] blinks = boss.GetComponentsInChildren<BlinkImageSequenceEye>().Select(e => e.GetComponent<Renderer>()).ToArray();
+            Renderer[] resting = new[] { view.Eye1Default, view.Eye2Default, view.Eye3Default, view.Eye4Default, view.Eye5Default, view.Eye6Default }
+                .Select(e => e.GetComponent<Renderer>()).ToArray();
+            bool charged = false;
+            boss.OnAttackCharging_Event += b => charged = true;
+            Assert.True(Defend(() => charged, 8f));
+            Run(0.1f);
+            Assert.Equal(6, blinks.Count(r => r.enabled));
+            Assert.DoesNotContain(resting, r => r.enabled);
+            Run(1.5f);
+            Assert.DoesNotContain(blinks, r => r.enabled);
+            Assert.All(resting, r => Assert.True(r.enabled));
             Assert.Empty(Errors);
         }
 
