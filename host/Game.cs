@@ -42,10 +42,17 @@ namespace Courage.Host
             Frames.Advance(seconds, kStep);
         }
 
-        // Clicks the active object of that name (Button or two-state button); false if none is active.
+        // The name of what covered the object that the last click refused, else null.
+        public static string CoveredBy { get; private set; }
+
+        // Clicks the active object of that name (Button or two-state button); false if none is active or a graphic drawn above
+        // covers it (CoveredBy names it).
         public static bool Click(string name)
         {
-            GameObject go = Find(name, StandInInput.Receives);
+            GameObject go = Find(name, o => StandInInput.Receives(o) && StandInInput.CoveredBy(o) == null);
+            if (!StandInInput.Receives(go))
+                go = Find(name, StandInInput.Receives);
+            CoveredBy = StandInInput.Receives(go) ? StandInInput.CoveredBy(go)?.name : null;
             bool clicked = StandInInput.Click(go);
             Frames.Step(kStep);
             return clicked;

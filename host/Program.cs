@@ -38,7 +38,8 @@ namespace Courage.Host
                             break;
                         case "click":
                             if (!Game.Click(line.Substring(5).Trim()))
-                                Console.WriteLine("[host] nothing active to click named " + line.Substring(5).Trim());
+                                Console.WriteLine(Game.CoveredBy != null ? "[host] click refused: " + Game.CoveredBy + " covers " + line.Substring(5).Trim()
+                                    : "[host] nothing active to click named " + line.Substring(5).Trim());
                             break;
                         case "touch":
                             Game.Touch(Number(p[1]), Number(p[2]));

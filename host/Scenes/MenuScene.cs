@@ -18,6 +18,9 @@ namespace Courage.Host
             view.MusicBtn = TwoStateButton("MusicBtn", canvas);
             view.SplashImg = Scenes.Node("SplashImg", canvas, typeof(Image)).GetComponent<Image>();
             view.SplashImg.color = new Color(1f, 1f, 1f, 0f);
+            var splash = (RectTransform)view.SplashImg.transform;
+            splash.anchorMin = Vector2.zero;
+            splash.anchorMax = Vector2.one;
             new GameObject("MenuSceneController").AddComponent<MenuSceneController>().View = view;
         }
 

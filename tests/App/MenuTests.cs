@@ -26,6 +26,22 @@ namespace Courage.Tests.App
             Assert.Empty(Errors);
         }
 
+        // Rule: while the splash covers the menu it takes the tap, so Play under it is refused; once it has faded Play is
+        // taken and Game loads without the menu music.
+        [Fact]
+        public void PlayUnderTheSplashIsRefusedAndTakenOnceItHasFaded()
+        {
+            Boot(1f);
+            Assert.False(Click("PlayBtn"));
+            Assert.Equal("SplashImg", Courage.Host.Game.CoveredBy);
+            Run(2f);
+            Assert.True(Click("PlayBtn"));
+            Run(5f);
+            Assert.Equal("Game", Scene);
+            Assert.False(Sound.MenuMusic.isPlaying);
+            Assert.Empty(Errors);
+        }
+
         // Job 4: Play resets the tutorials and saves, stops the menu music, fades to black, then loads Game with the first world.
         [Fact]
         public void PlayResetsTutorialsAndLoadsGameWithFirstWorld()

@@ -9,8 +9,8 @@ namespace Courage.Tests.Game
     {
         static bool IsOn(string toggle) { return Find(toggle).transform.Find("On").gameObject.activeSelf; }
 
-        // Job 6: the pause button eases time to 0 and opens the popup with the saved settings; its toggles save;
-        // Resume eases time back to 1 and the popup closes.
+        // Job 6: the pause button eases time to 0 and opens the popup with the saved settings; its glass covers the HUD's
+        // pause button, its toggles save; Resume eases time back to 1 and the popup closes.
         [Fact]
         public void PauseStopsTimeTogglesSaveAndResumeRestoresIt()
         {
@@ -22,6 +22,7 @@ namespace Courage.Tests.Game
             Vector3 at = Ctrl.Girl.transform.position;
             Run(1f);
             Assert.Equal(at, Ctrl.Girl.transform.position);
+            Assert.False(Click("BtnPause"));
 
             Click("SoundBtn");
             Click("MusicBtn");

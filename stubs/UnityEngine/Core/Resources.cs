@@ -2,6 +2,7 @@
 //
 // Prefab format (one asset per file, comments and trailing commas allowed):
 //   GameObject node: { "name": "Girl", "active": true, "tag": "Girl", "layer": 8, "rect": false, "position": {"x":0,"y":0,"z":0} (local),
+//       ("rect": {"anchorMin": {"x":0,"y":0}, ...} makes a RectTransform with those members),
 //       "components": [ { "type": "Full.Type.Name" (or a UnityEngine / UnityEngine.UI / UnityEngine.Audio short name), "fields": { "member": value, ... } } ],
 //       "children": [ node, ... ] }
 //     The root's name defaults to the file name. Members are fields of any visibility, auto-property names or settable properties.
@@ -77,7 +78,8 @@ namespace UnityEngine
 
         static GameObject BuildNode(JsonElement n, GameObject parent, string defaultName, List<(Component, JsonElement)> pairs)
         {
-            var go = new GameObject(Str(n, "name") ?? defaultName, Get(n, "rect").ValueKind == JsonValueKind.True, true);
+            JsonElement rect = Get(n, "rect");
+            var go = new GameObject(Str(n, "name") ?? defaultName, rect.ValueKind == JsonValueKind.True || rect.ValueKind == JsonValueKind.Object, true);
             go.m_ActiveSelf = Get(n, "active").ValueKind != JsonValueKind.False;
             go.tag = Str(n, "tag") ?? go.tag;
             if (n.TryGetProperty("layer", out JsonElement layer))
@@ -88,6 +90,8 @@ namespace UnityEngine
                 t.m_Parent = parent.m_Transform;
                 parent.m_Transform.m_Children.Add(t);
             }
+            if (rect.ValueKind == JsonValueKind.Object)
+                pairs.Add((t, rect));
             if (n.TryGetProperty("position", out JsonElement pos))
                 t.m_LocalPosition = (Vector3)Convert(pos, typeof(Vector3), null);
             if (n.TryGetProperty("components", out JsonElement comps))

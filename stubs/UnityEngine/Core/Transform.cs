@@ -118,16 +118,21 @@ namespace UnityEngine
         internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
         internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
+        // No extent until the view gives one: the views carry no layout.
+        internal Vector2 m_SizeDelta = Vector2.zero;
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
+        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
+        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
 
-        // The parent's rect stretched by the anchors, plus sizeDelta; placed around the pivot.
+        // The parent's rect stretched by the anchors, plus sizeDelta; placed around the pivot. A root canvas spans the screen.
         public Rect rect
         {
             get
             {
                 var pr = m_Parent as RectTransform;
+                if (pr == null && GetComponent<Canvas>() != null)
+                    return new Rect(-m_Pivot.x * Screen.width, -m_Pivot.y * Screen.height, Screen.width, Screen.height);
                 Vector2 ps = pr == null ? Vector2.zero : pr.rect.size;
                 Vector2 size = m_SizeDelta + Vector2.Scale(m_AnchorMax - m_AnchorMin, ps);
                 return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
