@@ -15,7 +15,7 @@ namespace Courage.Configs
 
         public CharactersStaticConfig CharactersStaticConfig;
         public GameSettingsStaticConfig GameSettingsStaticConfig;
-        // Seconds from a boss starting to close in to its appearing noise; the tree gives no value.
+        // Seconds from a boss starting to close in to its appearing noise.
         public float GirlBossCloseningDelay;
 
         public StaticConfigs()

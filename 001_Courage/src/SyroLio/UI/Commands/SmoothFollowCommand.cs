@@ -36,7 +36,7 @@ namespace SyroLio.UI.Commands
 
         [SerializeField]
         private Vector2 _offset;
-        private Vector2 velocity;
+        private Vector2 _velocity;
 
         public const float DEFAULT_SMOOTH_TIME = 0.3f;
 
@@ -62,13 +62,13 @@ namespace SyroLio.UI.Commands
         {
             base.OnLateUpdate();
 
-            float newX = Mathf.SmoothDamp (_parameters.Target.position.x, _parameters.Destination.position.x + _offset.x, ref velocity.x, _parameters.SmoothTime);
+            float newX = Mathf.SmoothDamp (_parameters.Target.position.x, _parameters.Destination.position.x + _offset.x, ref _velocity.x, _parameters.SmoothTime);
 
             float newY = _parameters.Target.position.y;
             if (!LockY)
             {
                 newY = Mathf.SmoothDamp(_parameters.Target.position.y, _parameters.Destination.position.y - _offset.y,
-                    ref velocity.y, _parameters.SmoothTime);
+                    ref _velocity.y, _parameters.SmoothTime);
             }
 
             // Z is kept, so the follower never moves in depth.
