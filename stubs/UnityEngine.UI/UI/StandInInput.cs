@@ -96,14 +96,13 @@ namespace UnityEngine.UI
                 return false;
             }
 
+            if (!Receives(graphic.gameObject))
+            {
+                return false;
+            }
+
             for (var t = graphic.transform; t != null; t = t.m_Parent)
             {
-                var group = t.GetComponent<CanvasGroup>();
-                if (group != null && !group.blocksRaycasts)
-                {
-                    return false;
-                }
-
                 foreach (var filter in t.GetComponents<ICanvasRaycastFilter>())
                 {
                     if ((filter as Behaviour)?.enabled != false && !filter.IsRaycastLocationValid(point, null))
