@@ -33,8 +33,9 @@ public class AnimationButtons : MonoBehaviour {
 		foreach (AnimationState state in characterAnimation) {
 			if(!IsHidden(state.name)){
 				i++;
-				// One 190x20 button per visible state, stacked 20 pixels apart.
-				if(GUI.Button(new Rect(horizontalButtonOffset, j*20, 190, 20), state.name)){
+				// One 190x20 button per visible state, stacked 20 pixels apart; each new column of 25
+				// sits one more offset to the right.
+				if(GUI.Button(new Rect(horizontalButtonOffset + k, j*20, 190, 20), state.name)){
 					characterAnimation.Stop();
 					characterAnimation.clip = state.clip;
 					characterAnimation.Play();

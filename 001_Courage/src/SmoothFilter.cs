@@ -49,9 +49,9 @@ public class SmoothFilter : MonoBehaviour {
 		
 		//do some calculation
 		for(int i = 0 ; i < vertices.Length ; i++){
-			b[i].x = vertices[i].x - ( (alpha * sv[i].x) + ((1.0f - alpha) * sv[i].x) );
-			b[i].y = vertices[i].y - ( (alpha * sv[i].y) + ((1.0f - alpha) * sv[i].y) );
-			b[i].z = vertices[i].z - ( (alpha * sv[i].z) + ((1.0f - alpha) * sv[i].z) );
+			b[i].x = vertices[i].x - ( (alpha * sv[i].x) + ((1.0f - alpha) * pv[i].x) );
+			b[i].y = vertices[i].y - ( (alpha * sv[i].y) + ((1.0f - alpha) * pv[i].y) );
+			b[i].z = vertices[i].z - ( (alpha * sv[i].z) + ((1.0f - alpha) * pv[i].z) );
 		}
 		
 		//some more calculation
@@ -63,6 +63,8 @@ public class SmoothFilter : MonoBehaviour {
 			// Indexes come from position-deduplicated neighbours, so each neighbour position reads
 			// b once.
 			adjacentVIndx = MeshUtils.findAdjacentNeighborIndexes(sv,t,sv[i]);
+			// A vertex in no triangle has no neighbours to average, so it keeps its laplacian value.
+			if(adjacentVIndx.Count == 0) continue;
 			
 			sumX = 0.0f;
 			sumY = 0.0f;

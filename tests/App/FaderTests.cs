@@ -30,6 +30,15 @@ namespace Courage.Tests.App
             Assert.True(Fader.gameObject.activeSelf);
             Run(0.15f);
             Assert.False(Fader.gameObject.activeSelf);
+
+            // A show called while the hide still fades ends black: the hide's completion no longer switches it off.
+            AppView.Instance.InstantlyShowBlackForegroundFader();
+            AppView.Instance.AnimatedHideBlackForegroundFader();
+            Run(0.5f);
+            AppView.Instance.AnimatedShowBlackForegroundFader();
+            Run(1.5f);
+            Assert.True(Fader.gameObject.activeSelf);
+            Assert.Equal(1f, Fader.color.a);
             Assert.Empty(Errors);
         }
     }

@@ -28,6 +28,16 @@ namespace Courage.Tests.App
             Run(0.55f);
             Assert.True(Sound.FishBossMusic.isPlaying);
             Assert.Equal(Sound.FishBossMusicDefaultVolume, Sound.FishBossMusic.volume);
+
+            // Menu music played again during its 1.5 s fade-out keeps playing at its volume.
+            Sound.PlayMenuMusic();
+            Run(0.5f);
+            Sound.StopMenuMusic();
+            Run(0.5f);
+            Sound.PlayMenuMusic();
+            Run(1.5f);
+            Assert.True(Sound.MenuMusic.isPlaying);
+            Assert.Equal(Sound.MenuMusicDefaultVolume, Sound.MenuMusic.volume);
             Assert.Empty(Errors);
         }
     }

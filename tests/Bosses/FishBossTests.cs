@@ -58,6 +58,18 @@ namespace Courage.Tests.Bosses
             Assert.Empty(Errors);
         }
 
+        // A boss sent away right after its first fish launches no more of that strike's fishes.
+        [Fact]
+        public void ABossSentAwayMidLaunchSendsNoMoreFishes()
+        {
+            StartWorld(EWorldType.Fish);
+            UntilLaunch();
+            Boss.ApplyGoOutAndRelaxStateState(Ctrl.Girl);
+            Step(1f);
+            Assert.Single(Fishes());
+            Assert.Empty(Errors);
+        }
+
         // With the light off the girl jumps over a small fish and it flies away unhurt-for-her; with the light on it strikes
         // her. Either way it goes back to the pool 15 s after its launch, and the next launch reuses it.
         [Theory]

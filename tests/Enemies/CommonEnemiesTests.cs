@@ -25,6 +25,12 @@ namespace Courage.Tests.Enemies
             Flying1EnemyController flyer = Live<Flying1EnemyController>()[0];
             Assert.Equal("PoolOfFlying1Enemies", CharactersFactory.Instance.MapEnemyTypeToEnemiesPool[flyer.Model.Type].Container.name);
             Assert.IsType<CommonEnemyAttackState>(flyer.StateMachine.State);
+            // Coming from her right, its climb is boosted by less than the 1.8 it reaches at her.
+            Vector3 from = flyer.transform.position, girl = Ctrl.Girl.transform.position;
+            Frames.Step(1f / 15f);
+            Vector3 step = flyer.transform.position - from, line = girl - from;
+            Assert.True(line.x < 0f);
+            Assert.InRange((step.y / step.x) / (line.y / line.x), 1f, 1.8f);
             Assert.True(RunUntil(() => Live<Crawling1EnemyController>().Length > 0, 4f));
 
             Assert.True(RunUntil(() => hits.Count > 0, 20f));

@@ -98,5 +98,19 @@ namespace Courage.Tests.Framework
             Assert.True(first == null);
             Assert.True(second != null);
         }
+
+        sealed class PlainPopUp : UIPopUpController { }
+
+        // A pop-up opened after an older one closed draws above the newest still open.
+        [Fact]
+        public void PopUp_OpenedAfterAnOlderClosedDrawsAboveTheNewest()
+        {
+            var cached = Cached<PlainPopUp>();
+            var older = UIManager.OpenPopUpFromCachedPopUp(cached);
+            var newest = UIManager.OpenPopUpFromCachedPopUp(cached);
+            UIManager.ClosePopUp(older);
+            var opened = UIManager.OpenPopUpFromCachedPopUp(cached);
+            Assert.True(opened.PopUpCanvas.sortingOrder > newest.PopUpCanvas.sortingOrder);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Courage.UI.Game.Characters.Girl.Commands;
 using Courage.UI.Game.States;
 using UnityEngine;
 using UnityEngine.UI;
@@ -64,7 +65,10 @@ namespace Courage.Tests.Game
         public void GameOverPopUpSharesRestartsAndExits()
         {
             Play();
+            // Dying before any jump ends the jump-over command at once, not on a landing that never comes.
+            var jump = Ctrl.Girl.GetComponentInChildren<GirlJumpOverCrawlingEnemiesCommand>();
             Ctrl.Girl.RecieveDamage(3f, null);
+            Assert.False(jump.IsRunning);
             Run(3.2f);
             int steps = (int)(Ctrl.Girl.Model.TimeOfLife / 0.38f);
             Click("ShareBtn");

@@ -36,8 +36,8 @@ namespace Courage.Tests.Parts
             Assert.Contains("Send log", GUI.Drawn);
             Click("Send log");
             var url = Assert.Single(Application.OpenedUrls);
-            Assert.StartsWith("mailto:debug.logs%40studio.example?subject=Logs+", url);
-            Assert.Contains(WWW.EscapeURL("Log:\nline 59\n"), url);
+            Assert.StartsWith("mailto:debug.logs%40studio.example?subject=Logs%20", url);
+            Assert.Contains("Log%3A%0Aline%2059%0A", url);
 
             // 60 logs are 121 rows: the console opens on the last of two pages of 100.
             Click("...");

@@ -72,6 +72,8 @@ namespace Courage.Tests.Parts
             Assert.Equal(Vector3.zero, laplacian[0]);
             Assert.Equal(new Vector3(0, 0, 1f / 3), laplacian[1]);
             Assert.Equal(1f / 3, SmoothFilter.hcFilter(vertices, vertices, triangles, 0f, 0.5f)[0].z, 4);
+            // With alpha 0 each vertex is pulled back toward the previous pass: given the laplacian, nothing moves.
+            Assert.Equal(0f, SmoothFilter.hcFilter(vertices, laplacian, triangles, 0f, 0.5f)[0].z, 4);
         }
 
         [Fact]

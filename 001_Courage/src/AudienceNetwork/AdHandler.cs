@@ -14,16 +14,19 @@ namespace AudienceNetwork
 
         public void executeOnMainThread(System.Action action)
         {
-            executeOnMainThreadQueue.Enqueue(action);
+            lock (executeOnMainThreadQueue)
+                executeOnMainThreadQueue.Enqueue(action);
         }
 
         public void Update()
         {
-            // Drains the whole queue, including actions enqueued while draining.
-            while (executeOnMainThreadQueue.Count > 0)
-            {
-                executeOnMainThreadQueue.Dequeue().Invoke();
-            }
+            // Drains the whole queue, including actions enqueued while draining. The lock keeps
+            // native threads from enqueuing while the main thread dequeues.
+            lock (executeOnMainThreadQueue)
+                while (executeOnMainThreadQueue.Count > 0)
+                {
+                    executeOnMainThreadQueue.Dequeue().Invoke();
+                }
         }
 
         public void removeFromParent()

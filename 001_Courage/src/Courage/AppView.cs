@@ -28,6 +28,8 @@ namespace Courage
 		}
 		
 		public Tweener AnimatedShowBlackForegroundFader() {
+			// A running hide is stopped first, so its OnComplete cannot deactivate the image.
+			ImgBlackForegroundFader.DOKill(false);
 			ImgBlackForegroundFader.gameObject.SetActive(true);
 			// SetUpdate(true) runs the fade-in on unscaled time, so it still plays when timeScale
 			// is zero. The hide fade uses scaled time.

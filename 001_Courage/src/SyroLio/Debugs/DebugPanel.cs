@@ -189,6 +189,10 @@ namespace SyroLio.Debugs
 		/// </summary>
 		void LogCallback(string condition, string stackTrace, LogType type)
 		{
+			// Auto-follow stays on only if the reader was on the last page before this log, so
+			// browsing earlier pages is not interrupted by new logs.
+			_console.NeedMoveToEnd |= _console.Page == SplitByCountRows(_console.Log, kMaxCountLogSymbols).Length - 1;
+
             if (type == LogType.Log)
             {
 				_console.Log += type.ToString() + ":\n" + condition + "\n";
@@ -217,10 +221,6 @@ namespace SyroLio.Debugs
 					SaveLogs();
 				}
 			}
-
-			// Auto-follow stays on only if the reader was already on the last page, so browsing
-			// earlier pages is not interrupted by new logs.
-			_console.NeedMoveToEnd = _console.Page == SplitByCountRows(_console.Log, kMaxCountLogSymbols).Length - 1;
 		}
 
 		/// <summary>
@@ -376,8 +376,10 @@ namespace SyroLio.Debugs
 			// Falls back to the current time when no client version is set, so the mail subject is
 			// never just "Logs ".
 			var buildVersion = !string.IsNullOrEmpty(Courage.AppModel.ClienVersion) ? Courage.AppModel.ClienVersion : DateTime.Now.ToString();
-			string subject = WWW.EscapeURL("Logs " + buildVersion);
-			string body = WWW.EscapeURL(_console.Log + "\n\nProtocol\n" + _protocol.Log + "\n\n" + "Date:" + DateTime.Now + "\n" + "Version:" + buildVersion);
+			// EscapeURL writes a space as '+', which mail clients show as is; a literal '+' comes out
+			// as %2B, so each '+' left is a space.
+			string subject = WWW.EscapeURL("Logs " + buildVersion).Replace("+", "%20");
+			string body = WWW.EscapeURL(_console.Log + "\n\nProtocol\n" + _protocol.Log + "\n\n" + "Date:" + DateTime.Now + "\n" + "Version:" + buildVersion).Replace("+", "%20");
 			string url = mailto + "?subject=" + subject + "&" + "body=" + body + "&attachment=";
 			Application.OpenURL(url);
 		}

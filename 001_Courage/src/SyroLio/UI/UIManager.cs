@@ -314,9 +314,10 @@ namespace SyroLio.UI
             Instance._popUps.Add(controller);
             controller.OnStart(args);
 
-            // The order grows with the open count: the first pop-up gets 11, and a third open one
-            // gets 13. Newer pop-ups draw above older ones.
-            controller.SortingOrder = Instance._popUps.Count + 10; // слой должен быть выше единиц UI
+            // The first pop-up gets 11, and each later one one more than the newest still open, so
+            // newer pop-ups draw above older ones.
+            var newest = Instance._popUps.Count > 1 ? Instance._popUps[Instance._popUps.Count - 2] : null;
+            controller.SortingOrder = newest != null ? newest.SortingOrder + 1 : 11; // слой должен быть выше единиц UI
 
             return controller;
         }

@@ -177,7 +177,11 @@ namespace Courage.UI.Game
 
             // Fires 1 s before the theme ends, so its 1 s fade-out overlaps the return of the
             // level music; for a 5 s clip the callback fires at 4 s. A clip shorter than 1 s gives
-            // a negative delay.
+            // a negative delay. A callback left from an earlier start is killed first.
+            if (_onOneHitLeftMusicEndDelayedCall != null && _onOneHitLeftMusicEndDelayedCall.IsPlaying())
+            {
+                _onOneHitLeftMusicEndDelayedCall.Kill();
+            }
             _onOneHitLeftMusicEndDelayedCall = DOVirtual.DelayedCall(MonoSingleton<GlobalSoundManager>.Instance.OneHitLeftMusic.clip.length - 1f, () =>
             {
                 MonoSingleton<GlobalSoundManager>.Instance.OneHitLeftMusic.DOKill();

@@ -78,11 +78,11 @@ namespace Courage.UI.IndependentCommands
             }
             else if (ResizingType == EResizingType.AdjustOnlyWidthAndSaveRatio)
             {
-                transform.localScale = new Vector3(width / referenceSpriteWidth, width / referenceSpriteHeight, transform.localScale.z);
+                transform.localScale = new Vector3(width / referenceSpriteWidth, width / referenceSpriteWidth, transform.localScale.z);
             }
             else if (ResizingType == EResizingType.AdjustOnlyHeightAndSaveRatio)
             {
-                transform.localScale = new Vector3(height / referenceSpriteWidth, height / referenceSpriteHeight, transform.localScale.z);
+                transform.localScale = new Vector3(height / referenceSpriteHeight, height / referenceSpriteHeight, transform.localScale.z);
             }
         }
 

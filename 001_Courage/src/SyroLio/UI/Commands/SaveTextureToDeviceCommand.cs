@@ -61,10 +61,11 @@ namespace SyroLio.UI.Commands
             catch (Exception exception)
             {
                 MonoLog.LogException(MonoLogChannel.Exceptions, exception, "Unable to store image to path " + this.FinalPath);
+                FinishCommand(false);
             }
 
-            // Success is reported after the attempt even when encoding or writing failed, so the
-            // failure shows only in the log.
+            // Reports success only when nothing failed; after a failure the command has already
+            // finished and this call does nothing.
             FinishCommand(true);
         }
     }

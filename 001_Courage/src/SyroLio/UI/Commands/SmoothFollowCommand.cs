@@ -67,7 +67,7 @@ namespace SyroLio.UI.Commands
             float newY = _parameters.Target.position.y;
             if (!LockY)
             {
-                newY = Mathf.SmoothDamp(_parameters.Target.position.y, _parameters.Destination.position.y - _offset.y,
+                newY = Mathf.SmoothDamp(_parameters.Target.position.y, _parameters.Destination.position.y + _offset.y,
                     ref _velocity.y, _parameters.SmoothTime);
             }
 

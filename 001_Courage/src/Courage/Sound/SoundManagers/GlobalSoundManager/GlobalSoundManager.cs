@@ -180,15 +180,12 @@ namespace Courage.Sound.SoundManagers.GlobalSoundManager
         #region SoundPlay
 
         /// <summary>
-        /// Returns early while the track is playing, so a repeated call does not restart or fade it
-        /// again.
+        /// Starts the track only while it is silent, so a repeated call does not restart it.
         /// </summary>
         public void PlayMenuMusic()
         {
-            if (MenuMusic.isPlaying)
-                return;
-          
-            MenuMusic.Play();
+            if (!MenuMusic.isPlaying)
+                MenuMusic.Play();
 
             // Stops any running fade first, such as a fade-out from the stop call, so its
             // completion callback cannot halt the track that just started. SetUpdate(true) lets

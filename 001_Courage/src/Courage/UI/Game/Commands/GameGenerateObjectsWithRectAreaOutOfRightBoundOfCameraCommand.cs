@@ -200,10 +200,10 @@ namespace Courage.UI.Game.Commands
             List<TObjController> lstIdentifiedObjForRemove = new List<TObjController>();
             foreach (var obj in LstObjsContainer)
             {
-                // Objects Unity has destroyed compare equal to null. The null test comes after the
-                // rect is read, so it does not guard that read.
-                if (!CameraUtils.IsRectInHorizontalScopeOfOtherRect(obj.RectArea.WorldRect, _cachedMainCameraRect) ||
-                    obj == null)
+                // Objects Unity has destroyed compare equal to null. The null test comes first, so
+                // a destroyed object's rect is never read.
+                if (obj == null ||
+                    !CameraUtils.IsRectInHorizontalScopeOfOtherRect(obj.RectArea.WorldRect, _cachedMainCameraRect))
                 {
                     lstIdentifiedObjForRemove.Add(obj);
                 }
@@ -225,7 +225,7 @@ namespace Courage.UI.Game.Commands
                 LstObjsContainer.Remove(obj);
                 // An object removed while still beyond the right edge pulls the cursor back to its
                 // left edge, so its slot gets refilled.
-                if (obj.RectArea.WorldRect.xMin > _cachedMainCameraRect.xMax)
+                if (obj != null && obj.RectArea.WorldRect.xMin > _cachedMainCameraRect.xMax)
                 {
                     _posXCreationCursor = obj.RectArea.WorldRect.xMin;
                     OnBeforeObjectDestroyedOutOfRightCameraEdge(obj);

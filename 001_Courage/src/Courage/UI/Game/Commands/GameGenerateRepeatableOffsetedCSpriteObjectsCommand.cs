@@ -114,7 +114,7 @@ namespace Courage.UI.Game.Commands
                 // The recursion goes until the camera's right edge is covered. The event fires as
                 // the calls unwind, so the newest object is reported first.
                 CreateNewRightObj();
-                ActionUtils.SafeInvoke(OnMostRightObjCreate, MostRightActiveObj);
+                ActionUtils.SafeInvoke(OnMostRightObjCreate, obj);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Courage.UI.Game.Commands
                 LstObjsContainer.Add(obj);
                 MostLeftActiveObj = obj;
                 CreateNewLeftObj();
-                ActionUtils.SafeInvoke(OnMostLeftObjCreate, MostLeftActiveObj);
+                ActionUtils.SafeInvoke(OnMostLeftObjCreate, obj);
             }
         }
 

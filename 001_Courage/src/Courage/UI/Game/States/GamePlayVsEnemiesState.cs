@@ -59,6 +59,10 @@ namespace Courage.UI.Game.States
                 // vignette hide, which starts at 5 seconds and fades over 3.
                 DOVirtual.DelayedCall(13, () =>
                 {
+                    if (!IsRunning)
+                    {
+                        return;
+                    }
                     View.AnimatedShowDefaultForegroundVignette();
                 });
             }

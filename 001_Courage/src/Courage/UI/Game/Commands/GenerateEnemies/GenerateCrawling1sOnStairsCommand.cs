@@ -21,6 +21,7 @@ namespace Courage.UI.Game.Commands.GenerateEnemies
 	public class GenerateCrawling1sOnStairsCommand : GameGenerateCommonEnemiesCommand
 	{
 		private EEnemyType _enemyType = EEnemyType.Crawling1;
+		private bool _firstCrawlingTutorialScheduled;
 
 		public GenerateCrawling1sOnStairsCommand()
 		{
@@ -44,9 +45,10 @@ namespace Courage.UI.Game.Commands.GenerateEnemies
 				MonoSingleton<GlobalSoundManager>.Instance.CrawlingMonsterBlades.Play ();
 			}
 
-			if (AppModel.Instance.SavableConfigs.AppSettingsSavableConfig.TutorialsOn && !AppModel.Instance.SavableConfigs.PlayerSavableConfig.Player.MapTutorialsToCompletionStatus[Enums.ETutorialType.FirsCrawling]) 
+			if (AppModel.Instance.SavableConfigs.AppSettingsSavableConfig.TutorialsOn && !AppModel.Instance.SavableConfigs.PlayerSavableConfig.Player.MapTutorialsToCompletionStatus[Enums.ETutorialType.FirsCrawling] && !_firstCrawlingTutorialScheduled) 
 			{
-				// The first-crawling tutorial is shown one second after a spawn, but only if
+				_firstCrawlingTutorialScheduled = true;
+				// The first-crawling tutorial is shown one second after the first spawn, but only if
 				// tutorials are on and it is not yet completed, and only while the command is
 				// running.
 				DOVirtual.DelayedCall (1f, () =>

@@ -64,8 +64,7 @@ namespace Courage.UI.Game.DecorationsGenerator.States {
 			// With the hole-close decoration, the remaining generators wait for its event instead
 			// of starting at once, so they only begin after the hole is covered.
 			if (Params.GenerateWallpaperHoleCloseDecoration) {
-				// This command is not put in DecorationsGenerators, so the shared teardown does
-				// not finish it.
+				// This command is not put in DecorationsGenerators; OnReleaseResources finishes it.
 				gameGenerateWallpaperHoleCloseCommand = CreateAndStartNewDecorationsGenerator<GameGenerateWallpaperHoleCloseCommand>();
 				gameGenerateWallpaperHoleCloseCommand.OnWallpaperHoleCloseGenerate += OnWallpaperHoleCloseGenerated;
 			}
@@ -122,6 +121,11 @@ namespace Courage.UI.Game.DecorationsGenerator.States {
 			// Only set in the Fish world; in other worlds it stays null and is skipped.
 			if (_generateFishBubblesCommand != null) {
 				_generateFishBubblesCommand.FinishCommandOnAllObjsDestroyed();
+			}
+
+			if (gameGenerateWallpaperHoleCloseCommand != null) {
+				gameGenerateWallpaperHoleCloseCommand.OnWallpaperHoleCloseGenerate -= OnWallpaperHoleCloseGenerated;
+				gameGenerateWallpaperHoleCloseCommand.FinishCommandOnAllObjsDestroyed();
 			}
 		}
 

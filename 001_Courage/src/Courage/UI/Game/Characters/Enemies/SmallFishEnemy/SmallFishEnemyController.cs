@@ -27,8 +27,9 @@ namespace Courage.UI.Game.Characters.Enemies.SmallFishEnemy
         {
             base.OnCreateFromPool();
             
-            // Added on every creation from the pool and removed only in SelfDestroy, so a fish
-            // that goes back to the pool by another route keeps its old subscription.
+            // Removed before it is added, so a fish that went back to the pool by a route other
+            // than SelfDestroy still holds one subscription.
+            OnDie -= OnDie_Handler;
             OnDie += OnDie_Handler;
         }
 

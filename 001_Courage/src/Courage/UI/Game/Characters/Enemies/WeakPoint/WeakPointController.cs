@@ -64,8 +64,8 @@ namespace Courage.UI.Game.Characters.Enemies.WeakPoint
 			_ringsDefaultColor = _rings.color;
 
 			// A random start delay of 0 to 2 seconds keeps the hide and show loops of several weak
-			// points out of step.
-			DOVirtual.DelayedCall(UnityEngine.Random.Range(0.0F, 2.0F), () => { PlayHideAndShowCanvasAnimInLoop(); });
+			// points out of step. It is kept as the looper, so release kills it too.
+			_canvasGroupAnimLooperTween = DOVirtual.DelayedCall(UnityEngine.Random.Range(0.0F, 2.0F), () => { PlayHideAndShowCanvasAnimInLoop(); });
 		}
 
 		public void Init(float maxHealth)
@@ -341,6 +341,8 @@ namespace Courage.UI.Game.Characters.Enemies.WeakPoint
 
 			_healthBar.DOFade(0.0F, fadeHideAnimDuration);
 			_fullSymbolsHealthBar.DOFade(0.0F, fadeHideAnimDuration);
+			// Kills a running show fade, whose completion would make the point interactable again.
+			_fadeSymbolsHealthBar.DOKill();
 			_fadeSymbolsHealthBar.DOFade(0.0F, fadeHideAnimDuration);
 		}
 

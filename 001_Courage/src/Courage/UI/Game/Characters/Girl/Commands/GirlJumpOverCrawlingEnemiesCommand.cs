@@ -161,7 +161,7 @@ namespace Courage.UI.Game.Characters.Girl.Commands
 		/// </summary>
 		public void FinishCommandOnJumpFinished()
 		{
-			if (null != View.PositionTweener && !View.PositionTweener.IsPlaying())
+			if (null == View.PositionTweener || !View.PositionTweener.IsPlaying())
 			{
 				FinishCommand(true);
 				return;

@@ -138,6 +138,11 @@ namespace Courage.UI.Game.Characters.Girl.States
 
             if (!isInBossState)
             {
+                // A chain left from an earlier world is killed first, so only one timer runs.
+                if (View.PlayLeaveMeAloneSoundRepeatedlyDCallTween != null)
+                {
+                    View.PlayLeaveMeAloneSoundRepeatedlyDCallTween.Kill();
+                }
                 PlayLeaveMeAloneSoundRepeatedly();
             }
             else

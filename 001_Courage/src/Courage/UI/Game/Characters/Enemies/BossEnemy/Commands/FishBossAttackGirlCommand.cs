@@ -38,12 +38,13 @@ namespace Courage.UI.Game.Characters.Enemies.BossEnemy.Commands
         protected override void CreateAndSendDamage()
         {
             // Fish spawn 0.4 s apart, at 0, 0.4 and 0.8 s, each with a random offset of up to 0.3
-            // on x and between -0.15 and 0.35 on y.
+            // on x and between -0.15 and 0.35 on y; none spawns once the command has ended.
             for (int i = 0; i < 3; i++)
             {
                 DOVirtual.DelayedCall(0.4f * i, () =>
                 {
-                    CreateSmallFish(new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.15f, 0.35f)));
+                    if (IsRunning)
+                        CreateSmallFish(new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.15f, 0.35f)));
                 }, false);
             }
         }

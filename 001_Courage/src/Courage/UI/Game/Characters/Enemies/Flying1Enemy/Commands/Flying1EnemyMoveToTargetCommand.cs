@@ -24,7 +24,7 @@ namespace Courage.UI.Game.Characters.Enemies.Flying1Enemy.Commands
         {
             base.OnUpdate();
 
-            float distanceToGirlX = Params.Target.transform.position.x - transform.position.x;
+            float distanceToGirlX = transform.position.x - Params.Target.transform.position.x;
             float multiplyedDistX = Mathf.Min(distanceToGirlX, kRangeForBeginingMultiplyingSpeed);
             // Within 20 units the vertical boost grows to 1.8x: at 10 units the factor is 1 +
             // 0.8*0.5 = 1.4; past her, x is negative and the factor rises above 1.8.

@@ -77,6 +77,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.
         private Tweener _deltaYTweener;
         private Tweener _deltaXScaleTweener;
         private Tweener _deltaYScaleTweener;
+        private Tween _finishDelayedCall;
 
         #endregion
 
@@ -211,7 +212,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.
             // and a fade-out of 1 gives a delay of 4.
             var delayFromStart = _isWithFadeAnim ? _lifeTime - _fadeOutDuration : _lifeTime;
 
-            DOVirtual.DelayedCall(
+            _finishDelayedCall = DOVirtual.DelayedCall(
                 delayFromStart,
                 TryToFinishAnimation,
                 false
@@ -260,6 +261,10 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.
             if (_deltaYScaleTweener != null)
             {
                 _deltaYScaleTweener.Kill();
+            }
+            if (_finishDelayedCall != null)
+            {
+                _finishDelayedCall.Kill();
             }
         }
 
