@@ -105,8 +105,7 @@ namespace SyroLio.Core
 
         public override T InitAndHideUnit()
         {
-            T obj = new T();
-            return obj;
+            return new T();
         }
     }
     /// <summary>

@@ -278,8 +278,7 @@ namespace SyroLio.UI
         private static T CreatePopUpInstance<T>(string prefabFilePath)
             where T : UIPopUpController
         {
-            var instance = PrefabFactory.CreateInstance<T>(prefabFilePath);
-            return instance;
+            return PrefabFactory.CreateInstance<T>(prefabFilePath);
         }
 
         /// <summary>
