@@ -230,7 +230,7 @@ namespace SyroLio.Debugs
 		string[] SplitByCountRows(string strValue, int splitCountRows)
 		{
 			var rowsStr = strValue.Split('\n');
-			var numberOfChunks = (int)Mathf.Ceil((float)rowsStr.Length / (float)splitCountRows);
+			var numberOfChunks = (int)Mathf.Ceil((float)rowsStr.Length / splitCountRows);
 			numberOfChunks = Mathf.Max(1, numberOfChunks);
 			var splitData = new string[numberOfChunks];
 

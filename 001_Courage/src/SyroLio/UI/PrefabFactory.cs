@@ -64,7 +64,7 @@ namespace SyroLio.UI
 
         public static T CreateInstance<T>(GameObject prefab) where T : Component
         {
-            var go = GameObject.Instantiate(prefab) as GameObject;
+            var go = GameObject.Instantiate(prefab);
             // The type name replaces Unity's "(Clone)" suffix.
             go.name = typeof(T).Name;
             return go.GetComponent<T>();
