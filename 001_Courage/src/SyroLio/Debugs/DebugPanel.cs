@@ -122,14 +122,14 @@ namespace SyroLio.Debugs
 		{
 			var origBackgroundColor = GUI.backgroundColor;
 			GUI.backgroundColor = Color.clear;
-			var v = 0.05f;
-			if (GUI.Button(new Rect(0, Screen.height - Screen.height * v * 1.2f, Screen.height * v * 2, Screen.height * v * 1.2f),  "...", GetButtonStyle()))
+			var sizeFactor = 0.05f;
+			if (GUI.Button(new Rect(0, Screen.height - Screen.height * sizeFactor * 1.2f, Screen.height * sizeFactor * 2, Screen.height * sizeFactor * 1.2f),  "...", GetButtonStyle()))
 			{
-			    var st = State;
+			    var previousState = State;
 				// Enum increment can briefly produce a value past Activate; the check on the
 				// previous state resets it to Deactivate.
 				State++;
-				if (st >= DebugPanelState.Activate)
+				if (previousState >= DebugPanelState.Activate)
 				{
 					State = DebugPanelState.Deactivate;
 				}
@@ -174,9 +174,9 @@ namespace SyroLio.Debugs
 			var str = message;
 			if (str.Contains(" [Out]:") || str.Contains(" [In]:"))
 			{
-				var mgs = str.Split(new string[] { "]:" }, StringSplitOptions.None);
-				var inOUt = str.Contains(" [Out]:") ? "[Out]:": "[In]:";
-				str = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), inOUt, mgs[1]);
+				var parts = str.Split(new string[] { "]:" }, StringSplitOptions.None);
+				var direction = str.Contains(" [Out]:") ? "[Out]:": "[In]:";
+				str = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), direction, parts[1]);
 
 				_protocol.Log += str + "\n";
 			}
@@ -198,9 +198,9 @@ namespace SyroLio.Debugs
 				_console.Log += type.ToString() + ":\n" + condition + "\n";
 				if (condition.Contains(" [Out]:") || condition.Contains(" [In]:"))
 				{
-					var mgs = condition.Split(new string[] { "]:" }, StringSplitOptions.None);
-					var inOUt = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
-					condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), inOUt, mgs[1]);
+					var parts = condition.Split(new string[] { "]:" }, StringSplitOptions.None);
+					var direction = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
+					condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), direction, parts[1]);
 					
 					_protocol.Log += condition + "\n";
 				}
@@ -303,10 +303,10 @@ namespace SyroLio.Debugs
 
 		bool DrawButton(string message, int i)
 		{
-			var v = 0.05f;
+			var sizeFactor = 0.05f;
 
-			var btnHeigth = Screen.height * v * 2;
-			var btnWidth = Screen.height * v * 4;
+			var btnHeigth = Screen.height * sizeFactor * 2;
+			var btnWidth = Screen.height * sizeFactor * 4;
 			var margin = 10f;
 			var yOffset = Screen.height * 0.3f;
 
@@ -320,11 +320,11 @@ namespace SyroLio.Debugs
 
 		bool DrawHalfSizedButton(string message, int i)
 		{
-			var v = 0.05f;
+			var sizeFactor = 0.05f;
 
-			var btnHeigth = Screen.height * v * 2;
-			var btnHalfHeigth = Screen.height * v * 1.4f;
-			var btnWidth = Screen.height * v * 4;
+			var btnHeigth = Screen.height * sizeFactor * 2;
+			var btnHalfHeigth = Screen.height * sizeFactor * 1.4f;
+			var btnWidth = Screen.height * sizeFactor * 4;
 			var margin = 10f;
 			var yOffset = Screen.height * 0.3f;
 
@@ -336,18 +336,18 @@ namespace SyroLio.Debugs
 
 		string DrawLabel(string message, int i)
 		{
-			var v = 0.05f;
+			var sizeFactor = 0.05f;
 
-			var btnHeigth = Screen.height * v * 2;
-			var btnHalfHeigth = Screen.height * v * 0.7f;
-			var btnWidth = Screen.height * v * 4;
+			var btnHeigth = Screen.height * sizeFactor * 2;
+			var btnHalfHeigth = Screen.height * sizeFactor * 0.7f;
+			var btnWidth = Screen.height * sizeFactor * 4;
 			var margin = 10f;
 			var yOffset = Screen.height * 0.3f;
 
 			var x = Mathf.Floor(i / 6f) * btnWidth + margin * Mathf.Floor(i / 6f);
 			i = i - Mathf.FloorToInt(i / 6f) * 6 + 1;
 
-			return GUI.TextField(new Rect(x, Screen.height - btnHeigth * i - yOffset - margin * i + Screen.height * v * 1.3f, btnWidth, btnHalfHeigth), message);
+			return GUI.TextField(new Rect(x, Screen.height - btnHeigth * i - yOffset - margin * i + Screen.height * sizeFactor * 1.3f, btnWidth, btnHalfHeigth), message);
 		}
 
 		void DrawHelpers()
