@@ -51,12 +51,12 @@ namespace SyroLio.Core
             
             if (instance == null)
             {
-                var go = GetMGGameObject();
-                GameObject go2 = new GameObject(typeof(T).ToString());
+                var mgGameObject = GetMGGameObject();
+                GameObject singletonObject = new GameObject(typeof(T).ToString());
                 
-                go2.AddComponent(typeof(T));
-                go2.transform.parent = go.transform;
-                _instance = go2.GetComponent<T>();
+                singletonObject.AddComponent(typeof(T));
+                singletonObject.transform.parent = mgGameObject.transform;
+                _instance = singletonObject.GetComponent<T>();
             }
             else
             {
