@@ -22,20 +22,20 @@ namespace SyroLio.UI
 
 		public void Invoke(PointerEventData eventData)
 		{
-			Action<PointerEventData> info;
+			Action<PointerEventData> listener;
 			// Listeners run in the order they were added. An exception stops the rest.
 			foreach(var del in _pointerEvent.GetInvocationList()) {
-				info = (Action<PointerEventData>)del;
-				info(eventData);
+				listener = (Action<PointerEventData>)del;
+				listener(eventData);
 			}
 		}
 
 		public void Invoke()
 		{
-			Action info;
+			Action listener;
 			foreach(var del in _pointerEventDataLess.GetInvocationList()) {
-				info = (Action)del;
-				info();
+				listener = (Action)del;
+				listener();
 			}
 		}
 
