@@ -93,8 +93,8 @@ namespace SyroLio.UI
         /// </param>
         private static string PathByType(Type type)
         {
-            var fieldName = StringUtil.Split(type.Namespace, "UI.");
-            string path = fieldName[fieldName.Length - 1];
+            var namespaceParts = StringUtil.Split(type.Namespace, "UI.");
+            string path = namespaceParts[namespaceParts.Length - 1];
             // "Controller" is removed wherever it appears in the name, and a trailing "View" is
             // cut. For example, ShopViewController becomes ".Shop".
             path = "." + type.Name.Replace("Controller", string.Empty);
@@ -103,8 +103,8 @@ namespace SyroLio.UI
             // Any copy of the type segment already in the namespace part is removed before it is
             // appended, so it is never doubled. A last part of "Popups" gives "Popups.Shop", which
             // becomes "Popups/Shop".
-            fieldName[fieldName.Length - 1] = fieldName[fieldName.Length - 1].Replace(path, string.Empty) + path;
-            path = fieldName[fieldName.Length - 1];
+            namespaceParts[namespaceParts.Length - 1] = namespaceParts[namespaceParts.Length - 1].Replace(path, string.Empty) + path;
+            path = namespaceParts[namespaceParts.Length - 1];
             path = path.Replace(".", "/");
 
             return path;
