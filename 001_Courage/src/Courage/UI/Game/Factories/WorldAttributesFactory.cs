@@ -643,7 +643,7 @@ namespace Courage.UI.Game.Factories
             // Clones the cached inactive template instead of using the pool. These objects
             // therefore live outside _decorationsPool and should not be returned through
             // RemoveDecoration.
-            CSprite cSpriteForDecoration = ((GameObject) GameObject.Instantiate(_mapWorldTypeToMapBrokenWallpaperTypeToCachedGo[worldType][brokenWallpaperType])).GetComponent<CSprite>();
+            CSprite cSpriteForDecoration = GameObject.Instantiate(_mapWorldTypeToMapBrokenWallpaperTypeToCachedGo[worldType][brokenWallpaperType]).GetComponent<CSprite>();
             // The template is stored inactive, so the clone starts inactive and must be switched
             // on here.
             cSpriteForDecoration.gameObject.SetActive(true);
@@ -694,7 +694,7 @@ namespace Courage.UI.Game.Factories
         {
             // Returns a fresh active clone of the cached template. Each call allocates a new
             // object, and a type never cached for the current world throws KeyNotFoundException.
-            GameObject result = ((GameObject) GameObject.Instantiate(_mapWorldAttributeTypeToCachedGo[worldAttributeType]));
+            GameObject result = GameObject.Instantiate(_mapWorldAttributeTypeToCachedGo[worldAttributeType]);
             result.SetActive(true);
             return result;
         }
