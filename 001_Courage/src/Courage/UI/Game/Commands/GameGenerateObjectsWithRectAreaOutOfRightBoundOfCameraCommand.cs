@@ -126,12 +126,10 @@ namespace Courage.UI.Game.Commands
 
         private void TryToCreateNewObjOnCursor()
         {
-            var posXObjGeneratedPos = _posXCreationCursor;
-            var rectCameraRect = MainCameraRect;
             // Keeps spawning, one call per object, until the cursor passes the camera's right
             // edge, which fills the whole visible width in one frame. NextObjXOffset must move the
             // cursor right, or this never ends.
-            if (posXObjGeneratedPos < rectCameraRect.xMax)
+            if (_posXCreationCursor < MainCameraRect.xMax)
             {
                 CreateNewRightObj();
                 OnObjectSpawned(MostRightActiveObj);

@@ -653,8 +653,7 @@ namespace Courage.UI.Game.Factories
 
         public CSprite CreateDecoration(EWorldAttributeType worldAttributeType)
         {
-            CSprite result = CreateDecoration(_mapWorldAttributeTypeToDefaultDecoration[worldAttributeType]);
-            return result;
+            return CreateDecoration(_mapWorldAttributeTypeToDefaultDecoration[worldAttributeType]);
         }
 
         /// <summary>
