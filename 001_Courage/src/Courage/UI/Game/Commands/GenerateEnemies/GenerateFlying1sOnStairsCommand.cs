@@ -37,7 +37,7 @@ namespace Courage.UI.Game.Commands.GenerateEnemies
 			{
 				// Params must be this ParamsClass; other params fail the cast when spacing or
 				// height is read.
-				return (ParamsClass)(object)Params;
+				return (ParamsClass)Params;
 			}
 		}
 
