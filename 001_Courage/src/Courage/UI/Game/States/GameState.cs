@@ -26,9 +26,8 @@ namespace Courage.UI.Game.States
 
             protected void CameraApplyFollowGirlState()
             {
-			// The meaning of the numeric arguments is not visible here; both gameplay states use
-			// the same values.
-			View.CCameraController.ApplyFollowGirlState(new CCameraFollowGirlState.ParamsClass(Controller.Girl, -0.25f, 0.2f, 5));
+			// Both gameplay states start the camera with the standard framing.
+			View.CCameraController.ApplyFollowGirlState(new CCameraFollowGirlState.ParamsClass(Controller.Girl, CCameraFollowGirlState.kStandartTargetMountXFromLeftOffset, CCameraFollowGirlState.kStandartTargetMountYFromCenterToBotOffset, CCameraFollowGirlState.kStandartSmoothDampSmoothTime));
             }
 
             protected void GirlApplyWalkState()
