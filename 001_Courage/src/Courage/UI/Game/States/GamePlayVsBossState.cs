@@ -49,7 +49,7 @@ namespace Courage.UI.Game.States
             View.BtnPause.onClick.AddListener(Controller.OnBtnPauseClick_Handler);
             // The progress indicator is capped at 3 rounds, so any round index above 3 shows the
             // same as 3; the second argument is the animation delay, zero here.
-            View.LevelProgressIndicatorController.StartUpdateViewAnimation(Mathf.Min(Model.RoundIndex, 3), 0);
+            View.LevelProgressIndicatorController.StartUpdateViewAnimation(Mathf.Min(Model.RoundIndex, GameModel.kMaxAllowedRounds), 0);
 
             Controller.DecorationsGeneratorStateMachine.ApplyState<BossDecorationsGenerationState>(new DecorationsGenerationState.ParamsClass(Params.GenerateDecorationsFromLeftCameraEdge));
 

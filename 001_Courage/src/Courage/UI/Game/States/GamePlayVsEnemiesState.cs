@@ -100,7 +100,7 @@ namespace Courage.UI.Game.States
             });
 
             // The indicator animates over the full delay until the boss arrives.
-            View.LevelProgressIndicatorController.StartUpdateViewAnimation(Mathf.Min(Model.RoundIndex, 3), delay);
+            View.LevelProgressIndicatorController.StartUpdateViewAnimation(Mathf.Min(Model.RoundIndex, GameModel.kMaxAllowedRounds), delay);
 
             Controller.Girl.NotifyWithEnteredNewWorld(Model.CurrentWorldType, false);
 
