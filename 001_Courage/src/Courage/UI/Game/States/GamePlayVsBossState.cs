@@ -207,7 +207,7 @@ namespace Courage.UI.Game.States
 			MonoCommand.ExecuteOn<ResizeSpriteRendererToOrtoCameraSizeCommand>(_bossVignette.gameObject, new ResizeSpriteRendererToOrtoCameraSizeCommand.ParamsClass(View.CCameraController.Camera, _bossVignette.SpriteRenderer, true, EResizingType.AdjustWidthAndHeight));
 
             // Fades alpha to 1 over 6 seconds.
-            ShortcutExtensions43.DOFade(_bossVignette.SpriteRenderer, 1, 6);
+            _bossVignette.SpriteRenderer.DOFade(1, 6);
         }
 
         private void AnimatedHideBossVignette()
