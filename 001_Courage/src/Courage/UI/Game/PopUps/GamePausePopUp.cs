@@ -81,14 +81,14 @@ namespace Courage.UI.Game.PopUps {
         /// Forwards every toggle change, including those from the setters above, not only taps by
         /// the player.
         /// </summary>
-        private void OnSoundBtnStateChanged_Handler(bool obj) {
-            OnSoundBtnStateChanged_Event.SafeInvoke(this, obj);
+        private void OnSoundBtnStateChanged_Handler(bool isOn) {
+            OnSoundBtnStateChanged_Event.SafeInvoke(this, isOn);
         }
-        private void OnMusicBtnStateChanged_Handler(bool obj) {
-            OnMusicBtnStateChanged_Event.SafeInvoke(this, obj);
+        private void OnMusicBtnStateChanged_Handler(bool isOn) {
+            OnMusicBtnStateChanged_Event.SafeInvoke(this, isOn);
         }
-        private void OnTutorialBtnStateChanged_Handler(bool obj) {
-            OnTutorialBtnStateChanged_Event.SafeInvoke(this, obj);
+        private void OnTutorialBtnStateChanged_Handler(bool isOn) {
+            OnTutorialBtnStateChanged_Event.SafeInvoke(this, isOn);
         }
     }
 }
