@@ -809,7 +809,7 @@ namespace Courage.UI.Game.Factories
 
         public RatController CreateHospitalRatDecoration()
         {
-            RatController go;
+            RatController rat;
 
             EWorldAttributeType ratType = EWorldAttributeType.RatLeft;
             // The int overload of Random.Range excludes its upper bound, so Range(1, 3) returns
@@ -824,12 +824,12 @@ namespace Courage.UI.Game.Factories
                     break;
             }
 
-            go = CreateDecorationFromCache(ratType).GetComponent<RatController>();
-            go.transform.SetParent(GoDecorationsContainer.transform, true);
+            rat = CreateDecorationFromCache(ratType).GetComponent<RatController>();
+            rat.transform.SetParent(GoDecorationsContainer.transform, true);
             // The eye is created only after parenting, so it follows the rat's final transform.
-            go.CreateEye();
+            rat.CreateEye();
 
-            return go;
+            return rat;
         }
     }
 }
