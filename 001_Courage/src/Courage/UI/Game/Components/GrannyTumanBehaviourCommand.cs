@@ -61,10 +61,10 @@ namespace Courage.UI.Game.Components
                 this.FadeOutDuration = fadeOutDuration;
             }
 
-            // The Hospital fog generators' names and order, with the fade the Granny fogs use.
-            public ParamsClass(SpriteRenderer spriteRenderer, float alpha_1, float alpha_2, float initScale, float endScale,
-                float scaleMin, float scaleMax, float timeMin, float timeMax, bool isLoop, float lifeTime)
-                : this(spriteRenderer, alpha_1, alpha_2, initScale, endScale, scaleMin, scaleMax, timeMin, timeMax, isLoop, lifeTime, true, 3f, 3f)
+            // The Hospital fog generators' order, with the fade the Granny fogs use.
+            public ParamsClass(SpriteRenderer spriteRenderer, float deltaXRandFrom, float deltaXRandTo, float deltaXAnimDurationRandFrom, float deltaXAnimDurationRandTo,
+                float deltaYRandFrom, float deltaYRandTo, float deltaYAnimDurationRandFrom, float deltaYAnimDurationRandTo, bool isSetRandDeltasFromStart, float lifeTime)
+                : this(spriteRenderer, deltaXRandFrom, deltaXRandTo, deltaXAnimDurationRandFrom, deltaXAnimDurationRandTo, deltaYRandFrom, deltaYRandTo, deltaYAnimDurationRandFrom, deltaYAnimDurationRandTo, isSetRandDeltasFromStart, lifeTime, true, 3f, 3f)
             {
             }
         }

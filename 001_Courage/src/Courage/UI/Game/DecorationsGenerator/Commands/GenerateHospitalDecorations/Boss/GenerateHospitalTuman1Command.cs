@@ -47,15 +47,15 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 			MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new[] {
 				new GrannyTumanBehaviourCommand.ParamsClass(
 					obj.SpriteRenderer,
-					alpha_1: 0.5f,
-					alpha_2: 1.00f,
-					initScale: 10.0f,
-					endScale: 14.00f,
-					scaleMin: 0.04f,
-					scaleMax: 0.13f,
-					timeMin: 3.0f,
-					timeMax: 6.0f,
-					isLoop: true,
+					deltaXRandFrom: 0.5f,
+					deltaXRandTo: 1.00f,
+					deltaXAnimDurationRandFrom: 10.0f,
+					deltaXAnimDurationRandTo: 14.00f,
+					deltaYRandFrom: 0.04f,
+					deltaYRandTo: 0.13f,
+					deltaYAnimDurationRandFrom: 3.0f,
+					deltaYAnimDurationRandTo: 6.0f,
+					isSetRandDeltasFromStart: true,
 					lifeTime: lifeTime)}
 			)
 			.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));

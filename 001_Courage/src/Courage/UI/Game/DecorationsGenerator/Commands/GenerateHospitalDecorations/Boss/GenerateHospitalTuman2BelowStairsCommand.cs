@@ -41,15 +41,15 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 			MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new[] {
 				new GrannyTumanBehaviourCommand.ParamsClass(
 					obj.SpriteRenderer,
-					alpha_1: 0.3f,
-					alpha_2: 0.6f,
-					initScale: 15.0f,
-					endScale: 20.0f,
-					scaleMin: 0.04f,
-					scaleMax: 0.07f,
-					timeMin: 3.0f,
-					timeMax: 6.0f,
-					isLoop: true,
+					deltaXRandFrom: 0.3f,
+					deltaXRandTo: 0.6f,
+					deltaXAnimDurationRandFrom: 15.0f,
+					deltaXAnimDurationRandTo: 20.0f,
+					deltaYRandFrom: 0.04f,
+					deltaYRandTo: 0.07f,
+					deltaYAnimDurationRandFrom: 3.0f,
+					deltaYAnimDurationRandTo: 6.0f,
+					isSetRandDeltasFromStart: true,
 					lifeTime: lifeTime)}
 			)
 			.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
