@@ -31,7 +31,7 @@ namespace Courage.UI.Game.Characters.Enemies.BossEnemy.Commands
         {
             get
             {
-                return (FishBossEnemyView)Controller.View;
+                return Controller.View;
             }
         }
 
