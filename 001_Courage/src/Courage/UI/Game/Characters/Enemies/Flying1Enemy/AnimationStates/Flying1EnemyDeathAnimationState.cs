@@ -31,11 +31,11 @@ namespace Courage.UI.Game.Characters.Enemies.Flying1Enemy.AnimationStates
         {
             base.OnStart(args);
 
-            var delay = Random.Range(0.8f, 1.3f);
+            var animationDuration = Random.Range(0.8f, 1.3f);
             _whiteColorAmountAnimator = DOTween.To(x => Controller.WhiteColorController.Amount = x,
-                Controller.WhiteColorController.Amount, 1, delay * 0.5f);
+                Controller.WhiteColorController.Amount, 1, animationDuration * 0.5f);
             _dissolveAnimator = DOTween.To(x => Controller.WhiteColorController.DissolveAmount = x,
-                0, 1, delay).OnComplete(() => FinishCommand(true));
+                0, 1, animationDuration).OnComplete(() => FinishCommand(true));
             GlobalSoundManager.Instance.BurningEnemies.Play();
         }
 
