@@ -74,16 +74,16 @@ namespace Courage.UI.Game.Characters.Girl.Commands
 			    // found takes damage.
 			    if (collider.gameObject.tag == "EnemyWeakPoint")
 			    {
-				    EnemyControllerProxy e = collider.gameObject.GetComponent<EnemyControllerProxy>();
-				    if (e != null)
+				    EnemyControllerProxy enemyControllerProxy = collider.gameObject.GetComponent<EnemyControllerProxy>();
+				    if (enemyControllerProxy != null)
 				    {
-						e.EnemyController.RecieveDamage(Model.Damage * Time.deltaTime);
+						enemyControllerProxy.EnemyController.RecieveDamage(Model.Damage * Time.deltaTime);
 				    }
 
-				    WeakPointController w = collider.gameObject.GetComponent<WeakPointController>();
-				    if (w != null)
+				    WeakPointController weakPointController = collider.gameObject.GetComponent<WeakPointController>();
+				    if (weakPointController != null)
 				    {
-					    w.RecieveDamage(Model.Damage * Time.deltaTime);
+					    weakPointController.RecieveDamage(Model.Damage * Time.deltaTime);
 				    }
 			    }
 		    }
