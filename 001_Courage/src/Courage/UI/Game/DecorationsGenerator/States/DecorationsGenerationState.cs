@@ -78,13 +78,11 @@ namespace Courage.UI.Game.DecorationsGenerator.States {
 		}
 
 		protected TCommand CreateAndStartNewDecorationsGenerator<TCommand>() where TCommand : GameGenerateDecorativeCSpriteObjectsCommand, new() {
-			var newDecorationsGenerator = CreateAndStartNewDecorationsGenerator<TCommand>(FirstSpawnXPosForDecorations);
-			return newDecorationsGenerator;
+			return CreateAndStartNewDecorationsGenerator<TCommand>(FirstSpawnXPosForDecorations);
 		}
 		
 		protected TCommand CreateAndStartNewDecorationsGenerator<TCommand>(float firstSpawnXPos) where TCommand : GameGenerateDecorativeCSpriteObjectsCommand, new() {
-			TCommand newDecorationsGenerator = MonoCommand.ExecuteOn<TCommand>(gameObject, new GameGenerateDecorativeCSpriteObjectsCommand.ParamsClass(firstSpawnXPos));
-			return newDecorationsGenerator;
+			return MonoCommand.ExecuteOn<TCommand>(gameObject, new GameGenerateDecorativeCSpriteObjectsCommand.ParamsClass(firstSpawnXPos));
 		}
 
 		protected void DestroyAllDecorationsGenerators() {
