@@ -86,11 +86,11 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
                 if(MostRightActiveObj.CSprite.RectArea.WorldRect.xMax > (View.LastCreatedWallpaperXEdge + 1f))
                 {
                     //Fade out MostRightActiveObj
-                    foreach (var currOtherHole in MostRightActiveObj.gameObject.GetComponentsInChildren<Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.Components.RatEyeController>())
+                    foreach (var currRatEye in MostRightActiveObj.gameObject.GetComponentsInChildren<Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.Components.RatEyeController>())
                     {
                         // Rat eye animations are stopped first so they don't keep playing while
                         // the sprites fade.
-                        currOtherHole.StopAnimation();
+                        currRatEye.StopAnimation();
                     }
 
                     foreach (var currCSpriteRenderer in MostRightActiveObj.gameObject.GetComponentsInChildren<SpriteRenderer>())
