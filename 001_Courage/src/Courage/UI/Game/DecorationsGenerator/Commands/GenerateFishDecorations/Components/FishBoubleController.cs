@@ -195,9 +195,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateFishDecorations.
 
             // Opposite signs make x grow while y shrinks and the reverse, giving a squash and
             // stretch pulse.
-            var seed = UnityEngine.Random.Range(0, 2) * 2 - 1;
-            AnimateDeltaXScale(seed, true);
-            AnimateDeltaYScale(-seed, true);
+            var scaleSign = UnityEngine.Random.Range(0, 2) * 2 - 1;
+            AnimateDeltaXScale(scaleSign, true);
+            AnimateDeltaYScale(-scaleSign, true);
 
 
 
