@@ -89,11 +89,11 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
 		/// </summary>
 		protected void OnTumanLifeFinished(StateCommand obj)
 		{
-			var c_1 = obj.GetComponent<ChangeTargetPositionRelativelyToReferenceCommand>();
+			var followCommand = obj.GetComponent<ChangeTargetPositionRelativelyToReferenceCommand>();
 
-			if (c_1 != null)
+			if (followCommand != null)
 			{
-				c_1.Terminate(true);
+				followCommand.Terminate(true);
 			}
 
             var spr = obj.GetComponent<CSprite>();
