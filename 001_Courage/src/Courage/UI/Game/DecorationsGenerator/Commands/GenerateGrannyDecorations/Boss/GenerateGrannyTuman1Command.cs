@@ -36,11 +36,11 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
             obj.transform.SetPosZ(View.Depths2DContainer.Bosses.position.z - 0.05f);
 
 			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(obj.gameObject, new object[] { new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(obj.gameObject, Controller.Girl.View.CameraMount.gameObject, true, true, true) });
-            var c = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.5f, 1.0f, 10.0f, 14.0f, 0.04f, 0.13f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
+            var behaviourCommand = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.5f, 1.0f, 10.0f, 14.0f, 0.04f, 0.13f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
 
 			// Without this responder the fog is never removed from the list or returned to the
 			// factory.
-			c.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
+			behaviourCommand.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
 		}
 
 	}

@@ -36,10 +36,10 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
 
 			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(obj.gameObject, new object[] { new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(obj.gameObject, Controller.Girl.View.CameraMount.gameObject, true, true, true) });
             // Same timing as Tuman1 but with the second and third values lowered to 0.3 and 0.7.
-            var c = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.3f, 0.7f, 10.0f, 14.0f, 0.04f, 0.2f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
+            var behaviourCommand = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.3f, 0.7f, 10.0f, 14.0f, 0.04f, 0.2f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
 
 			// Removal and possible command finish happen only through this callback.
-			c.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
+			behaviourCommand.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
 		}
 	}
 }

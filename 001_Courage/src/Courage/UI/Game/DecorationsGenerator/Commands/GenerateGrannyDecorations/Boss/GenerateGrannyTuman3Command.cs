@@ -35,9 +35,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
 
 			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(obj.gameObject, new object[] { new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(obj.gameObject, Controller.Girl.View.CameraMount.gameObject, true, true, true) });
 			// Uses larger ranges than Tuman1 and Tuman2 for the first four numeric values.
-			var c = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.7f, 1.4f, 15.0f, 20.0f, 0.04f, 0.2f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
+			var behaviourCommand = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.7f, 1.4f, 15.0f, 20.0f, 0.04f, 0.2f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
 
-			c.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
+			behaviourCommand.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
 		}
 	}
 }

@@ -44,9 +44,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateGrannyDecoration
             // Placed two to three units from the Girl depth, not tied to the Bosses layer.
             obj.transform.SetPosZ(View.Depths2DContainer.Girl.position.z - UnityEngine.Random.Range(2.0f, 3.0f));
 
-			var c = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.3f, 0.6f, 15.0f, 20.0f, 0.04f, 0.07f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
+			var behaviourCommand = MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new object[] { new GrannyTumanBehaviourCommand.ParamsClass(obj.SpriteRenderer, 0.3f, 0.6f, 15.0f, 20.0f, 0.04f, 0.07f, 3.0f, 6.0f, true, lifeTime, true, 3.0f, 3.0f) });
 
-			c.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
+			behaviourCommand.AsyncToken.AddResponder(new Responder<StateCommand>(OnTumanLifeFinished));
 
 			// Registered here and removed in OnBeforeObjDestroy, so each add has a matching
 			// remove.
