@@ -18,7 +18,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
         public Animator Animator;
         public float SwingPower = 1f; //мощность качания
         public float AnimationSpeedOnStart = 1f; //начальная скорость анимации
-        private KacheliSwingAnimBehaviour _baloonFlyAnimBehaviour;
+        private KacheliSwingAnimBehaviour _kacheliSwingAnimBehaviour;
 
         #region Overrides of MGComponent
 
@@ -30,9 +30,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
             base.OnStart();
 
             // Null if the animator controller lacks a KacheliSwingAnimBehaviour.
-            _baloonFlyAnimBehaviour = Animator.GetBehaviour<KacheliSwingAnimBehaviour>();
+            _kacheliSwingAnimBehaviour = Animator.GetBehaviour<KacheliSwingAnimBehaviour>();
 
-            _baloonFlyAnimBehaviour.SwingPower = SwingPower;
+            _kacheliSwingAnimBehaviour.SwingPower = SwingPower;
             Animator.speed = AnimationSpeedOnStart;
         }
 
