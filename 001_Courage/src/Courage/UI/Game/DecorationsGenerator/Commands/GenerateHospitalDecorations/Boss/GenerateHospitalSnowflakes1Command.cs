@@ -75,15 +75,15 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 
 		/// <summary>
-		/// Despite the local names, the ends are the two drop-counter edge layers; with z=5 and
+		/// The ends are the two drop-counter edge layers; with z=5 and
 		/// z=15, 0.31 gives 8.1.
 		/// </summary>
 		private float GetDepth(float percentage)
 		{
-			var monstersZ = View.Depths2DContainer.HospitalNearestDropCountersEdge.position;
-			var bossesZ = View.Depths2DContainer.HospitalFarestDropCountersEdge.position;
+			var nearestEdgeZ = View.Depths2DContainer.HospitalNearestDropCountersEdge.position;
+			var farestEdgeZ = View.Depths2DContainer.HospitalFarestDropCountersEdge.position;
 
-			return Mathf.Lerp(monstersZ.z, bossesZ.z, percentage);
+			return Mathf.Lerp(nearestEdgeZ.z, farestEdgeZ.z, percentage);
 		}
 	}
 }

@@ -74,15 +74,15 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 
 		/// <summary>
-		/// The locals hold the Handrails and Wallpapers layers, whatever their names say; with z=8
+		/// The ends are the Handrails and Wallpapers layers; with z=8
 		/// and z=12, 0.50 gives 10.
 		/// </summary>
 		private float GetDepth(float percentage)
 		{
-			var monstersZ = View.Depths2DContainer.Handrails.position;
-			var bossesZ = View.Depths2DContainer.Wallpapers.position;
+			var handrailsZ = View.Depths2DContainer.Handrails.position;
+			var wallpapersZ = View.Depths2DContainer.Wallpapers.position;
 
-			return Mathf.Lerp(monstersZ.z, bossesZ.z, percentage);
+			return Mathf.Lerp(handrailsZ.z, wallpapersZ.z, percentage);
 		}
 	}
 }
