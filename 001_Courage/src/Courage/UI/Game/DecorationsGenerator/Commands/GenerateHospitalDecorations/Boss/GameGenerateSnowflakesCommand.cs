@@ -132,8 +132,8 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
         /// </summary>
         private float GetDepth(float percentage)
         {
-            var snowflakesPos = View.Depths2DContainer.GrannyKusokB.position;
-            var result = Mathf.Lerp(snowflakesPos.z,
+            var grannyKusokBPos = View.Depths2DContainer.GrannyKusokB.position;
+            var result = Mathf.Lerp(grannyKusokBPos.z,
                 View.Depths2DContainer.GrannyKusokC.position.z,
                 percentage
                 );

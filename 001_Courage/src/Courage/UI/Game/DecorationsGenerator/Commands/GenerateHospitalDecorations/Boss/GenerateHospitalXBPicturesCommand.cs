@@ -174,9 +174,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 		/// </summary>
 		private float GetDepth(float percentage)
 		{
-			Vector3 pos1 = View.Depths2DContainer.Bosses.position;
+			Vector3 bossesPos = View.Depths2DContainer.Bosses.position;
 
-			return Mathf.Lerp(pos1.z, View.Depths2DContainer.GrannyKusokA.position.z, percentage);
+			return Mathf.Lerp(bossesPos.z, View.Depths2DContainer.GrannyKusokA.position.z, percentage);
 		}
 	}
 }
