@@ -39,8 +39,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GeneratePuppetDecoration
 
         protected override BaloonController InstantiateNewBaloon()
         {
-            var trObj = Singleton<WorldAttributesFactory>.Instance.CreateDecorationFromCache(Enums.Game.WorldDecorations.EWorldAttributeType.BossBaloon).GetComponent<BaloonController>();
-            return trObj;
+            return Singleton<WorldAttributesFactory>.Instance.CreateDecorationFromCache(Enums.Game.WorldDecorations.EWorldAttributeType.BossBaloon).GetComponent<BaloonController>();
         }
 
         /// <summary>

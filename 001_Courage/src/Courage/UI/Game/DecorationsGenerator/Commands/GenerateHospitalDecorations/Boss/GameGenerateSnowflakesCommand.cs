@@ -23,11 +23,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
         private float GetDepth(float percentage)
         {
             var wallPaperViewPos = View.Depths2DContainer.Wallpapers.position;
-            var result = Mathf.Lerp(wallPaperViewPos.z + 0.1f,
+            return Mathf.Lerp(wallPaperViewPos.z + 0.1f,
                 View.Depths2DContainer.HospitalFarestDropCountersEdgeBehindStairs.position.z,
                 percentage);
-
-            return result;
         } 
 
         protected override CSprite InstantiateNewObj()
@@ -133,12 +131,10 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
         private float GetDepth(float percentage)
         {
             var grannyKusokBPos = View.Depths2DContainer.GrannyKusokB.position;
-            var result = Mathf.Lerp(grannyKusokBPos.z,
+            return Mathf.Lerp(grannyKusokBPos.z,
                 View.Depths2DContainer.GrannyKusokC.position.z,
                 percentage
                 );
-
-            return result;
         }
 
         protected override CSprite InstantiateNewObj()
