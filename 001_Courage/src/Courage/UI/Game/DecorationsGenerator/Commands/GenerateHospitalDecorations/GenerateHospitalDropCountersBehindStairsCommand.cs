@@ -47,24 +47,24 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Cloud = null;
+			Components.CSprite dropCounter = null;
 
 			// Any value other than T1 gives the second sprite, so new enum members fall back to
 			// DropCounter2.
 			if(this._generateObjType == EObjType.T1)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter1);
+				dropCounter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter1);
 			else
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter2);
+				dropCounter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter2);
 
-			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
-			g_Cloud.transform.localScale *= Random.Range(0.75f, 1.05f);
+			dropCounter.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			dropCounter.transform.localScale *= Random.Range(0.75f, 1.05f);
 			// Random.Range accepts its bounds in either order, so this holds whichever of the two
 			// depths is larger.
-			MGTransformUtils.SetPosZ(g_Cloud.transform, Random.Range(View.Depths2DContainer.Stairs.position.z, View.Depths2DContainer.HospitalFarestDropCountersEdgeBehindStairs.position.z));
+			MGTransformUtils.SetPosZ(dropCounter.transform, Random.Range(View.Depths2DContainer.Stairs.position.z, View.Depths2DContainer.HospitalFarestDropCountersEdgeBehindStairs.position.z));
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Cloud.transform);
+			View.ParallaxController.AddObjForXYParallaxing(dropCounter.transform);
 
-			return g_Cloud;
+			return dropCounter;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

@@ -48,22 +48,22 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Cloud = null;
+			Components.CSprite dropCounter = null;
 
 			// Values other than T1 fall back to DropCounter2.
 			if(this._generateObjType == EObjType.T1)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter1);
+				dropCounter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter1);
 			else
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter2);
+				dropCounter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.DropCounter2);
 
-			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			dropCounter.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
 			// Counters here are scaled a bit larger, 0.85 to 1.25, than those behind the stairs.
-			g_Cloud.transform.localScale *= Random.Range(0.85f, 1.25f);
-			MGTransformUtils.SetPosZ(g_Cloud.transform, Random.Range(View.Depths2DContainer.HospitalNearestDropCountersEdge.position.z, View.Depths2DContainer.HospitalFarestDropCountersEdge.position.z));
+			dropCounter.transform.localScale *= Random.Range(0.85f, 1.25f);
+			MGTransformUtils.SetPosZ(dropCounter.transform, Random.Range(View.Depths2DContainer.HospitalNearestDropCountersEdge.position.z, View.Depths2DContainer.HospitalFarestDropCountersEdge.position.z));
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Cloud.transform);
+			View.ParallaxController.AddObjForXYParallaxing(dropCounter.transform);
 
-			return g_Cloud;
+			return dropCounter;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

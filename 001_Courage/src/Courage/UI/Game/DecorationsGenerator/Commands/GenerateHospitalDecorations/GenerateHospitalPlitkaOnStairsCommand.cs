@@ -41,19 +41,19 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Shutter = null;
+			Components.CSprite plitka = null;
 
-			g_Shutter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Plitka1);
+			plitka = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Plitka1);
 			// The tile is placed 0.001 nearer than the Stairs depth so it draws over the stairs
 			// rather than fighting them for depth.
-			MGTransformUtils.SetPosZ(g_Shutter.transform, View.Depths2DContainer.Stairs.position.z - 0.001f);
+			MGTransformUtils.SetPosZ(plitka.transform, View.Depths2DContainer.Stairs.position.z - 0.001f);
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Shutter.transform);
+			View.ParallaxController.AddObjForXYParallaxing(plitka.transform);
 
 			// One tile in four, on average, is raised.
 			this.SpawnObjOffsetedByY = (Random.Range(0, 4) == 0);
 
-			return g_Shutter;
+			return plitka;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

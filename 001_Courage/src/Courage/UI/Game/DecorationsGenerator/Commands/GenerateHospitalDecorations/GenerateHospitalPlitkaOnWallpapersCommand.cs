@@ -36,20 +36,20 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Shutter = null;
+			Components.CSprite plitka = null;
 
-			g_Shutter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Plitka2);
+			plitka = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Plitka2);
 			// The tile is placed 0.001 nearer than the Wallpapers depth so it draws over the
 			// wallpaper.
-			MGTransformUtils.SetPosZ(g_Shutter.transform, View.Depths2DContainer.Wallpapers.position.z - 0.001f);
+			MGTransformUtils.SetPosZ(plitka.transform, View.Depths2DContainer.Wallpapers.position.z - 0.001f);
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Shutter.transform);
+			View.ParallaxController.AddObjForXYParallaxing(plitka.transform);
 
 			// One tile in four, on average, gets the raised Y range below; the flag is cleared
 			// again after the spawn.
 			this.SpawnObjOffsetedByY = (Random.Range(0, 4) == 0);
 
-			return g_Shutter;
+			return plitka;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

@@ -45,23 +45,23 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Cloud = null;
+			Components.CSprite poster = null;
 
 			// Values other than T1 give PosterPicture2.
 			if(this._generateObjType == EObjType.T1)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture1);
+				poster = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture1);
 			else
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture2);
+				poster = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.PosterPicture2);
 			
-			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
-			g_Cloud.transform.localScale *= Random.Range(0.85f, 1.1f);
+			poster.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			poster.transform.localScale *= Random.Range(0.85f, 1.1f);
 			// The poster is offset by +0.001 from the Pictures depth so that it does not share
 			// that depth with the X pictures.
-			MGTransformUtils.SetPosZ(g_Cloud.transform, View.Depths2DContainer.Pictures.position.z + 0.001f);
+			MGTransformUtils.SetPosZ(poster.transform, View.Depths2DContainer.Pictures.position.z + 0.001f);
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Cloud.transform);
+			View.ParallaxController.AddObjForXYParallaxing(poster.transform);
 
-			return g_Cloud;
+			return poster;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

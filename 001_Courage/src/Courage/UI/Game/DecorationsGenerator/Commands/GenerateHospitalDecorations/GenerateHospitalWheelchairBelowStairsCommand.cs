@@ -35,15 +35,15 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Shutter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Wheelchair);
+			Components.CSprite wheelchair = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Wheelchair);
 			// Up to 90 degrees either way, so chairs can lie on their sides.
-			g_Shutter.transform.Rotate(0.0f, 0.0f, Random.Range(-90.0f, 90.0f));
-			g_Shutter.transform.localScale *= Random.Range(1.0f, 1.3f);
-			MGTransformUtils.SetPosZ(g_Shutter.transform, View.Depths2DContainer.TvsOnStairs.position.z - Random.Range(0.0f, 2.0f));
+			wheelchair.transform.Rotate(0.0f, 0.0f, Random.Range(-90.0f, 90.0f));
+			wheelchair.transform.localScale *= Random.Range(1.0f, 1.3f);
+			MGTransformUtils.SetPosZ(wheelchair.transform, View.Depths2DContainer.TvsOnStairs.position.z - Random.Range(0.0f, 2.0f));
 
-			View.ParallaxController.AddObjForXYParallaxing(g_Shutter.transform);
+			View.ParallaxController.AddObjForXYParallaxing(wheelchair.transform);
 
-			return g_Shutter;
+			return wheelchair;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

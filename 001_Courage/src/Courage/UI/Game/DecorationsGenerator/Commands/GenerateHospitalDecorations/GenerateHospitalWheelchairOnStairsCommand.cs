@@ -19,11 +19,11 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Shutter = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Wheelchair);
+			Components.CSprite wheelchair = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.Wheelchair);
 			// The chair is 0.01 nearer than the Handrails depth so it draws over them.
-			MGTransformUtils.SetPosZ(g_Shutter.transform, View.Depths2DContainer.Handrails.position.z - 0.01f);
+			MGTransformUtils.SetPosZ(wheelchair.transform, View.Depths2DContainer.Handrails.position.z - 0.01f);
 
-			return g_Shutter;
+			return wheelchair;
 		}
 
 

@@ -27,14 +27,14 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Shutter = base.InstantiateNewObj();
-			MGTransformUtils.SetPosZ(g_Shutter.transform, View.Depths2DContainer.ClocksOnStairs.position.z);
+			Components.CSprite picture = base.InstantiateNewObj();
+			MGTransformUtils.SetPosZ(picture.transform, View.Depths2DContainer.ClocksOnStairs.position.z);
 
 			// The base call added the picture to XY parallax, so it is removed here to keep it
 			// fixed to the stairs.
-			View.ParallaxController.RemoveObjFromXYParallaxing(g_Shutter.transform);
+			View.ParallaxController.RemoveObjFromXYParallaxing(picture.transform);
 
-			return g_Shutter;
+			return picture;
 		}
 
 

@@ -48,35 +48,35 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 		protected override Components.CSprite InstantiateNewObj()
 		{
-			Components.CSprite g_Cloud = null;
+			Components.CSprite picture = null;
 
-			// g_Cloud stays null only if EObjType gains a member with no branch, and the Rotate
+			// picture stays null only if EObjType gains a member with no branch, and the Rotate
 			// call below would then fail.
 			if(this._generateObjType == EObjType.T1)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture1);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture1);
 			else if(this._generateObjType == EObjType.T2)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture2);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture2);
 			else if(this._generateObjType == EObjType.T3)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture3);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture3);
 			else if(this._generateObjType == EObjType.T4)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture4);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture4);
 			else if(this._generateObjType == EObjType.T5)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture5);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture5);
 			else if(this._generateObjType == EObjType.T6)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture6);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XPicture6);
 
 			// Tilt is up to 25 degrees either way, and scale ranges from 0.85 to 1.1 of the prefab
 			// size.
-			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
-			g_Cloud.transform.localScale *= Random.Range(0.85f, 1.1f);
+			picture.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			picture.transform.localScale *= Random.Range(0.85f, 1.1f);
 			// Subclasses may override this depth after calling the base method.
-			MGTransformUtils.SetPosZ(g_Cloud.transform, View.Depths2DContainer.Pictures.position.z);
+			MGTransformUtils.SetPosZ(picture.transform, View.Depths2DContainer.Pictures.position.z);
 
 			// Registered here and removed in DestroyObj; a subclass that removes it early depends
 			// on that removal tolerating a missing transform.
-			View.ParallaxController.AddObjForXYParallaxing(g_Cloud.transform);
+			View.ParallaxController.AddObjForXYParallaxing(picture.transform);
 
-			return g_Cloud;
+			return picture;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)

@@ -52,38 +52,38 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 		{
 			// Stays null only if the enum gains a member with no branch here, and the Rotate call
 			// below would then fail.
-			Components.CSprite g_Cloud = null;
+			Components.CSprite picture = null;
 
 			if(this._generateObjType == EObjType.T1)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture1);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture1);
 			else if(this._generateObjType == EObjType.T2)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture2);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture2);
 			else if(this._generateObjType == EObjType.T3)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture3);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture3);
 			else if(this._generateObjType == EObjType.T4)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture4);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture4);
 			else if(this._generateObjType == EObjType.T5)
-				g_Cloud = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture5);
+				picture = WorldAttributesFactory.Instance.CreateDecoration(EWorldAttributeType.XBPicture5);
 
 			// Tilt is up to 25 degrees either way around the screen axis.
-			g_Cloud.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
-			g_Cloud.transform.localScale *= Random.Range(0.85f, 1.1f);
+			picture.transform.Rotate(0.0f, 0.0f, Random.Range(-25.0f, 25.0f));
+			picture.transform.localScale *= Random.Range(0.85f, 1.1f);
 			// Each picture gets its own depth between 30% and 60% of the Bosses to GrannyKusokA
 			// span, so pictures in one run can sit at different depths.
-			MGTransformUtils.SetPosZ(g_Cloud.transform, this.GetDepth(Random.Range(0.3f, 0.6f)));
+			MGTransformUtils.SetPosZ(picture.transform, this.GetDepth(Random.Range(0.3f, 0.6f)));
 
 			// Speed is not scaled by delta time, so the drift is per frame and depends on frame
 			// rate.
-			MonoCommand.ExecuteOn<MoveTargetByVectorCommand>(g_Cloud.gameObject, new MoveTargetByVectorCommand.ParamsClass(
-				g_Cloud.gameObject,
+			MonoCommand.ExecuteOn<MoveTargetByVectorCommand>(picture.gameObject, new MoveTargetByVectorCommand.ParamsClass(
+				picture.gameObject,
 				Vector3.left,
 				false,
 				Random.Range(0.3f, 0.9f)
 			));
 
 			// Only Y and Z follow the camera mount; X is left to the left drift and to X parallax.
-			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(g_Cloud.gameObject, new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(
-				g_Cloud.gameObject,
+			MonoCommand.ExecuteOn<ChangeTargetPositionRelativelyToReferenceCommand>(picture.gameObject, new ChangeTargetPositionRelativelyToReferenceCommand.ParamsClass(
+				picture.gameObject,
 				Controller.Girl.View.CameraMount.gameObject,
 				false,
 				true,
@@ -92,9 +92,9 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 
 			// Only X parallax is used, unlike the XY parallax of the other hospital generators,
 			// because Y already tracks the camera mount.
-			View.ParallaxController.AddObjForXParallaxing(g_Cloud.transform);
+			View.ParallaxController.AddObjForXParallaxing(picture.transform);
 
-			return g_Cloud;
+			return picture;
 		}
 
 		protected override void DestroyObj(Components.CSprite obj)
