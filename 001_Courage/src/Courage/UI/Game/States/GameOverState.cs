@@ -81,7 +81,7 @@ namespace Courage.UI.Game.States
 
 			// Steps are estimated from the girl's lifetime at 0.38 s per step, truncated; for
 			// example 19 s gives 50 steps.
-			_girlStepsCount = (int)(Controller.Girl.Model.TimeOfLife / 0.38f);
+			_girlStepsCount = (int)(Controller.Girl.Model.TimeOfLife / GirlModel.kOneStepTimeDuration);
 
 			if (Params.GameOverType == EGameOverType.GirlWin)
 			{

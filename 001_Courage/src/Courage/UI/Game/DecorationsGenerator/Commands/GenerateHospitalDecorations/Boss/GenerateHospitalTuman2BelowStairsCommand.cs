@@ -37,7 +37,7 @@ namespace Courage.UI.Game.DecorationsGenerator.Commands.GenerateHospitalDecorati
 			// Z is 2 to 3 units less than the Girl layer's Z.
 			obj.transform.SetPosZ(View.Depths2DContainer.Girl.position.z - Random.Range(2f, 3f));
 
-			// Fainter fog, alpha 0.3 to 0.6, with a larger scale than the first fog.
+			// A smaller, slower sideways drift than the first fog: 0.3 to 0.6 over 15 to 20 s.
 			MonoCommand.ExecuteOn<GrannyTumanBehaviourCommand>(obj.gameObject, new[] {
 				new GrannyTumanBehaviourCommand.ParamsClass(
 					obj.SpriteRenderer,
